@@ -3,6 +3,9 @@ using System.Xml.XPath;
 
 namespace FactoryProduct.FenleLinData
 {
+    // The builder uses the fuller copy of this class (FenleLinData.cs, FenleLinXmlLoader.cs or
+    // FenleLinWell.cs); this older copy stays out of the build.
+#if FENLELIN_OLD_COMPOSITES
     /// <summary>
     /// This class represents a container to store a set of LxObjects.
     /// </summary>
@@ -60,6 +63,7 @@ namespace FactoryProduct.FenleLinData
 
         #endregion
     }
+#endif
 
     /// <summary>
     /// This class represents a bead information array
@@ -75,6 +79,9 @@ namespace FactoryProduct.FenleLinData
         { }
     }
 
+    // The builder uses the fuller copy of this class (FenleLinData.cs, FenleLinXmlLoader.cs or
+    // FenleLinWell.cs); this older copy stays out of the build.
+#if FENLELIN_OLD_COMPOSITES
     /// <summary>
     /// This class represents a bead information object
     /// </summary>
@@ -189,6 +196,7 @@ namespace FactoryProduct.FenleLinData
             }
         }
     }
+#endif
 
     /// <summary>
     /// This class represents a group information array
@@ -214,6 +222,9 @@ namespace FactoryProduct.FenleLinData
         { }
     }
 
+    // The builder uses the fuller copy of this class (FenleLinData.cs, FenleLinXmlLoader.cs or
+    // FenleLinWell.cs); this older copy stays out of the build.
+#if FENLELIN_OLD_COMPOSITES
     /// <summary>
     /// A well is an array of beadsets.  Key 10 is beadset array.
     /// </summary>
@@ -417,6 +428,7 @@ namespace FactoryProduct.FenleLinData
             }
         }
     }
+#endif
 
     public class FenleLinBeadset : FenleLinObjectSet
     {

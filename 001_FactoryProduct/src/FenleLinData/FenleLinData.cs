@@ -1,7 +1,8 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
+using System.Collections.Generic;
+using ExcelDataReader;
 using FactoryProduct;
 
 namespace FactoryProduct.FenleLinData
@@ -49,19 +50,12 @@ namespace FactoryProduct.FenleLinData
         private int                             m_maxRowsIndx;
         private int                             m_maxColsIndx;
 
-        private ApplicationClass app;
-        private Workbook workBook;
-        private Worksheet workSheet;
 
         public FenleLinXlsHelper()
         {
             m_cellstrs      = null;
             m_maxRowsIndx   = 0;
             m_maxColsIndx   = 0;
-
-            app = null;
-            workBook = null;
-            workSheet = null;
         }
 
         public bool LoadWorksheet(String inputFile, int index)
@@ -81,33 +75,38 @@ namespace FactoryProduct.FenleLinData
 
             try
             {
-                app         = new ApplicationClass();
-                // Opens the workbook read-only.
-                workBook    = app.Workbooks.Open(inputFile, 0, true, 5, "", "", true, XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
-                workSheet   = (Worksheet)workBook.Sheets[index];
-
-                Microsoft.Office.Interop.Excel.Range range = workSheet.UsedRange;
-                // A multi-cell used range returns a one-based two-dimensional object array.
-                System.Array values = (Array)range.get_Value(XlRangeValueDataType.xlRangeValueDefault);
-
-                // The bounds are stored as highest indexes, so a 10x5 range gives 9 and 4.
-                m_maxRowsIndx = values.GetLength(0) - 1;
-                m_maxColsIndx = values.GetLength(1) - 1;
-
-                m_cellstrs = new string[this.MaxRowIndex + 1, this.MaxColIndex + 1];
-
-                for (int i = 1; i <= m_maxRowsIndx + 1; ++i)
+                // The workbook is read with ExcelDataReader (.xls and .xlsx), read-only.
+                using (FileStream stream = File.Open(inputFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (IExcelDataReader reader = ExcelReaderFactory.CreateReader(stream))
                 {
-                    for (int j = 1; j <= m_maxColsIndx + 1; ++j)
+                    for (int sheet = 1; sheet < index; ++sheet)
                     {
-                        Object value = values.GetValue(i, j);
-                        if (value != null)
+                        if (!reader.NextResult())
+                            throw new IndexOutOfRangeException();
+                    }
+
+                    List<object[]> values = new List<object[]>();
+                    int cols = 0;
+                    while (reader.Read())
+                    {
+                        object[] row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        values.Add(row);
+                        cols = Math.Max(cols, row.Length);
+                    }
+
+                    // The bounds are stored as highest indexes, so a 10x5 range gives 9 and 4.
+                    m_maxRowsIndx = values.Count - 1;
+                    m_maxColsIndx = cols - 1;
+
+                    m_cellstrs = new string[this.MaxRowIndex + 1, this.MaxColIndex + 1];
+
+                    for (int i = 0; i <= m_maxRowsIndx; ++i)
+                    {
+                        for (int j = 0; j < values[i].Length; ++j)
                         {
-                            m_cellstrs[i - 1, j - 1] = value.ToString();
-                        }
-                        else
-                        {
-                            m_cellstrs[i - 1, j - 1] = null;
+                            Object value = values[i][j];
+                            m_cellstrs[i, j] = (value != null && !(value is DBNull)) ? value.ToString() : null;
                         }
                     }
                 }
@@ -118,29 +117,6 @@ namespace FactoryProduct.FenleLinData
                 // so the false return value is never reached.
                 rt = false;
                 throw new Exception("Please make sure Microsoft Excel is installed in the computer. ");
-            }
-            finally
-            {
-                // Releases Excel on both success and failure so that no Excel process stays
-                // running.
-                if (workBook != null) workBook.Close(null, null, null);
-                
-                if (app != null)
-                {
-                    app.Workbooks.Close();
-                    app.Quit();
-                    
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
-                    if (workSheet != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(workSheet);
-                    if (workBook != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(workBook);
-
-                    workSheet   = null;
-                    workBook    = null;
-                    app         = null;
-                }
-
-                // Forces a collection so that released COM wrappers are finalized.
-                System.GC.Collect();
             }
 
             return rt;

@@ -12,7 +12,8 @@ namespace FactoryProduct.FenleLinData
         /// count.
         /// </summary>
         ptNormal,   //<summary>Normal FenleLin Plate</summary>
-        ptVirtual   //<summary>Virtual FenleLin Plate</summary>
+        ptVirtual,  //<summary>Virtual FenleLin Plate</summary>
+        ptZBCalibration = ptVirtual
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using FactoryProduct;
 
 namespace FactoryProduct.FenleLinData

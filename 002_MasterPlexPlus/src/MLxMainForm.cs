@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+using FactoryProduct;
+
+namespace MasterPlexPlus
+{
+    /// <summary>
+    /// The main MDI window. It loads every product (IFactoryProduct) and plugin (IPlugin) found in
+    /// the part assemblies of its own folder, opens the products' plate windows as MDI children and
+    /// shows the status text the windows send through CMGlobals.OnStatusUpdate.
+    /// </summary>
+    public class MLxMainForm : Form, IFactoryHost
+    {
+        #region Fields
+
+        private List<IFactoryProduct> m_products = new List<IFactoryProduct>();
+        private List<IPlugin> m_plugins = new List<IPlugin>();
+
+        private MenuStrip m_menu = new MenuStrip();
+        private ToolStripMenuItem m_fileMenu = new ToolStripMenuItem("&File");
+        private ToolStripMenuItem m_newMenu = new ToolStripMenuItem("&New");
+        private ToolStripMenuItem m_toolsMenu = new ToolStripMenuItem("&Tools");
+        private ToolStripMenuItem m_windowMenu = new ToolStripMenuItem("&Window");
+        private StatusStrip m_status = new StatusStrip();
+        private ToolStripStatusLabel m_statusLabel = new ToolStripStatusLabel("Ready");
+
+        #endregion
+
+        #region Properties
+
+        public List<IFactoryProduct> ProductList
+        {
+            get { return m_products; }
+        }
+
+        public List<IPlugin> PluginList
+        {
+            get { return m_plugins; }
+        }
+
+        /// <summary>
+        /// The folder the program and the part assemblies are in.
+        /// </summary>
+        public static string AppFolder
+        {
+            get { return Path.GetDirectoryName(typeof(MLxMainForm).Assembly.Location); }
+        }
+
+        #endregion
+
+        #region Ctors
+
+        public MLxMainForm()
+        {
+            this.Text = "MasterPlex";
+            this.IsMdiContainer = true;
+            this.Size = new Size(1024, 768);
+
+            LoadParts();
+            InitializeMenus();
+
+            m_status.Items.Add(m_statusLabel);
+            this.Controls.Add(m_status);
+            this.Controls.Add(m_menu);
+            this.MainMenuStrip = m_menu;
+
+            CMGlobals.OnStatusUpdate += OnStatusUpdate;
+        }
+
+        #endregion
+
+        #region Parts
+
+        /// <summary>
+        /// Creates every product and plugin type of the assemblies in the program's folder that
+        /// build on FactoryProduct. The factories are internal, so they are made by reflection.
+        /// </summary>
+        private void LoadParts()
+        {
+            foreach (string file in Directory.GetFiles(AppFolder, "*.dll").OrderBy(f => f))
+            {
+                Type[] types;
+                try
+                {
+                    Assembly asm = Assembly.LoadFrom(file);
+                    if (!asm.GetReferencedAssemblies().Any(a => a.Name == typeof(IFactoryProduct).Assembly.GetName().Name))
+                        continue;
+                    types = asm.GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+
+                foreach (Type type in types)
+                {
+                    if (type.IsAbstract || type.IsInterface || type.GetConstructor(Type.EmptyTypes) == null)
+                        continue;
+
+                    if (typeof(IFactoryProduct).IsAssignableFrom(type))
+                    {
+                        IFactoryProduct product = (IFactoryProduct)Activator.CreateInstance(type);
+                        product.Host = this;
+                        m_products.Add(product);
+                    }
+                    else if (typeof(IPlugin).IsAssignableFrom(type))
+                    {
+                        m_plugins.Add((IPlugin)Activator.CreateInstance(type));
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region Menus
+
+        private void InitializeMenus()
+        {
+            foreach (IFactoryProduct product in m_products)
+            {
+                IFactoryProduct p = product;
+                m_newMenu.DropDownItems.Add(p.GetProName() + "...", null, (s, e) => NewPlate(p));
+            }
+
+            m_fileMenu.DropDownItems.Add(m_newMenu);
+            m_fileMenu.DropDownItems.Add("&Open...", null, (s, e) => OpenPlate());
+            m_fileMenu.DropDownItems.Add(new ToolStripSeparator());
+            m_fileMenu.DropDownItems.Add("&Save", null, (s, e) => SavePlate(false));
+            m_fileMenu.DropDownItems.Add("Save &As...", null, (s, e) => SavePlate(true));
+            m_fileMenu.DropDownItems.Add("&Merge", null, (s, e) => MergePlates());
+            m_fileMenu.DropDownItems.Add("&Close", null, (s, e) => { if (ActiveMdiChild != null) ActiveMdiChild.Close(); });
+            m_fileMenu.DropDownItems.Add(new ToolStripSeparator());
+            m_fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
+
+            m_windowMenu.DropDownItems.Add("&Cascade", null, (s, e) => LayoutMdi(MdiLayout.Cascade));
+            m_windowMenu.DropDownItems.Add("Tile &Horizontal", null, (s, e) => LayoutMdi(MdiLayout.TileHorizontal));
+            m_windowMenu.DropDownItems.Add("Tile &Vertical", null, (s, e) => LayoutMdi(MdiLayout.TileVertical));
+            m_menu.MdiWindowListItem = m_windowMenu;
+
+            m_menu.Items.Add(m_fileMenu);
+            m_menu.Items.Add(m_windowMenu);
+        }
+
+        /// <summary>
+        /// The Open dialog's filter: one entry per product, its own extension and the instrument
+        /// files it reads.
+        /// </summary>
+        public string OpenFilter
+        {
+            get
+            {
+                return string.Join("|", m_products.Select(p =>
+                {
+                    string exts = "*" + p.GetFileExtension() + ";*.csv;*.xls;*.xlsx;*.lxd;*.mlx";
+                    return p.GetProName() + " (" + exts + ")|" + exts;
+                }));
+            }
+        }
+
+        #endregion
+
+        #region Commands
+
+        /// <summary>
+        /// Asks for the plate size and opens a virtual plate of the product.
+        /// </summary>
+        private void NewPlate(IFactoryProduct product)
+        {
+            using (Form dlg = new Form())
+            {
+                NumericUpDown rows = new NumericUpDown { Minimum = 1, Maximum = 64, Value = 8, Location = new Point(90, 12) };
+                NumericUpDown cols = new NumericUpDown { Minimum = 1, Maximum = 96, Value = 12, Location = new Point(90, 42) };
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(30, 80) };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(120, 80) };
+                dlg.Controls.AddRange(new Control[] {
+                    new Label { Text = "Rows", Location = new Point(12, 14) }, rows,
+                    new Label { Text = "Columns", Location = new Point(12, 44) }, cols, ok, cancel });
+                dlg.Text = "New " + product.GetProName() + " Plate";
+                dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+                dlg.ClientSize = new Size(230, 120);
+                dlg.AcceptButton = ok;
+                dlg.CancelButton = cancel;
+
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    NewPlate(product, (int)rows.Value, (int)cols.Value);
+            }
+        }
+
+        public Form NewPlate(IFactoryProduct product, int rows, int cols)
+        {
+            return ShowChild(product, product.CreateVirtualForm(rows, cols) as Form, "Untitled");
+        }
+
+        private void OpenPlate()
+        {
+            if (m_products.Count == 0)
+                return;
+
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = OpenFilter;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    OpenPlate(m_products[dlg.FilterIndex - 1], dlg.FileName);
+            }
+        }
+
+        /// <summary>
+        /// Opens a file in a plate window of the product. Returns null when the window could not
+        /// load it (the window closes itself and shows why).
+        /// </summary>
+        public Form OpenPlate(IFactoryProduct product, string file)
+        {
+            return ShowChild(product, product.CreateForm(file) as Form, Path.GetFileName(file));
+        }
+
+        private Form ShowChild(IFactoryProduct product, Form child, string title)
+        {
+            if (child == null || child.IsDisposed)
+                return null;
+
+            child.Tag = product;
+            child.MdiParent = this;
+            if (string.IsNullOrEmpty(child.Text))
+                child.Text = title;
+            child.Show();
+            return child;
+        }
+
+        private IFactoryProduct ActiveProduct
+        {
+            get { return (ActiveMdiChild != null) ? ActiveMdiChild.Tag as IFactoryProduct : null; }
+        }
+
+        public void SavePlate(bool asNew)
+        {
+            if (ActiveProduct != null)
+                ActiveProduct.Save(ActiveMdiChild, asNew);
+        }
+
+        /// <summary>
+        /// Hands every window of the active window's product to the product to merge.
+        /// </summary>
+        private void MergePlates()
+        {
+            IFactoryProduct product = ActiveProduct;
+            if (product == null)
+                return;
+
+            List<object> forms = this.MdiChildren.Where(f => f.Tag == product).Cast<object>().ToList();
+            if (!product.Merge(forms))
+                MessageBox.Show(this, product.GetProName() + " does not merge these plates.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        private void OnStatusUpdate(object sender, MessageEventArgs e)
+        {
+            m_statusLabel.Text = e.Message;
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            CMGlobals.OnStatusUpdate -= OnStatusUpdate;
+            base.OnFormClosed(e);
+        }
+
+        #endregion
+    }
+}
