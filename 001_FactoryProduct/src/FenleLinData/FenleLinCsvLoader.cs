@@ -769,6 +769,8 @@ namespace FactoryProduct.FenleLinData
             }
 
             FenleLinUtils utils = new FenleLinUtils();
+            // An MSD file holds the address in its Well column, wherever that column stands.
+            int colIdWell = CheckMSDType() ? Array.FindIndex(m_parsedLine[1], T => T.Trim().Equals(C_WELL)) : -1;
             for (int i = mfistt + 2; i < mfistt + blocksize; i++)
             {//loop through the file
                 ///0,A1,72,2107,[                      ---------------------> mfi
@@ -791,6 +793,8 @@ namespace FactoryProduct.FenleLinData
                     string welladdr = string.Empty;
                     string wellname = string.Empty;
                     GetWellAddr(i, ref welladdr, ref wellname);
+                    if (colIdWell >= 0)
+                        welladdr = m_parsedLine[i][colIdWell].Trim();
 
                     int row;
                     int col;

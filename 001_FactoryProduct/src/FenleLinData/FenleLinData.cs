@@ -90,7 +90,8 @@ namespace FactoryProduct.FenleLinData
                     while (reader.Read())
                     {
                         object[] row = new object[reader.FieldCount];
-                        reader.GetValues(row);
+                        for (int j = 0; j < row.Length; ++j)
+                            row[j] = reader.GetValue(j);
                         values.Add(row);
                         cols = Math.Max(cols, row.Length);
                     }
@@ -106,7 +107,7 @@ namespace FactoryProduct.FenleLinData
                         for (int j = 0; j < values[i].Length; ++j)
                         {
                             Object value = values[i][j];
-                            m_cellstrs[i, j] = (value != null && !(value is DBNull)) ? value.ToString() : null;
+                            m_cellstrs[i, j] = (value != null) ? value.ToString() : null;
                         }
                     }
                 }

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using FactoryProduct;
+using FactoryProduct.FenleLinData;
+using Xunit;
+using static MasterPlexPlus.Tests.PlateData;
+
+namespace MasterPlexPlus.Tests
+{
+    /// <summary>
+    /// The loaders of 001 as the products call them: a builder, the loader, BuildObject.
+    /// </summary>
+    public class LoaderTests
+    {
+        [Fact]
+        public void SectionCsvLoadsMedianAndCountBlocks()
+        {
+            var builder = new FenleLinPlateBuilder();
+            FenleLinPlate plate = Load(new FenleLinCsvLoader(File("xponent.csv"), builder), builder);
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+            Assert.Equal(8, plate.RowsCount);
+            Assert.Equal(12, plate.ColsCount);
+            Assert.Equal("MySession", plate.PlateName);
+            Assert.Equal("Std2", SampleName(plate, "B1"));
+            Assert.Equal(200.25, Mfi(plate, "A1", "IL-8"));
+            Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
+            Assert.Equal(53, (int)Value(BeadSet(plate, "B1", "IL-8"), (int)FenleLinKeyID.COUNT));
+            // A value that is not a number becomes 0 and is flagged.
+            Component bad = BeadSet(plate, "C2", "IL-8");
+            Assert.Equal(0.0, (double)Value(bad, (int)FenleLinKeyID.MFI));
+            Assert.Equal(1, (int)Value(bad, (int)FenleLinKeyID.OUTLIERBS));
+        }
+
+        [Fact]
+        public void PlateCsvReadsOneRowPerWellAndAnalyte()
+        {
+            var builder = new FenleLinPlateBuilder();
+            FenleLinPlate plate = Load(new FenleLinCsvLoader(File("msd.csv"), builder), builder);
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+            // The plate is sized from the Well column, wherever it stands.
+            Assert.Equal(8, plate.RowsCount);
+            Assert.Equal(12, plate.ColsCount);
+            Assert.Equal("Std2", SampleName(plate, "B1"));
+            Assert.Equal(2234.0, Mfi(plate, "A1", "IL-8"));
+            Assert.Equal(890.0, Mfi(plate, "C2", "IL-6"));
+            Assert.Equal(1, (int)Value(BeadSet(plate, "C2", "IL-8"), (int)FenleLinKeyID.OUTLIERBS));
+        }
+
+        [Fact]
+        public void LxdLoadsRegionsAndWells()
+        {
+            var builder = new FenleLinPlateBuilder();
+            FenleLinPlate plate = Load(new FenleLinLxdLoader(File("plate.lxd"), builder), builder);
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+            Assert.Equal("Std1", SampleName(plate, "A1"));
+            Assert.Equal(200.0, Mfi(plate, "A1", "IL-8"));
+            Assert.Equal(51, (int)Value(BeadSet(plate, "A1", "IL-8"), (int)FenleLinKeyID.COUNT));
+            Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
+            // A region the well has no reading for is hidden.
+            Assert.Equal(1, (int)Value(BeadSet(plate, "C2", "IL-8"), (int)FenleLinKeyID.OUTLIERBS));
+        }
+
+        [Fact]
+        public void PlateXmlLoadsTheSavedTree()
+        {
+            var builder = new FenleLinPlateBuilder();
+            FenleLinPlate plate = Load(new FenleLinXmlLoader(File("plate.xml"), builder, (int)FenleLinKeyID.PLATE), builder);
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+            Assert.Equal("Plate1", plate.PlateName);
+            Assert.Equal("Unk1", SampleName(plate, "B3"));
+            Assert.Equal(100.5, Mfi(plate, "A1", "IL-6"));
+            Assert.Equal(75.25, Mfi(plate, "B3", "IL-6"));
+        }
+
+        [Fact]
+        public void XlsReadsTheFirstSheet()
+        {
+            var builder = new FenleLinPlateBuilder();
+            FenleLinPlate plate = Load(new FenleLinXlsLoader(File("plate.xls"), builder), builder);
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+            Assert.Equal("P1", plate.PlateName);
+            Assert.Equal("Std2", SampleName(plate, "B1"));
+            Assert.Equal(100.5, Mfi(plate, "A1", "IL-6"));
+            Assert.Equal(51, (int)Value(BeadSet(plate, "A1", "IL-8"), (int)FenleLinKeyID.COUNT));
+            Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
+            Assert.Equal(1, (int)Value(BeadSet(plate, "C2", "IL-8"), (int)FenleLinKeyID.OUTLIERBS));
+        }
+
+        [Fact]
+        public void BadFilesAreRefused()
+        {
+            // A loader refuses a file by returning false or by throwing the message the products show.
+            Assert.True(Refused(() => new FenleLinCsvLoader(File("bad.csv"), new FenleLinPlateBuilder())));
+            Assert.True(Refused(() => new FenleLinLxdLoader(File("bad.lxd"), new FenleLinPlateBuilder())));
+            Assert.True(Refused(() => new FenleLinXmlLoader(File("bad.xml"), new FenleLinPlateBuilder(), (int)FenleLinKeyID.PLATE)));
+            Assert.True(Refused(() => new FenleLinXlsLoader(File("bad.xls"), new FenleLinPlateBuilder())));
+        }
+
+        private static bool Refused(Func<CMDLoader> loader)
+        {
+            try { return !loader().BuildObject(); }
+            catch (Exception) { return true; }
+        }
+
+        [Fact]
+        public void PipetteCopiesWellsIntoAnEmptyPlate()
+        {
+            var sbuilder = new FenleLinPlateBuilder();
+            FenleLinPlate source = Load(new FenleLinCsvLoader(File("xponent.csv"), sbuilder), sbuilder);
+            var dbuilder = new FenleLinPlateBuilder();
+            Assert.True(dbuilder.BuildEmptyPlate());
+            FenleLinPlate dest = (FenleLinPlate)dbuilder.GetRoot();
+
+            FenleLinPipette pipette = FenleLinPipette.Instance;
+            pipette.ClearPipette();
+            pipette.SourcePlate = source;
+            pipette.DestinationPlate = dest;
+            Assert.True(pipette.Draw(new List<int> { Wid(source, "A1"), Wid(source, "B1") }));
+            Assert.True(pipette.SetDefaultBidx());
+            Assert.True(pipette.Dispense(new List<int> { Wid(dest, "D5"), Wid(dest, "E5") }, dbuilder));
+
+            Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(dest));
+            Assert.Equal(100.5, Mfi(dest, "D5", "IL-6"));
+            Assert.Equal(60.0, Mfi(dest, "E5", "IL-8"));
+            Assert.Null(dest.GetWell(Wid(dest, "A1")));
+        }
+    }
+}
