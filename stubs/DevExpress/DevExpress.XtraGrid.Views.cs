@@ -1,0 +1,9 @@
+// Stand-in for the DevExpress.XtraGrid.Views namespace (DevExpress WinForms), built on
+// System.Windows.Forms. The program only imports this namespace; the placeholder keeps the using
+// valid.
+namespace DevExpress.XtraGrid.Views
+{
+    public static class __Anchor_XtraGridViews
+    {
+    }
+}
