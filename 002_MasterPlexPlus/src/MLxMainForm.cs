@@ -7,13 +7,21 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using FactoryProduct;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Layout;
+using Part11;
+using Part11.Log;
 
 namespace MasterPlexPlus
 {
     /// <summary>
     /// The main MDI window. It loads every product (IFactoryProduct) and plugin (IPlugin) found in
     /// the part assemblies of its own folder, opens the products' plate windows as MDI children and
-    /// shows the status text the windows send through CMGlobals.OnStatusUpdate.
+    /// shows the status text the windows send through CMGlobals.OnStatusUpdate. With the Part 11
+    /// plug-in enabled (its licence) it keeps the audit log, asks for a login at start and offers
+    /// the Part 11 tools.
     /// </summary>
     public class MLxMainForm : Form, IFactoryHost
     {
@@ -21,12 +29,16 @@ namespace MasterPlexPlus
 
         private List<IFactoryProduct> m_products = new List<IFactoryProduct>();
         private List<IPlugin> m_plugins = new List<IPlugin>();
+        private Part11Plugin m_part11;
 
         private MenuStrip m_menu = new MenuStrip();
         private ToolStripMenuItem m_fileMenu = new ToolStripMenuItem("&File");
         private ToolStripMenuItem m_newMenu = new ToolStripMenuItem("&New");
         private ToolStripMenuItem m_toolsMenu = new ToolStripMenuItem("&Tools");
         private ToolStripMenuItem m_windowMenu = new ToolStripMenuItem("&Window");
+        private ToolStripMenuItem m_loginMenu = new ToolStripMenuItem("Log &In...");
+        private ToolStripMenuItem m_logoffMenu = new ToolStripMenuItem("Log &Off");
+        private List<ToolStripItem> m_part11Menus = new List<ToolStripItem>();
         private StatusStrip m_status = new StatusStrip();
         private ToolStripStatusLabel m_statusLabel = new ToolStripStatusLabel("Ready");
 
@@ -63,6 +75,7 @@ namespace MasterPlexPlus
             this.Size = new Size(1024, 768);
 
             LoadParts();
+            m_part11 = m_plugins.OfType<Part11Plugin>().FirstOrDefault();
             InitializeMenus();
 
             m_status.Items.Add(m_statusLabel);
@@ -143,12 +156,28 @@ namespace MasterPlexPlus
             m_fileMenu.DropDownItems.Add(new ToolStripSeparator());
             m_fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
 
+            if (m_part11 != null)
+            {
+                m_loginMenu.Click += (s, e) => UserLogin.Instance.Login();
+                m_logoffMenu.Click += (s, e) => UserLogin.Instance.Logoff();
+                m_part11Menus.Add(m_loginMenu);
+                m_part11Menus.Add(m_logoffMenu);
+                m_part11Menus.Add(new ToolStripMenuItem("&User Manager...", null, (s, e) => UserLogin.Instance.StartUserManager()));
+                m_part11Menus.Add(new ToolStripMenuItem("&Audit Trail...", null, (s, e) => ShowPart11Dialog(new AuditViewer())));
+                m_part11Menus.Add(new ToolStripMenuItem("&Validity Checker...", null, (s, e) => ShowPart11Dialog(new ValidityChecker())));
+                m_toolsMenu.DropDownItems.AddRange(m_part11Menus.ToArray());
+                m_toolsMenu.DropDownOpening += (s, e) => UpdatePart11Menu();
+                UpdatePart11Menu();
+            }
+
             m_windowMenu.DropDownItems.Add("&Cascade", null, (s, e) => LayoutMdi(MdiLayout.Cascade));
             m_windowMenu.DropDownItems.Add("Tile &Horizontal", null, (s, e) => LayoutMdi(MdiLayout.TileHorizontal));
             m_windowMenu.DropDownItems.Add("Tile &Vertical", null, (s, e) => LayoutMdi(MdiLayout.TileVertical));
             m_menu.MdiWindowListItem = m_windowMenu;
 
             m_menu.Items.Add(m_fileMenu);
+            if (m_toolsMenu.DropDownItems.Count > 0)
+                m_menu.Items.Add(m_toolsMenu);
             m_menu.Items.Add(m_windowMenu);
         }
 
@@ -166,6 +195,74 @@ namespace MasterPlexPlus
                     return p.GetProName() + " (" + exts + ")|" + exts;
                 }));
             }
+        }
+
+        #endregion
+
+        #region Part 11
+
+        /// <summary>
+        /// The Part 11 entries are there whenever the plug-in is loaded and work only while it is
+        /// enabled (its licence, which the program never switches on).
+        /// </summary>
+        private void UpdatePart11Menu()
+        {
+            bool enabled = m_part11.Enabled;
+            bool login = UserLogin.Instance.CurrentUser.IsLogin;
+            foreach (ToolStripItem item in m_part11Menus)
+                item.Enabled = enabled;
+            m_loginMenu.Enabled = enabled && !login;
+            m_logoffMenu.Enabled = enabled && login;
+        }
+
+        private void ShowPart11Dialog(Form dlg)
+        {
+            using (dlg)
+            {
+                dlg.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Sends the log4net records, the Part 11 audit trail, to AuditTrail.log in the folder, one
+        /// line each in the layout the audit trail viewer reads.
+        /// </summary>
+        public static void ConfigureAuditLog(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            FileAppender appender = new FileAppender();
+            appender.File = Path.Combine(folder, "AuditTrail.log");
+            appender.AppendToFile = true;
+            appender.Layout = new PatternLayout(AuditViewer.LinePattern);
+            appender.ActivateOptions();
+
+            LogManager.GetRepository().ResetConfiguration();
+            BasicConfigurator.Configure(appender);
+        }
+
+        /// <summary>
+        /// With Part 11 enabled: the audit log goes to the Part 11 data folder, the start is
+        /// logged, the accounts are loaded and the user logs in. Returns false when the program
+        /// must not go on (the accounts cannot be used or the login was cancelled).
+        /// </summary>
+        private bool StartPart11()
+        {
+            if (m_part11 == null || !m_part11.Enabled)
+                return true;
+
+            string folder = (CMGlobals.g_CommonPath + m_part11.PluginDataPath).Replace('\\', Path.DirectorySeparatorChar);
+            ConfigureAuditLog(folder);
+            LogCommand.Log(FenleLinCmd.Start, this.Text, string.Empty, string.Empty);
+            if (!UserLogin.Instance.Initialize(folder))
+                return false;
+            return UserLogin.Instance.Login();
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (!StartPart11())
+                Close();
         }
 
         #endregion
@@ -270,6 +367,11 @@ namespace MasterPlexPlus
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             CMGlobals.OnStatusUpdate -= OnStatusUpdate;
+            if (m_part11 != null && m_part11.Enabled)
+            {
+                UserLogin.Instance.Logoff();
+                LogCommand.Log(FenleLinCmd.Exit, this.Text, string.Empty, string.Empty);
+            }
             base.OnFormClosed(e);
         }
 

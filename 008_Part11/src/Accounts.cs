@@ -229,9 +229,12 @@ namespace Part11
 
             DigitalSignature.SaveXMLFile(m_filename, m_xmldoc);
             // Add permission for all users to modify this file
-            FileSecurity fsecurity = File.GetAccessControl(m_filename);
-            fsecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
-            File.SetAccessControl(m_filename, fsecurity);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)   // ACLs are Windows only
+            {
+                FileSecurity fsecurity = File.GetAccessControl(m_filename);
+                fsecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+                File.SetAccessControl(m_filename, fsecurity);
+            }
         }
 
         #endregion

@@ -106,7 +106,50 @@ namespace Part11
         /// <summary>
         /// OverWrite temporary file.
         /// </summary>
-        TempOverwrite
+        TempOverwrite,
+
+        // The names the products and controls use for the commands above. They come after the
+        // commands, so a command's own name is the first one declared for its value.
+        /// <summary>
+        /// Save the plate (project) file.
+        /// </summary>
+        FenleLinSave = SaveProject,
+        Save = SaveProject,
+        /// <summary>
+        /// Calculate, curve fitting, recalculation.
+        /// </summary>
+        cmdCalculate = Calculate,
+        cmCalculate = Calculate,
+        APPLY_CURVE_FITTING = Calculate,
+        FENLELIN_DATA_BESTFIT = Calculate,
+        AccessRecalc = Calculate,
+        /// <summary>
+        /// Print (preview) the data table.
+        /// </summary>
+        FENLELIN_DATA_PRINT = PrintDataTable,
+        cmdDataPreview = PrintDataTable,
+        /// <summary>
+        /// Print (preview) the standard curve chart.
+        /// </summary>
+        FENLELIN_STD_PRINT = PrintChart,
+        cmdCurvePreview = PrintChart,
+        /// <summary>
+        /// Print the EC/IC analysis of the toolbox.
+        /// </summary>
+        CDRFT_Print = PrintAnalysis,
+        /// <summary>
+        /// Export (or copy) a chart or a data table to a file: a report file.
+        /// </summary>
+        CMLXCMD_CHART_EXPORT = SaveReport,
+        CMLXCMD_TABLE_EXPORT = SaveReport,
+        EXPORT_GRAPH = SaveReport,
+        EXPORT_DATATABLE = SaveReport,
+        ExportGraph = SaveReport,
+        ExportData = SaveReport,
+        EXPORT_DATA = SaveReport,
+        fenlelinBeadSetSave = SaveReport,
+        CHART_COPY = SaveReport,
+        D_CHART_COPY = SaveReport
     }
  
     namespace Log {

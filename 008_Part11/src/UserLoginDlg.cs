@@ -123,7 +123,8 @@ namespace Part11
         {
             // The vein dialog result is set here and again on closing, so whichever runs first
             // leaves it at Cancel.
-            m_veindlg.DialogResult = DialogResult.Cancel;
+            if (m_veindlg != null)   // Mono closes the form (FormClosing) before this Click
+                m_veindlg.DialogResult = DialogResult.Cancel;
         }
 
         User CheckUserID(string userid)
