@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using FactoryProduct;
+using MasterPlexPlus_Report;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
@@ -75,6 +76,7 @@ namespace MasterPlexPlus
             this.Size = new Size(1024, 768);
 
             LoadParts();
+            Directory.CreateDirectory(ReportTemplatePath);
             m_part11 = m_plugins.OfType<Part11Plugin>().FirstOrDefault();
             InitializeMenus();
 
@@ -156,8 +158,12 @@ namespace MasterPlexPlus
             m_fileMenu.DropDownItems.Add(new ToolStripSeparator());
             m_fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
 
+            m_toolsMenu.DropDownItems.Add("&Report Designer...", null, (s, e) => OpenReportDesigner(null));
+            m_toolsMenu.DropDownItems.Add("&Edit Report Template...", null, (s, e) => EditReportTemplate());
+
             if (m_part11 != null)
             {
+                m_toolsMenu.DropDownItems.Add(new ToolStripSeparator());
                 m_loginMenu.Click += (s, e) => UserLogin.Instance.Login();
                 m_logoffMenu.Click += (s, e) => UserLogin.Instance.Logoff();
                 m_part11Menus.Add(m_loginMenu);
@@ -263,6 +269,43 @@ namespace MasterPlexPlus
             base.OnShown(e);
             if (!StartPart11())
                 Close();
+        }
+
+        #endregion
+
+        #region Reports
+
+        /// <summary>
+        /// The folder the report designer reads its templates from and saves them to.
+        /// </summary>
+        public static string ReportTemplatePath
+        {
+            get { return Path.Combine(Application.StartupPath, "Data", "QT", "reporttemplates"); }
+        }
+
+        /// <summary>
+        /// Opens the report designer on a new template (null) or on a template file, with the
+        /// active window's plate. The export managers list the templates again when it closes.
+        /// </summary>
+        public ReportMainForm OpenReportDesigner(string template)
+        {
+            Component plate = (ActiveProduct != null) ? ActiveProduct.GetPlate(ActiveMdiChild) : null;
+            ReportMainForm designer = (template == null) ? new ReportMainForm() : new ReportMainForm(template, plate);
+            designer.SetPlate(plate, ExportMgr.GetReportTypes());
+            designer.FormClosed += (s, e) => { if (CMGlobals.OnUpdateExpMgr != null) CMGlobals.OnUpdateExpMgr(); };
+            designer.Show();
+            return designer;
+        }
+
+        private void EditReportTemplate()
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.InitialDirectory = ReportTemplatePath;
+                dlg.Filter = "Report templates (*.xml)|*.xml";
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    OpenReportDesigner(dlg.FileName);
+            }
         }
 
         #endregion

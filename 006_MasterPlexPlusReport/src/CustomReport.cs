@@ -551,6 +551,9 @@ namespace MasterPlexPlus_Report
             for (i1 = 0; i1 < component.GetSize(); i1++)
             {
                 C1 = component.GetChild(i1);
+                // An empty plate position (SortWellArray leaves null there) has nothing to report.
+                if (C1 == null)
+                    continue;
 
                 // Create a parent table for each row
                 ParentTable = new XRTable();
@@ -572,11 +575,11 @@ namespace MasterPlexPlus_Report
                 {
                     C2 = component2.GetChild(i2);
                     
-                    // Stops at the first empty slot. SortWellArray fills unoccupied plate
-                    // positions with null, so any wells that come after a gap are not reported.
+                    // Skips an empty slot. SortWellArray fills unoccupied plate positions with
+                    // null, and the wells after a gap are reported too.
                     if (C2 == null)
                     {
-                        break;
+                        continue;
                     }
 
                     // Create a parent table for each row

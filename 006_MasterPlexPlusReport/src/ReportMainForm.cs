@@ -1482,7 +1482,9 @@ namespace MasterPlexPlus_Report
         private void ReportMainForm_SizeChanged(object sender, EventArgs e)
         {
             // The page scale is recalculated on every size change, and the threshold controls are
-            // resized to match.
+            // resized to match. Font autoscaling resizes the form inside InitializeComponent,
+            // before the constructor has made the page settings; there is nothing to lay out yet.
+            if (m_Globals == null) return;
             FindScale();
             m_ComponentLayout.SetThresholdSizes();
         }

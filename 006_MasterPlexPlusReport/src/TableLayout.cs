@@ -566,9 +566,12 @@ namespace MasterPlexPlus_Report {
         public ReportTableProperties GetProperties() {
             ReportTableProperties properties = new ReportTableProperties();
 
-            // Yields one entry per column in collection order. An unset column contributes null.
+            // Yields one entry per chosen column in collection order. An unset column (no value,
+            // or the empty text the grid may leave) is left out, so with none chosen the list is
+            // empty and Preview asks for column names.
             for (int i = 0; i < dataGridView1.Columns.Count; ++i) {
-                properties.Columns.Add((string)dataGridView1.Rows[0].Cells[i].Value);
+                if (!string.IsNullOrEmpty((string)dataGridView1.Rows[0].Cells[i].Value))
+                    properties.Columns.Add((string)dataGridView1.Rows[0].Cells[i].Value);
             }
             return properties;
         }
@@ -622,6 +625,9 @@ namespace MasterPlexPlus_Report {
                         cell.Items.Add(item);
                 }
             }
+            // Mono's grid may already edit the first cell with an editor made before these items
+            // existed; it would write that empty editor back over a column a template filled in.
+            dataGridView1.RefreshEdit();
         }
 
         public void RemoveItem(string item) {

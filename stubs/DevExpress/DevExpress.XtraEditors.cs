@@ -526,6 +526,9 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemComboBox Properties { get { return properties; } }
 
+        /// <summary>A value set before the item that holds it was added.</summary>
+        private object pendingValue;
+
         /// <summary>The selected item, or the typed text when no item is selected.</summary>
         public object EditValue
         {
@@ -533,6 +536,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 int index = value == null ? -1 : Items.IndexOf(value);
+                pendingValue = index >= 0 ? null : value;
                 if (index >= 0)
                     SelectedIndex = index;
                 else
@@ -541,6 +545,18 @@ namespace DevExpress.XtraEditors
                     Text = value == null ? string.Empty : value.ToString();
                 }
             }
+        }
+
+        /// <summary>The selected item; an edit value set before its item was added selects it.</summary>
+        public new object SelectedItem
+        {
+            get
+            {
+                if (base.SelectedItem == null && pendingValue != null && Items.IndexOf(pendingValue) >= 0)
+                    SelectedIndex = Items.IndexOf(pendingValue);
+                return base.SelectedItem;
+            }
+            set { pendingValue = null; base.SelectedItem = value; }
         }
 
         public BarManager MenuManager { get; set; }

@@ -1,0 +1,11 @@
+namespace MasterPlexPlus_Report.ClinicalReport.Model.Analyte
+{
+    /// <summary>
+    /// The EX product imports this namespace (005 Dashboard/EXDB_Model.cs) and uses no type from
+    /// it. A namespace exists in an assembly only through a type it holds, so this empty class
+    /// keeps it.
+    /// </summary>
+    public static class AnalyteNamespace
+    {
+    }
+}

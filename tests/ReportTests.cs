@@ -1,0 +1,438 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.XtraCharts;
+using DevExpress.XtraPrinting;
+using FactoryProduct;
+using FactoryProduct.FenleLinData;
+using MasterPlexPlus_Report;
+using Xunit;
+using static MasterPlexPlus.Tests.PlateData;
+
+namespace MasterPlexPlus.Tests
+{
+    /// <summary>
+    /// The report designer, the report it builds and the export manager of 006, on the plate of
+    /// data/xponent.csv: analytes IL-6 and IL-8 in wells A1 (Std1), B1 (Std2) and C2 (Unk1).
+    /// Templates go where the designer writes them, StartupPath\Data\QT\reporttemplates.
+    /// </summary>
+    public class ReportTests
+    {
+        #region jobs
+
+        [Fact]
+        public void DesignerSavesATemplateAndOpensItWithTheSameChoices()
+        {
+            FenleLinPlate plate = LoadPlate();
+            string name = "ReportTests " + Guid.NewGuid().ToString("N");
+            string file = TemplateFile(name);
+            try
+            {
+                using (ReportMainForm designer = NewDesigner(plate))
+                {
+                    TableLayout layout = Layout(designer);
+                    ChooseAnalytesByWells(layout);
+                    ChooseColumns(layout, "Well", "Sample name", "MFI");
+                    // The operator leaves the header; the plate name stays in it.
+                    Field<CheckBox>(designer, "chkOperator").Checked = false;
+                    AddMarker(layout, "MFI", ">", "80", Color.Red);
+
+                    OnDialog(f => f is TemplateSaveDlg, f =>
+                    {
+                        Find(f, "txtName").Text = name;
+                        Find(f, "txtNotes").Text = "two analytes";
+                        ((Button)Find(f, "bnOK")).PerformClick();
+                    });
+                    Field<Button>(designer, "bnSaveAsTemplate").PerformClick();
+                    Done();
+                    designer.Close();
+                }
+                Assert.True(System.IO.File.Exists(file));
+
+                using (ReportMainForm designer = new ReportMainForm(file, plate))
+                {
+                    designer.SetPlate(plate, ExportMgr.GetReportTypes());
+                    designer.Show();
+                    Application.DoEvents();
+                    TableLayout layout = Layout(designer);
+
+                    Assert.Equal("Analytes", layout.groupOrder1.Text);
+                    Assert.Equal("Wells", layout.groupOrder2.Text);
+                    Assert.Equal("None", layout.groupOrder3.Text);
+                    Assert.Equal(new[] { "Well", "Sample name", "MFI" }, Columns(layout));
+                    Assert.False(Field<CheckBox>(designer, "chkOperator").Checked);
+                    Assert.True(Field<CheckBox>(designer, "chkPlateName").Checked);
+                    string[] header = Field<ReportHeader>(designer, "m_Header").labels.Values.Select(l => l.Text).ToArray();
+                    Assert.DoesNotContain("Operator", header);
+                    Assert.Contains("Plate name", header);
+                    Marker marker = layout.GetMarkers().Values.Single();
+                    Assert.Equal("MFI > 80", marker.Equation);
+                    Assert.Equal(Color.Red, marker.MarkerColor);
+                    designer.Close();
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ReportFromATemplateHoldsTheChosenColumnsAndExportsItsPagesToPdf()
+        {
+            FenleLinPlate plate = LoadPlate();
+            string name = "ReportTests " + Guid.NewGuid().ToString("N");
+            string file = TemplateFile(name);
+            string pdf = Path.Combine(Path.GetTempPath(), name + ".pdf");
+            try
+            {
+                SaveTemplate(plate, name, "Well", "Sample name", "MFI");
+
+                using (Form host = new Form())
+                {
+                    // The report tab of a product window: the export manager on the window's plate,
+                    // its list read again when the program says templates changed.
+                    ExportMgr manager = new ExportMgr { Dock = DockStyle.Fill };
+                    host.Controls.Add(manager);
+                    manager.SetPlate(plate, "\\Data\\QT\\");
+                    CMGlobals.OnUpdateExpMgr += manager.PopulateFileList;
+                    try
+                    {
+                        host.Show();
+                        CMGlobals.OnUpdateExpMgr();
+                        DataGridView list = Field<DataGridView>(manager, "gridTemplates");
+                        DataGridViewRow row = list.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["colName"].Value == name);
+                        list.CurrentCell = row.Cells[0];
+
+                        Field<Button>(manager, "bnReport").PerformClick();
+                        Application.DoEvents();
+                    }
+                    finally
+                    {
+                        CMGlobals.OnUpdateExpMgr -= manager.PopulateFileList;
+                    }
+
+                    CustomReportFrm preview = Application.OpenForms.OfType<CustomReportFrm>().Single();
+                    List<string[]> rows = Rows(preview.PrintingSystem);
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "Well", "Sample name", "MFI" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "Analytes: IL-6" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "A1", "Std1", "100.50" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "C2", "Unk1", "75.25" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "Analytes: IL-8" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "A1", "Std1", "200.25" }));
+                    Assert.Contains(rows, r => r.SequenceEqual(new[] { "B1", "Std2", "60.00" }));
+                    Assert.Equal("MySession", HeaderValue(rows, "Plate name: "));
+
+                    int pages = Pages(preview.PrintingSystem);
+                    Assert.Equal(1, pages);
+                    ExportToPdf(preview.PrintingSystem, pdf);
+                    Assert.Equal(pages, PdfPages(pdf));
+
+                    // The designer the manager opened closes with the preview.
+                    preview.Close();
+                    Application.DoEvents();
+                    Assert.Empty(Application.OpenForms.OfType<ReportMainForm>());
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+                System.IO.File.Delete(pdf);
+            }
+        }
+
+        [Fact]
+        public void ReportWithChartsHoldsThem()
+        {
+            FenleLinPlate plate = LoadPlate();
+            using (ReportMainForm designer = NewDesigner(plate))
+            {
+                TableLayout layout = Layout(designer);
+                ChooseAnalytesByWells(layout);
+                ChooseColumns(layout, "Well", "MFI");
+
+                Dictionary<string, ChartControl> charts = new Dictionary<string, ChartControl>();
+                foreach (string analyte in new[] { "IL-6", "IL-8" })
+                {
+                    ChartControl chart = new ChartControl();
+                    Series series = new Series(analyte, ViewType.Line);
+                    series.Points.Add(new SeriesPoint(1.0, 10.0));
+                    series.Points.Add(new SeriesPoint(2.0, 20.0));
+                    chart.Series.Add(series);
+                    charts.Add(analyte, chart);
+                }
+                designer.SetChartObject(charts);
+                designer.AutoAddAllCharts();
+                Field<CheckBox>(designer, "chkCreateCharts").Checked = true;
+                layout.numCharts.SelectedItem = "2";
+
+                Field<Button>(designer, "bnPreview").PerformClick();
+                Application.DoEvents();
+
+                CustomReportFrm preview = Application.OpenForms.OfType<CustomReportFrm>().Single();
+                try
+                {
+                    CustomReport report = Field<CustomReport>(preview, "m_Report");
+                    DevExpress.XtraReports.UI.DetailBand body = Field<DevExpress.XtraReports.UI.DetailBand>(report, "Body");
+                    Assert.Equal(2, body.Controls.OfType<DevExpress.XtraReports.UI.XRChart>().Count());
+                    Assert.Contains(Rows(preview.PrintingSystem), r => r.SequenceEqual(new[] { "A1", "100.50" }));
+                    // The table on the first page, both charts on the next.
+                    Assert.Equal(2, Pages(preview.PrintingSystem));
+                }
+                finally
+                {
+                    preview.Close();
+                    designer.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void NoColumnChosenIsRefusedWithItsMessage()
+        {
+            FenleLinPlate plate = LoadPlate();
+            using (ReportMainForm designer = NewDesigner(plate))
+            {
+                ChooseAnalytesByWells(Layout(designer));
+
+                string message = null;
+                OnDialog(IsMessageBox, f =>
+                {
+                    message = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                    f.Close();
+                });
+                Field<Button>(designer, "bnPreview").PerformClick();
+                Done();
+
+                Assert.Equal("Please select column names and orders", message);
+                Assert.Empty(Application.OpenForms.OfType<CustomReportFrm>());
+                designer.Close();
+            }
+        }
+
+        #endregion
+
+        #region designer
+
+        private static FenleLinPlate LoadPlate()
+        {
+            FenleLinPlateBuilder builder = new FenleLinPlateBuilder();
+            return Load(new FenleLinCsvLoader(File("xponent.csv"), builder), builder);
+        }
+
+        /// <summary>
+        /// The template file the designer writes for that name; the program makes the folder.
+        /// </summary>
+        private static string TemplateFile(string name)
+        {
+            string folder = Path.Combine(Application.StartupPath, "Data", "QT", "reporttemplates");
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, name + ".xml");
+        }
+
+        private static ReportMainForm NewDesigner(Component plate)
+        {
+            ReportMainForm designer = new ReportMainForm();
+            designer.SetPlate(plate, ExportMgr.GetReportTypes());
+            designer.Show();
+            Application.DoEvents();
+            return designer;
+        }
+
+        private static TableLayout Layout(ReportMainForm designer)
+        {
+            return Field<TableLayout>(designer, "m_ComponentLayout");
+        }
+
+        /// <summary>
+        /// Clicks the grouping levels as the user does: the first once (Analytes), the second
+        /// twice (Replicates, then Wells).
+        /// </summary>
+        private static void ChooseAnalytesByWells(TableLayout layout)
+        {
+            Raise(layout.groupOrder1, "OnClick", EventArgs.Empty);
+            Raise(layout.groupOrder2, "OnClick", EventArgs.Empty);
+            Raise(layout.groupOrder2, "OnClick", EventArgs.Empty);
+            Assert.Equal("Analytes", layout.groupOrder1.Text);
+            Assert.Equal("Wells", layout.groupOrder2.Text);
+        }
+
+        /// <summary>
+        /// Fills the first column and adds one more column (the + button) for each further name.
+        /// </summary>
+        private static void ChooseColumns(TableLayout layout, params string[] names)
+        {
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (i > 0)
+                    layout.AddColumn();
+                layout.SetColItem(i, names[i]);
+            }
+            Assert.Equal(names, Columns(layout));
+        }
+
+        private static string[] Columns(TableLayout layout)
+        {
+            return layout.GetProperties().Columns.Cast<string>().ToArray();
+        }
+
+        /// <summary>
+        /// Adds a threshold marker and sets it with its Edit and OK button and its colour.
+        /// </summary>
+        private static void AddMarker(TableLayout layout, string left, string op, string right, Color color)
+        {
+            layout.AddThresholdMarker();
+            Marker marker = layout.GetMarkers()[layout.GetMarkers().Count];
+            Button edit = Field<Button>(marker, "bnEdit");
+            edit.PerformClick();
+            marker.comboEqLeft.SelectedItem = left;
+            marker.comboEqOp.SelectedItem = op;
+            marker.comboEqRight.EditValue = right;
+            edit.PerformClick();
+            Field<DevExpress.XtraEditors.ColorEdit>(marker, "colorEdit1").Color = color;
+            Assert.Equal(left + " " + op + " " + right, marker.Equation);
+        }
+
+        /// <summary>
+        /// Saves a template grouped by analytes and wells with those columns.
+        /// </summary>
+        private static void SaveTemplate(Component plate, string name, params string[] columns)
+        {
+            using (ReportMainForm designer = NewDesigner(plate))
+            {
+                TableLayout layout = Layout(designer);
+                ChooseAnalytesByWells(layout);
+                ChooseColumns(layout, columns);
+                OnDialog(f => f is TemplateSaveDlg, f =>
+                {
+                    Find(f, "txtName").Text = name;
+                    ((Button)Find(f, "bnOK")).PerformClick();
+                });
+                Field<Button>(designer, "bnSaveAsTemplate").PerformClick();
+                Done();
+                designer.Close();
+            }
+        }
+
+        #endregion
+
+        #region report pages
+
+        /// <summary>
+        /// The text of the laid-out pages, one array per printed row (the CSV export).
+        /// </summary>
+        private static List<string[]> Rows(PrintingSystem ps)
+        {
+            string csv = Path.GetTempFileName();
+            try
+            {
+                ps.ExportToCsv(csv);
+                return System.IO.File.ReadAllLines(csv).Select(l => l.Split(',')).ToList();
+            }
+            finally
+            {
+                System.IO.File.Delete(csv);
+            }
+        }
+
+        /// <summary>
+        /// The value printed after a header caption (captions and values alternate in a row).
+        /// </summary>
+        private static string HeaderValue(List<string[]> rows, string caption)
+        {
+            string[] row = rows.First(r => r.Contains(caption));
+            return row[Array.IndexOf(row, caption) + 1];
+        }
+
+        // The stand-in keeps the page list and the PDF export internal (the preview window uses
+        // them); the tests reach them as the window does.
+        private static int Pages(PrintingSystem ps)
+        {
+            return ((IList)typeof(PrintingSystem).GetProperty("Pages", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(ps)).Count;
+        }
+
+        private static void ExportToPdf(PrintingSystem ps, string file)
+        {
+            typeof(PrintingSystem).GetMethod("ExportToPdf", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new[] { typeof(string) }, null).Invoke(ps, new object[] { file });
+        }
+
+        private static int PdfPages(string file)
+        {
+            string text = System.IO.File.ReadAllText(file, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            return Regex.Matches(text, @"/Type\s*/Page(?![a-zA-Z])").Count;
+        }
+
+        #endregion
+
+        #region helpers
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        private static Control Find(Control form, string name)
+        {
+            return form.Controls.Find(name, true).Single();
+        }
+
+        private static bool IsMessageBox(Form form)
+        {
+            return form.GetType().Name.Contains("MessageBox");
+        }
+
+        private static readonly List<EventHandler> Pending = new List<EventHandler>();
+        private static Exception DialogFailure;
+
+        /// <summary>
+        /// Runs the action once on the first shown form that matches, from the message loop's
+        /// idle time while a modal dialog runs. What goes wrong closes the form; Done throws it.
+        /// </summary>
+        private static void OnDialog(Func<Form, bool> match, Action<Form> action)
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
+                if (form == null)
+                    return;
+                Application.Idle -= idle;
+                try
+                {
+                    action(form);
+                }
+                catch (Exception ex)
+                {
+                    DialogFailure = DialogFailure ?? ex;
+                    form.DialogResult = DialogResult.Abort;
+                }
+            };
+            Pending.Add(idle);
+            Application.Idle += idle;
+        }
+
+        private static void Done()
+        {
+            foreach (EventHandler idle in Pending)
+                Application.Idle -= idle;
+            Pending.Clear();
+            Exception ex = DialogFailure;
+            DialogFailure = null;
+            if (ex != null)
+                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
+        }
+
+        #endregion
+    }
+}
