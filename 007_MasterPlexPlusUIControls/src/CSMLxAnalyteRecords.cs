@@ -5,15 +5,9 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using MasterPlexPlus_UIControls.Controls.MasterPlex;
-
-using FACTORYPRODUCT;
 
 namespace MasterPlexPlus_UIControls
 {
-    public delegate void AnalyteRemoved(object sender, CSMLxAnalyteRecord record);
-    public delegate void AnalyteModified(object sender, CSMLxAnalyteRecord record);
-
     public class CSMLxAnalyteRecord : IEditableObject
     {
         public event EditingStart OnEditingStart;

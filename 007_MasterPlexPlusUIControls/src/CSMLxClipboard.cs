@@ -212,8 +212,9 @@ namespace MasterPlexPlus_UIControls
             int startrow = Convert.ToInt32(((Leaf)startWell.GetChildByKey(FenleLinKeys.Tags.kTagCurWell).GetChildByKey(FenleLinKeys.Tags.kTagRow)).Value);
             int startcol = Convert.ToInt32(((Leaf)startWell.GetChildByKey(FenleLinKeys.Tags.kTagCurWell).GetChildByKey(FenleLinKeys.Tags.kTagCol)).Value);
             
-            // Splitting without removing entries means a trailing CRLF yields a final empty line,
-            // which writes an empty name into the first well of that row.
+            // Lines and fields are split without removing empty entries so that positions keep;
+            // empty fields (the tab after each copied name, the line after the last CRLF) are
+            // skipped, so they neither erase nor ask about the names of the wells they fall on.
             string[] alllines = text.Split(m_lineDelim, StringSplitOptions.None);
             bool allEmptyWell = true;
             for (int i = 0; i < alllines.Length; i++)
@@ -223,7 +224,7 @@ namespace MasterPlexPlus_UIControls
                 {
                     int curRow = startrow + i;
                     int curCol = startcol + j;
-                    if (curRow <= rows && curCol <= cols)
+                    if (curLine[j].Length > 0 && curRow <= rows && curCol <= cols)
                     {
                         int wid = utils.ComponentsToID(curRow, curCol);
                         Component curWell = m_plate.GetWell(wid);
@@ -257,7 +258,7 @@ namespace MasterPlexPlus_UIControls
                 {
                     int curRow = startrow + i;
                     int curCol = startcol + j;
-                    if (curRow <= rows && curCol <= cols)
+                    if (curLine[j].Length > 0 && curRow <= rows && curCol <= cols)
                     {
                         int wid = utils.ComponentsToID(curRow, curCol);
                         Component curWell = m_plate.GetWell(wid);
@@ -317,7 +318,7 @@ namespace MasterPlexPlus_UIControls
         public void PasteRawValues(int startwid, string text, FactoryProduct.FenleLinData.FenleLinPlateBuilder builder)
         {
             // Only raw plates take response values. Other plate types ignore the paste.
-            if(m_plate.PlateType != FenleLinData.FenleLinPlateType.kRaw)
+            if(m_plate.PlateType != FactoryProduct.FenleLinData.FenleLinPlateType.ptVirtual)
                 return;
 
             // separate all possible values and check to see that they are all numerals

@@ -23,7 +23,12 @@ namespace MasterPlexPlus_UIControls
     public enum CSMLxProgressType
     {
         ProgressBar,
-        Marquee
+        Marquee,
+        // The names the products pass; each comes with OnProgress, which only Marquee runs.
+        CONTINUOUS = Marquee,
+        ptPrintData = Marquee,
+        ReportGeneration = Marquee,
+        MLCProgressBar = Marquee
     }
 
     public delegate void EditingStart(
@@ -74,8 +79,18 @@ namespace MasterPlexPlus_UIControls
         CheckBoxWrite,
         Intensity,
         ColorTextWrite,
-        ColorTextRead
-        
+        ColorTextRead,
+
+        // The names the products give these modes (AQ, AQS, EX): read-only values, editable
+        // numbers, editable text, the outlier check box, no value, and the coloured ones.
+        BKGMFI = TextBoxRead, ReadOnly = TextBoxRead, STRING = TextBoxRead, Value = TextBoxRead, Numeric = TextBoxRead,
+        BKGSTDS = TextBoxNumericWrite, SpinEdit = TextBoxNumericWrite, weTextBox = TextBoxNumericWrite,
+        Edit = TextBoxNumericWrite, Text = TextBoxNumericWrite, DilutionFactor = TextBoxNumericWrite,
+        BKGSTRING = TextBoxStringWrite, ConvertEdit = TextBoxStringWrite, Name = TextBoxStringWrite, String = TextBoxStringWrite,
+        BKGBOOL = CheckBoxWrite, CheckedEdit = CheckBoxWrite, ToogleValue = CheckBoxWrite, Outlier = CheckBoxWrite,
+        NA = None, NoEdit = None, weNone = None, MFI_AVERAGE = None, Normal = None, pePPT_None = None, Empty = None,
+        INTENSITY = Intensity,
+        QC = ColorTextRead, AnalyteName = ColorTextRead
     }
 
     /// <summary>

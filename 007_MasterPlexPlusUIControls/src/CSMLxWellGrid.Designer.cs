@@ -65,7 +65,9 @@ namespace MasterPlexPlus_UIControls
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoSize = true;
+            // The grid sizes itself (InitiateGrid, ColumnWidthChanged); AutoSize would shrink it to
+            // the preferred size of its docked grid, which is nothing under Mono.
+            this.AutoSize = false;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.Controls.Add(this.dataGridView1);
             this.Name = "CSMLxWellGrid";

@@ -1195,8 +1195,4 @@ namespace MasterPlexPlus_UIControls
         }
     }
 
-    public delegate void MouseUp(object sender, MLxWellData mlxCell);
-
-    public delegate void GroupsCreated(object sender, Dictionary<int, ArrayList> pattern);
-
 }

@@ -5,14 +5,10 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using Csharp_MasterPlexCore;
 using FactoryProduct.FenleLinData;
 
 namespace MasterPlexPlus_UIControls
 {
-    public delegate void GroupsCreatedN(object sender, int grouptype, List<List<int>> listWellID);
-    public delegate void MouseUp(object sender, MLxWellData dgMouseUp);
-
     /// <summary>
     /// Plate control built on a DataGridView. Each cell holds one MLxWellData, and grouped cells
     /// share one list of well IDs. Dragging the black corner box of a rectangular group tiles that

@@ -465,7 +465,7 @@ namespace MasterPlexPlus_UIControls
          }
          else if( e == WellEditType.Intensity )
          {
-            FenleLinData.FenleLinUtils m_utils = new FenleLinUtils();
+            FenleLinUtils m_utils = new FenleLinUtils();
             Rectangle valBoundsPlus1 = new Rectangle();
             valBoundsPlus1.Location = new Point( valBounds.Location.X , valBounds.Location.Y);
             // The fill is enlarged by 2 px wide and 3 px high so it reaches past the 1 px trims

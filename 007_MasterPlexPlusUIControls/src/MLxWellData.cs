@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace MasterPlexPlus_UIControls {
  /// <summary>
- /// Raised with the owning object, the changed item and its position in the displayed list.
- /// </summary>
- public delegate void ValueChanged(object obj, MLxSimpleData sd, int index);
-
- /// <summary>
  /// Pairs an object with its ordered display values; an index out of range reads as an empty string
  /// or None, and writes to it are ignored.
  /// </summary>

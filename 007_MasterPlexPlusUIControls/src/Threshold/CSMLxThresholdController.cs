@@ -625,7 +625,15 @@ namespace MasterPlexPlus_UIControls.Threshold
             LLOD = 2,   // Lower limit
             ULOD = 4,   // Upper limit
             CV = 8,     // Coefficient of variation
-            Extrapolated = 16   // Do not count if analyte is above upper asympotote
+            Extrapolated = 16,  // Do not count if analyte is above upper asympotote
+            // The names the products use. The limits of detection (LLOD, ULOD) are the
+            // "threshold settings"; NC (negative controls) is the lower limit, Hll the upper one,
+            // and Std the replicate spread (%CV).
+            ThresholdNone = None, ThresholdManual = Manual, ThresholdCV = CV,
+            ThresholdExtraStd = Extrapolated, ExtraStds = Extrapolated,
+            ThresholdSettings = LLOD | ULOD,
+            ThresholdMethodsAll = Manual | LLOD | ULOD | CV | Extrapolated,
+            NC = LLOD, Hll = ULOD, Std = CV
         }
 
         #endregion

@@ -25,7 +25,12 @@ namespace MasterPlexPlus_UIControls.Toolbox
         {
             None = 0,
             EC = 1,
-            TTest = 2
+            TTest = 2,
+            // The names the products use: the EC table is offered by the products that
+            // compute one (AQ, AQS); the rest is the t-test.
+            ECValue = EC, Statistics = TTest,
+            BeadsTS = EC, GroupsTS = TTest,
+            Graph = TTest
         }
         protected ToolboxTabs m_tabs;
 
