@@ -148,6 +148,7 @@ namespace MasterPlexPlus
         private void autoChkEdit_CheckedChanged(object sender, EventArgs e)
         {
             MasterPlexPlus.Properties.Settings.Default.AutoWizard = autoChkEdit.Checked;
+            MasterPlexPlus.Properties.Settings.Default.Save();
         }
         #endregion
 

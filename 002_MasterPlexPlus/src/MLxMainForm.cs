@@ -37,6 +37,7 @@ namespace MasterPlexPlus
         private ToolStripMenuItem m_newMenu = new ToolStripMenuItem("&New");
         private ToolStripMenuItem m_toolsMenu = new ToolStripMenuItem("&Tools");
         private ToolStripMenuItem m_windowMenu = new ToolStripMenuItem("&Window");
+        private ToolStripMenuItem m_helpMenu = new ToolStripMenuItem("&Help");
         private ToolStripMenuItem m_loginMenu = new ToolStripMenuItem("Log &In...");
         private ToolStripMenuItem m_logoffMenu = new ToolStripMenuItem("Log &Off");
         private List<ToolStripItem> m_part11Menus = new List<ToolStripItem>();
@@ -181,10 +182,13 @@ namespace MasterPlexPlus
             m_windowMenu.DropDownItems.Add("Tile &Vertical", null, (s, e) => LayoutMdi(MdiLayout.TileVertical));
             m_menu.MdiWindowListItem = m_windowMenu;
 
+            m_helpMenu.DropDownItems.Add("&Tutorial...", null, (s, e) => ShowHelpWizard(ActiveProduct));
+
             m_menu.Items.Add(m_fileMenu);
             if (m_toolsMenu.DropDownItems.Count > 0)
                 m_menu.Items.Add(m_toolsMenu);
             m_menu.Items.Add(m_windowMenu);
+            m_menu.Items.Add(m_helpMenu);
         }
 
         /// <summary>
@@ -356,12 +360,28 @@ namespace MasterPlexPlus
         }
 
         /// <summary>
-        /// Opens a file in a plate window of the product. Returns null when the window could not
-        /// load it (the window closes itself and shows why).
+        /// Opens a file in a plate window of the product, then the product's tutorial when the
+        /// user asked for it. Returns null when the window could not load it (the window closes
+        /// itself and shows why).
         /// </summary>
         public Form OpenPlate(IFactoryProduct product, string file)
         {
-            return ShowChild(product, product.CreateForm(file) as Form, Path.GetFileName(file));
+            Form child = ShowChild(product, product.CreateForm(file) as Form, Path.GetFileName(file));
+            if (child != null && Properties.Settings.Default.AutoWizard)
+                ShowHelpWizard(product);
+            return child;
+        }
+
+        /// <summary>
+        /// Shows the tutorial of the product (of none: the welcome page only).
+        /// </summary>
+        private void ShowHelpWizard(IFactoryProduct product)
+        {
+            using (MLxHelpWizard wizard = new MLxHelpWizard())
+            {
+                wizard.AppModule = product;
+                wizard.ShowDialog(this);
+            }
         }
 
         private Form ShowChild(IFactoryProduct product, Form child, string title)
