@@ -43,6 +43,16 @@ namespace FactoryProduct
         protected Component(bool isLeaf, int key) { m_isLeaf = isLeaf; m_key = key; }
         public int GetKey() { return m_key; }
         public bool IsLeaf() { return m_isLeaf; }
+
+        /// <summary>
+        /// Keys of a well's nodes under the names the EX normalization reads them by: the MFI of
+        /// a bead set, and the well id that tells one treated sample from another.
+        /// </summary>
+        public enum ContainerTypes
+        {
+            PointData = FenleLinKeyID.MFI,
+            PlateWellMapTreatmentIdentifier = FenleLinKeyID.WELLID
+        }
     }
 
 

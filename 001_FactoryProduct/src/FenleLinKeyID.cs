@@ -224,5 +224,20 @@ public enum FenleLinKeyID
     /// including OBJECTARRAY.
     /// </summary>
     FENLELIN_REFCTRLWELL = 1048576,
-    APP_EXT = 1048577
+    APP_EXT = 1048577,
+    // The AQS product's names for plate keys above, and for the chart titles and binding-assay
+    // flag the AQ plate builder adds to the plate header.
+    Oheader = PLATEATTR,
+    Beadinfo = BEADINFOARRAY,
+    Beadsetarray = BEADSETARRAY,
+    Childwellbeads = BEADSETARRAY,
+    Mfi = MFI,
+    Beadname = BEADNAME,
+    Beadid = BEADIDX,
+    Wellid = WELLID,
+    Wellinfo = WELLATTR,
+    Xaxis = 1048614,
+    Yaxis = 1048615,
+    Measure = 1048616,
+    Isbb0 = 1048617
 }

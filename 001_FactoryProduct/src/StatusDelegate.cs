@@ -9,7 +9,16 @@ namespace FactoryProduct
     {
         Ready,
         ReCalculate,
-        ReCurveFit
+        ReCurveFit,
+        // The QT product's names for the first two.
+        Good = Ready,
+        NeedsReCalc = ReCalculate,
+        // The AQS product's names for the same two.
+        VALIDATED = Ready,
+        RECALC_NEEDED = ReCalculate,
+        // The EX product's names for the same two.
+        msgNone = Ready,
+        msgReCalculateRequired = ReCalculate
     }
 
     /// <summary>

@@ -391,8 +391,9 @@ namespace MasterPlexPlus
 
             child.Tag = product;
             child.MdiParent = this;
-            if (string.IsNullOrEmpty(child.Text))
-                child.Text = title;
+            // The products keep the file name in brackets after their own title and replace the
+            // bracketed part when they save under a new name.
+            child.Text = (child.Text + " (" + title + ")").TrimStart();
             child.Show();
             return child;
         }

@@ -87,7 +87,7 @@ namespace MasterPlexPlus_EX {
                     wellCount = this.m_plate.WellArray.GetSize();
                     for (wellIndex = 0; wellIndex < wellCount; wellIndex++) {
                         well = this.m_plate.WellArray.GetChild(wellIndex);
-                        wellId = Convert.ToInt32(well.GetChildByKey(FenleLinKeyID.CML_WELLID).Value);
+                        wellId = Convert.ToInt32(((Leaf)well.GetChildByKey(FenleLinKeyID.CML_WELLID)).Value);
                         target = well.GetChildByKey(FenleLinKeyID.CML_TARGETARRAY).GetChild(bid);
                         anomalousFound = false;
                         foreach (KeyValuePair<string, CMPoint<double>> data in manualData) {
@@ -97,16 +97,16 @@ namespace MasterPlexPlus_EX {
                             dataValue = 0;
                             switch (data.Key) {
                                 case "Raw MFI":
-                                    dataValue = Convert.ToDouble(target.GetChildByKey(FenleLinKeyID.CML_MFI).Value);
+                                    dataValue = Convert.ToDouble(((Leaf)target.GetChildByKey(FenleLinKeyID.CML_MFI)).Value);
                                     break;
                                 case "Count":
-                                    dataValue = Convert.ToDouble(target.GetChildByKey(FenleLinKeyID.CML_SAMPLECOUNT).Value);
+                                    dataValue = Convert.ToDouble(((Leaf)target.GetChildByKey(FenleLinKeyID.CML_SAMPLECOUNT)).Value);
                                     break;
                                 case "Norm. MFI":
-                                    dataValue = Convert.ToDouble(target.GetChildByKey(FenleLinKeyID.EX_NORMALIZED).Value);
+                                    dataValue = Convert.ToDouble(((Leaf)target.GetChildByKey(FenleLinKeyID.EX_NORMALIZED)).Value);
                                     break;
                                 case "Fold Change":
-                                    dataValue = Convert.ToDouble(target.GetChildByKey(FenleLinKeyID.EX_FC).Value);
+                                    dataValue = Convert.ToDouble(((Leaf)target.GetChildByKey(FenleLinKeyID.EX_FC)).Value);
                                     break;
                             }
                             // The range is inclusive: X is the lower limit and Y the upper, so a

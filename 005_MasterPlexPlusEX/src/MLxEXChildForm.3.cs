@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FactoryProduct;
+using FenleLinData = FactoryProduct.FenleLinData;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Globalization;

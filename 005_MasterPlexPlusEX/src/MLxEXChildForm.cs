@@ -265,12 +265,12 @@ namespace MasterPlexPlus_EX
                     // fields are one-based, hence the minus one (stored row 3 becomes grid row 2).
                     int rowindex = System.Convert.ToInt32(((Leaf)(mExApp[
                             typeof(ExPlateAppCom)]
-                            as ExPlateAppCom).getWellsByWellID(bkWellid)
+                            as ExPlateAppCom).getWellsByWellID(new[]{bkWellid})
                             [0].GetChildByKey(wellfield.row)).Value) - 1;
 
                     int colindex = System.Convert.ToInt32(((Leaf)(mExApp[
                         typeof(ExPlateAppCom)]
-                        as ExPlateAppCom).getWellsByWellID(bkWellid)
+                        as ExPlateAppCom).getWellsByWellID(new[]{bkWellid})
                         [0].GetChildByKey(wellfield.col)).Value) - 1;
 
                     CSMLxWellGridCell cell =

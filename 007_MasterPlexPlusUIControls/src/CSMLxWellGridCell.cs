@@ -519,9 +519,12 @@ namespace MasterPlexPlus_UIControls
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            // Set the value of the editing control to the current cell value.
-            base.InitializeEditingControl(rowIndex, initialFormattedValue,
-                dataGridViewCellStyle);
+            // Set the value of the editing control to the current cell value. Mono's text-box cell
+            // would put its own text box in place of this cell's editor, so the base runs only on
+            // .NET, where it sets up the editor that is already there.
+            if (Type.GetType("Mono.Runtime") == null)
+                base.InitializeEditingControl(rowIndex, initialFormattedValue,
+                    dataGridViewCellStyle);
             CSMLxWellGridCellControl ctl =
                 DataGridView.EditingControl as CSMLxWellGridCellControl;
 

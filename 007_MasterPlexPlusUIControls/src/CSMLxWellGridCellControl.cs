@@ -133,7 +133,7 @@ namespace MasterPlexPlus_UIControls
                 }
                 else if (check != null)
                 {
-                    text = check.Checked ? "true" : "false";
+                    text = check.Checked.ToString();
                 }
 
                 if (text != null && text != m_value.GetOrderedValue(i))

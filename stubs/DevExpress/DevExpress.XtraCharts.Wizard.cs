@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraCharts.Wizard
 {
-    public enum AxisPageTab { AxisLabels, ConstantLines, GridLines, Numeric, Strips }
+    public enum AxisPageTab { AxisLabels, ConstantLines, GridLines, Numeric, Strips, Option, General, Constant_Lines, Scale_Break }
 
     public class WizardPageBase
     {

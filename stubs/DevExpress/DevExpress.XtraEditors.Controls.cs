@@ -181,9 +181,13 @@ namespace DevExpress.XtraEditors.Controls
             get { return (ImageListBoxItem)owner.Items[index]; }
         }
 
+        /// <summary>Adds an entry; the first entry of a list is selected, as the list shows it.</summary>
         public int Add(object value, int imageIndex)
         {
-            return owner.Items.Add(new ImageListBoxItem(value, imageIndex) { Owner = owner });
+            int index = owner.Items.Add(new ImageListBoxItem(value, imageIndex) { Owner = owner });
+            if (owner.SelectedIndex < 0)
+                owner.SelectedIndex = 0;
+            return index;
         }
 
         public void Clear() { owner.Items.Clear(); }

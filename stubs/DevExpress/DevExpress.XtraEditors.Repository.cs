@@ -231,6 +231,22 @@ namespace DevExpress.XtraEditors.Repository
     {
         private string caption;
 
+        /// <summary>
+        /// Raised when the user toggles a grid cell that uses these settings; sender is a CheckEdit
+        /// holding the new state.
+        /// </summary>
+        public event EventHandler CheckedChanged;
+
+        internal void RaiseCheckedChanged(bool isChecked)
+        {
+            if (CheckedChanged == null) return;
+            using (var edit = new CheckEdit())
+            {
+                edit.Checked = isChecked;
+                CheckedChanged(edit, EventArgs.Empty);
+            }
+        }
+
         /// <summary>The text beside the check box.</summary>
         public string Caption
         {

@@ -855,6 +855,26 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
 
+        /// <summary>A check-box cell was toggled: its column's RepositoryItemCheckEdit reports the new state.</summary>
+        internal void GridCheckBoxToggled(DataGridViewCell cell)
+        {
+            DataGridView g = Grid;
+            if (g == null || cell == null || cell.ColumnIndex < 0) return;
+            var c = g.Columns[cell.ColumnIndex].Tag as GridColumn;
+            var item = c != null ? c.ColumnEdit as RepositoryItemCheckEdit : null;
+            if (item == null) return;
+            object v = cell.EditedFormattedValue;
+            inGridEvent++;
+            try
+            {
+                item.RaiseCheckedChanged(v is bool && (bool)v);
+            }
+            finally
+            {
+                inGridEvent--;
+            }
+        }
+
         internal void GridCurrentCellChanged()
         {
             DataGridView g = Grid;

@@ -56,6 +56,16 @@ namespace DevExpress.XtraGrid
                 if (grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewCheckBoxCell)
                     grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             };
+            grid.CellContentClick += (s, e) =>
+            {
+                // A click on a check box has toggled it (Mono toggles without marking the cell
+                // dirty): the new state is committed and reported.
+                if (grid.CurrentCell is DataGridViewCheckBoxCell && grid.CurrentCell.RowIndex == e.RowIndex && grid.CurrentCell.ColumnIndex == e.ColumnIndex)
+                {
+                    grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                    if (mainView != null) mainView.GridCheckBoxToggled(grid.CurrentCell);
+                }
+            };
             grid.DataError += (s, e) => { e.ThrowException = false; };
             Controls.Add(grid);
 

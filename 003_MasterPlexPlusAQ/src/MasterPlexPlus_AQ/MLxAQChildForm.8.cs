@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 using DevExpress.XtraCharts.Wizard;
-using Factory;
+using FenleLinData = FactoryProduct.FenleLinData;
 using DevExpress.Utils;
 
 namespace MasterPlexPlus_AQ
@@ -430,8 +430,10 @@ namespace MasterPlexPlus_AQ
             {
                 // These handlers are detached from the static CMGlobals events. Otherwise those
                 // delegates would keep a reference to this form and its export manager after it
-                // closes.
-                CMGlobals.OnUpdateExpMgr -= new UpdateDelegate(exportMgr1.PopulateFileList);
+                // closes. The export manager is gone on a second Dispose (Mono disposes a closed
+                // MDI child twice), and its handler with it.
+                if (this.exportMgr1 != null)
+                    CMGlobals.OnUpdateExpMgr -= new UpdateDelegate(exportMgr1.PopulateFileList);
                 CMGlobals.OnUpdatePrefs -= new UpdateDelegate(prefDlg_OnApply);
 
                 

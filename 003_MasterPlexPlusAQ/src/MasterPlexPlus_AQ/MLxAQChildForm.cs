@@ -20,6 +20,7 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraTab;
 using FactoryProduct;
+using FenleLinData = FactoryProduct.FenleLinData;
 using MasterPlexPlus_AQ.AQData;
 using MasterPlexPlus_AQ.Properties;
 using MasterPlexPlus_Chart;

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Security.AccessControl;
 
 using FactoryProduct;
+using FenleLinData = FactoryProduct.FenleLinData;
 using MasterPlexPlus_UIControls.Threshold;
 using DevExpress.XtraEditors.Controls;
 

@@ -105,6 +105,70 @@ namespace MasterPlexPlus_AQ
         AQ_USEWEIGHT = 1048987,
         AQ_WEIGHTMETHOD = 1048988,
 
-        AQ_COMPETITIVECURVE = 1048989
+        AQ_COMPETITIVECURVE = 1048989,
+
+        // Names the form and the builder use for keys of the plate tree (FenleLinKeyID) and for
+        // the keys above.
+
+        // well
+        AQ_WELLINFO = 27,                 // well attributes (WELLATTR)
+        AQ_WELL_ASSAYRESULTS = 27,
+        AQ_BEADSETARRAY = 10,             // one bead set per analyte (BEADSETARRAY)
+        AQ_WELL_BEAD_RESULTS = 10,
+        AQ_WELL_NAME = 20,
+        AQ_WELL_TYPE = 21,
+        AQ_WELL_ID = 24,
+        AQ_SAMPLE_DILUTION = 26,          // dilution of a sample (WELLDILUTION)
+        AQ_WELL_ROW = 256,
+        AQ_WELL_COL = 257,
+
+        // bead set of a well; a series element shares these leaves with its well
+        AQ_FL = 14,                       // MFI
+        AQ_RSLT_MFI = 14,
+        AQ_RSLT_CNT_ASSAY = 16,           // bead count
+        AQ_BEADFRAME = 305,               // MFI average of the replicates
+        AQ_RSLT_MFI_AVE = 305,
+        AQ_EU = 158,                      // MFI stdev of the replicates
+        AQ_RSLT_MFI_STDEV = 158,
+        AQ_OUTLIER = 343,                 // outlier flag (OUTLIERBS)
+        AQ_RSLT_STDOUTLIER = 343,
+        AQ_RSLT_STANDARD = 1048579,       // = AQ_STD
+        AQ_SAMPLE_ALPHA = 1048579,
+        AQ_RSLT_CONC = 1048580,           // = AQ_CON
+        AQ_RSLT_CONC_SAMPLE_CONC = 1048581, // = AQ_CONSTR
+        AQ_RSLT_CONC_AVE = 1048582,
+        AQ_RSLT_CONC_STDEV = 1048583,
+
+        // bead info
+        AQ_INFO_BACKVALUE = 43,           // background value (BKGVALUE)
+        AQ_INFO_RUNDATA = 1048608,        // = AQ_LOCALSTDARRAY
+        AQ_ASSAY_PROTOINFO = 1048610,     // = AQ_STDDATAATTR
+        AQ_ASSAYPROTOINFO_STDTYPE = 1048628, // = AQ_CURVEID
+        AQ_STD_COLOR = 1048629,           // = AQ_CURVECOLOR
+        AQ_STD_GROUPNAME = 1048630,       // = AQ_CURVENAME
+
+        // groups
+        AQ_GROUP = 85,                    // groups of a group type (GRPARRAY)
+        AQ_GROUP_NAME = 88,
+        AQ_GROUP_ID = 89,
+        AQ_GROUP_INDICES = 90,            // well ids of a group (WELLIDARRAY)
+        AQ_GROUP_SID = 91,                // curve a group is linked to (LINKGRPID)
+
+        // equation list of the form: an array of items, each holding one loaded .eqt and its
+        // index
+        AQ_EQS = 1048578,                 // built as an object array (OBJECTARRAY)
+        AQ_EQ = 1048903,                  // = AQ_EQINFOARRAY
+        AQ_EQ_ITEM = 1048904,             // = AQ_EQINFO
+        AQ_EQ_INDEX = 1048905,            // = AQ_EQINFOID
+        AQ_EQ_DATA = 1048834              // root of an .eqt file, = AQ_EQATTR
+    }
+
+    /// <summary>
+    /// Outlier flag values written to a bead set (OUTLIERBS); the grid reads 1 as an outlier.
+    /// </summary>
+    internal static class TriState
+    {
+        public const int False = 0;
+        public const int True = 1;
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using FactoryProduct.FenleLinData;
-using FactoryProduct.FenleLinInterface;
 
 namespace CMMath
 {

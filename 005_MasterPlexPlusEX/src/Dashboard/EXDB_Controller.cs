@@ -232,7 +232,7 @@ namespace MasterPlexPlus_EX.Dashboard
             {
                 if (((int)((Leaf)((Leaf)beadinfos.GetChild(i).GetChildByKey((int)EXKeyID.EX_HKGENE))).Value) == 1)
                 {
-                    stringlist.Add(new HKSelectionItem(i,(string)((Leaf)beadinfos.GetChild(i).GetChildByKey((int)MLxCMLBase.FenleLinKeyID.NAME)).Value));
+                    stringlist.Add(new HKSelectionItem(i,(string)((Leaf)beadinfos.GetChild(i).GetChildByKey(FenleLinKeys.CML_REGION_NAME)).Value));
                 }
             }
             return stringlist;

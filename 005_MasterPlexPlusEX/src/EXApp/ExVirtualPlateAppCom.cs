@@ -101,7 +101,7 @@ namespace MasterPlexPlus_EX.EXApp {
                     continue;
                 }
 
-                wellId = Convert.ToInt32(well.GetChildByKey(FenleLinData.FenleLinKeyID.CML_WELLID).Value);
+                wellId = Convert.ToInt32(((Leaf)well.GetChildByKey(FenleLinKeyID.CML_WELLID)).Value);
                 wellIds.Add(wellId);
             }
 

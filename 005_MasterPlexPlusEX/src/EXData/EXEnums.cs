@@ -39,6 +39,38 @@ namespace MasterPlexPlus_EX.EXData
         EX_HKBID = 2097189,
         EX_CONSTVAL = 2097190,
         EX_SINGLEBID = 2097200,
+
+        // The same EX keys under the names the plate application code reads them by.
+        EX_BIA_N_MFI = EX_NORMALIZED,
+        EX_BIA_F_CHANGE = EX_FC,
+        EX_BIA_MFI_CV = EX_CV,
+        EX_BIA_GRP_MEAN_N = EX_NORMALAVG,
+        EX_BIA_GRP_STDEV_N = EX_NORMALSTDDEV,
+        EX_BIA_GRP_MEAN_FC = EX_FCAVG,
+        EX_BIA_GRP_STDEV_FC = EX_FCSTDDEV,
+        EX_BIA_SAMPLE_AMOUNT = EX_CONCDIL,
+        CML_BIA_HOUSE_KEEPER = EX_HKGENE,
+
+        // Base FenleLin keys the plate application code reads under EX names. They lie below
+        // 2097152, so EXPlateBuilder.BuildComponent leaves them to the base builder.
+        EX_ATTRIBUTE_ARRAY = 8,         // WELLARRAY
+        EX_BEADINFO_ARRAY = 10,         // BEADSETARRAY of a well
+        CML_BIA_MEAN_FI = 14,           // MFI
+        CML_BIA_COUNT = 16,             // COUNT
+        WELL_VAR_DESC = 20,             // WELLNAME, the sample name
+        WELL_TYPE = 21,                 // WELLTYPE
+        WELL_ID = 24,                   // WELLID
+        CML_BIA_DILUTION = 26,          // WELLDILUTION
+        CML_BIA_BACKGROUND = 43,        // BKGVALUE
+        EX_GROUP_TYPE = 83,             // GRPTYPEID
+        EX_GROUP_ARRAY = 85,            // GRPARRAY
+        EX_GROUP_NAME = 88,             // GRPNAME
+        EX_GROUP_ID = 89,               // GRPID
+        EX_GROUP_WELL_ID = 90,          // WELLIDARRAY
+        EX_GROUP_LINK_ID = 91,          // LINKGRPID
+        EX_BIA_GRP_STDEV = 158,         // MFISTDEV
+        EX_BIA_GRP_MEAN = 305,          // MFIAVG
+        CML_BIA_OUTLIER = 343,          // OUTLIERBS
     }
 
     /// <summary>
@@ -63,5 +95,7 @@ namespace MasterPlexPlus_EX.EXData
         wtControl = 1,
         wtBackground = 2,
         wtTreatment = 4,
+        // A well in no group, as the group look-up names it.
+        wtEmpty = wtUnmarked,
     }
 }

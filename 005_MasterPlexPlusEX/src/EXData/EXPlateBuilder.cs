@@ -33,7 +33,7 @@ namespace MasterPlexPlus_EX.EXData
 
             //--proName 
             string proName = factory.GetProName();
-            Component attri = plate.GetChildByKey((int)MLxCMLBase.FenleLinKeyID.ATTRIBUTES);
+            Component attri = plate.GetChildByKey(FenleLinKeys.CML_PLATE_HEADER);
             //--assign 
             Leaf leafPro = (Leaf)attri.GetChildByKey((int)MLxCMLBase.FenleLinKeyID.PRODUCT);
             // The product leaf is cast directly, so the base attributes must already contain a
@@ -189,7 +189,7 @@ namespace MasterPlexPlus_EX.EXData
             string svalue="";
 
 
-            if (Enum.IsDefined(typeof(EXKeyID),key))
+            if (key >= 2097152 && Enum.IsDefined(typeof(EXKeyID),key))
             {                
                 // A null value is replaced by the default from EXKeyValueTypeDict for this key
                 // before its type is checked.

@@ -25,7 +25,7 @@ namespace MasterPlexPlus_EX.EXData {
             int size = groupListGroup.GetSize();
             for (int i = 0; i < size; i++) {
                 Component grp = groupListGroup.GetChild(i);
-                int id = Convert.ToInt32(grp.GetChildByKey(FenleLinKeyID.CML_GROUP_ID).Value);
+                int id = Convert.ToInt32(((Leaf)grp.GetChildByKey(FenleLinKeyID.CML_GROUP_ID)).Value);
                 if (id == gid) {
                     resultGrp = grp;
                     break;
@@ -40,9 +40,9 @@ namespace MasterPlexPlus_EX.EXData {
         /// </summary>
         public Component GetWellGroup (Component well, int typeKey) {
             //get PosType from well component
-            int type = int.Parse(well.GetChildByKey(FenleLinKeyID.CML_POSITIONTYPE).Value.ToString());
+            int type = int.Parse(((Leaf)well.GetChildByKey(FenleLinKeyID.CML_POSITIONTYPE)).Value.ToString());
             //get PosGroupID from well component
-            int gid = int.Parse(well.GetChildByKey(FenleLinKeyID.CML_GROUP_ID).Value.ToString());
+            int gid = int.Parse(((Leaf)well.GetChildByKey(FenleLinKeyID.CML_GROUP_ID)).Value.ToString());
 
             // Position type 0 yields null before any group lookup.
             if (type == 0) {
@@ -54,7 +54,7 @@ namespace MasterPlexPlus_EX.EXData {
                 .GetChildByKey(FenleLinKeyID.CML_GROUPLIST);
             for (int index = 0; index < groupList.GetSize(); index++) {
                 Component group = groupList.GetChild(index);
-                int test = int.Parse(group.GetChildByKey(FenleLinKeyID.CML_GROUP_ID).Value.ToString());
+                int test = int.Parse(((Leaf)group.GetChildByKey(FenleLinKeyID.CML_GROUP_ID)).Value.ToString());
                 if (test == gid) {
                     return group;
                 }

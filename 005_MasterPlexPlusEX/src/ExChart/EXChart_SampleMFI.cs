@@ -393,7 +393,7 @@ namespace MasterPlexPlus_EX.ExChart
             return "bleh";
         }
 
-        private Component GetPlate()
+        private FactoryProduct.Component GetPlate()
         {
             // The plate comes from the parent form's Tag. If the Tag is not an IFactoryProduct,
             // null is passed to the audit log. ParentForm must be set, so these actions work only

@@ -4,7 +4,6 @@ using System.Xml;
 
 using FactoryProduct;
 using FactoryProduct.FenleLinData;
-using MasterPlexReaderUI;
 
 namespace MasterPlexPlus_AQ.AQData
 {

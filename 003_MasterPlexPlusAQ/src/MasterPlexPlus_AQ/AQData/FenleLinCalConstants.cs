@@ -11,6 +11,8 @@ namespace MasterPlexPlus_AQ.AQData
         wtControl,
         wtBackground,
         wtRegression,
+        // A well type with no group: GetWellGroup gives null for it.
+        wtUnknownStd,
     }
 
     /// <summary>
@@ -26,7 +28,9 @@ namespace MasterPlexPlus_AQ.AQData
     public enum FenleLinStdAvg : int
     {
         stdAverage = 0,
-        stdDiscrete
+        stdDiscrete,
+        FENLELIN_AVERAGE_STD = stdAverage,
+        FENLELIN_COPIED_STD = stdDiscrete
     }
 
     public enum FenleLinWeight : int
@@ -41,6 +45,7 @@ namespace MasterPlexPlus_AQ.AQData
     {
         rctStandard = 0,
         rctRegression = 1,
+        rctLinear = rctStandard,
     }
 
 }
