@@ -199,9 +199,12 @@ namespace QualityControl
                     }
                 }
 
-                FileSecurity fileSecurity = File.GetAccessControl(m_filename);
-                fileSecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
-                File.SetAccessControl(m_filename, fileSecurity);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)   // ACLs are Windows only
+                {
+                    FileSecurity fileSecurity = File.GetAccessControl(m_filename);
+                    fileSecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+                    File.SetAccessControl(m_filename, fileSecurity);
+                }
             }
             catch
             {

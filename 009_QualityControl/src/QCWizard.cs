@@ -1195,6 +1195,7 @@ namespace QualityControl
             }
 
             quickChkEdit.Checked = true;
+            m_template.QuickLaunch = true;
             
             String msg = "";
             if (!m_template.Save())
