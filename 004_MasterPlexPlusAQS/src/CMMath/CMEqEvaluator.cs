@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FactoryProduct.FenleLinData;
-using FactoryProduct.FenleLinInterface;
 
 namespace CMMath
 {
@@ -157,6 +156,9 @@ namespace CMMath
 		#endregion
 	}
 
+	// The AQS assembly also compiles the QT part's CMMath.cs (for CMMResult), which holds the same
+	// class; that copy is built and this equal one stays out of the build.
+#if AQS_OWN_LMEVALUATOR
 	/// <summary>
 	/// Base class for equations evaluated with Levenberg-Marquardt minimization
 	/// </summary>
@@ -223,4 +225,5 @@ namespace CMMath
 
 		#endregion
 	}
+#endif
 }

@@ -86,7 +86,33 @@ namespace MasterPlexPlus_AQ
         AQ_MAXRANGEEXPR = 1048912,
         AQ_USEWEIGHT = 1048987,
         AQ_WEIGHTMETHOD = 1048988,
-        AQ_COMPETITIVECURVE = 1048989
+        AQ_COMPETITIVECURVE = 1048989,
+
+        // Names the AQS window and the shared QT files use for keys of the plate tree
+        // (FenleLinKeyID) and for the keys above.
+        AQ_BEADSETARRAY = 10,             // BEADSETARRAY, one bead set per analyte
+        AQ_FL = 14,                       // MFI
+        AQ_WELLTYPE = 21,                 // WELLTYPE
+        AQ_WELLINFO = 27,                 // WELLATTR
+        AQ_BEAD = 27,
+        AQ_GRPARR = 85,                   // GRPARRAY
+        AQ_GRPID = 89,                    // GRPID, a group's id and the group of a well
+        AQ_WELL_LIST = 90,                // WELLIDARRAY
+        AQ_REG = 91,                      // LINKGRPID, the curve a group is linked to
+        AQ_EU = 158,                      // MFISTDEV
+        AQ_BEADFRAME = 305,               // MFIAVG
+        AQ_OUTLIER = 343,                 // OUTLIERBS
+        AQ_EXCLUSION = 343,               // a bead set of another analyte is left out
+        AQ_ORIGINALMFI = 1048584,         // = AQ_RAW, the MFI kept by the B/B0 % plate
+        AQ_BKG = 1048595,                 // = AQ_BKGGRP
+        AQ_STDDATAS = 1048608,            // = AQ_LOCALSTDARRAY
+        AQ_PARAMS = 1048610,              // = AQ_STDDATAATTR
+        AQ_ANALYTEID = 1048640,           // = AQ_SINGLEBID
+        /// <summary>
+        /// The analyte's index in the import is written only where a bead info has this leaf;
+        /// no builder adds one.
+        /// </summary>
+        AQ_ANALYTEIDX = 1048642
     }
     /// <summary>
     /// Same shape as the Set delegate in MasterPlexPlus_AQS but a separate type.

@@ -19,7 +19,7 @@ namespace MasterPlexPlus_AQ
             : base(_plate)
         {
             // Every threshold method except CV is offered as a tab.
-            m_tabs = ThresholdMethods.ThresholdMethodsAll- ThresholdMethods.ThresholdCV;
+            m_tabs = (ThresholdMethods)(ThresholdMethods.ThresholdMethodsAll- ThresholdMethods.ThresholdCV);
         }
 
         public override string DataPath

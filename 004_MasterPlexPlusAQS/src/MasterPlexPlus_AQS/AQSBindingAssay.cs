@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MasterPlexPlus_AQ.AQData;
 using FactoryProduct.FenleLinData;
 using FactoryProduct;
+using MasterPlexPlus_AQ;
 namespace MasterPlexPlus_AQS
 {
     internal class AQSBindingAssay
@@ -67,7 +68,7 @@ namespace MasterPlexPlus_AQS
                 }
                 FenleLinAvgCVCalc avgcalc = new FenleLinAvgCVCalc();
                 int zeroTotal = 0;
-                FenleLinDataSeries series = curve.GetChildByKey((int)AQKeyID.AQ_STDDATA) as FenleLinDataSeries;
+                FenleLinDataSeries series = curve.GetChildByKey((int)AQKeyID.AQ_DATASERIES) as FenleLinDataSeries;
                 for (int j = 0, jsize = (series as Component).GetSize(); j < jsize; j++)
                 {
                     double xvalue = -1;

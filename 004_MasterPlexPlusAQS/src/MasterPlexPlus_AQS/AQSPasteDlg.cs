@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList.Nodes;
-using FactoryProduct.Products;
 using FactoryProduct.FenleLinData;
-using FactoryProduct.FenleLinInterface;
-using FactoryProduct.FenleLinData.CryptoLib;
 using MasterPlexPlus_UIControls;
 
 namespace MasterPlexPlus_AQS

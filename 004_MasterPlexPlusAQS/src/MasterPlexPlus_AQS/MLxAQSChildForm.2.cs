@@ -17,7 +17,6 @@ using FactoryProduct.FenleLinData;
 using MasterPlexPlus_AQ;
 using MasterPlexPlus_UIControls;
 using MasterPlexPlus_AQ.AQData;
-using MasterPlexPlus_AQ.LevenbergMarquardt;
 using Part11;
 using DevExpress.XtraCharts.Native;
 using MasterPlexPlus_Chart;

@@ -25,6 +25,8 @@ using MasterPlexPlus_UIControls;
 using MasterPlexPlus_AQ;
 using MasterPlexPlus_AQ.AQData;
 using MasterPlexPlus_Chart;
+using Component = FactoryProduct.Component;
+using FenleLinData = FactoryProduct.FenleLinData;
 
 using Part11;
 
@@ -644,9 +646,9 @@ namespace MasterPlexPlus_AQS
             }
             // The second grid value is forced to X-axis values so that the filled values become
             // visible.
-            if (!gridData2CBx.SelectedItem.ToString().Equals("Independent Values(X-axis)"))
+            if (!gridData2CBx.SelectedItem.ToString().Equals(AQSStrings.StandardsXaxis))
             {
-                gridData2CBx.SelectedItem = "Independent Values(X-axis)";
+                gridData2CBx.SelectedItem = AQSStrings.StandardsXaxis;
             }
         }
         #endregion
@@ -655,10 +657,8 @@ namespace MasterPlexPlus_AQS
 
         private void StdPrint()
         {
-            this.stdCompositeLink.CreateDocument(printingSystem1);
-            // Landscape is set after the document is created, so it applies only when the document
-            // is rebuilt.
             this.stdCompositeLink.Landscape = true;
+            this.stdCompositeLink.CreateDocument(printingSystem1);
         }
         #endregion
         //this function control the displayed values in the cell itself

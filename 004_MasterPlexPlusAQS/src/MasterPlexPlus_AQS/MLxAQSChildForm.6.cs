@@ -14,6 +14,7 @@ using MasterPlexPlus_Report;
 using MasterPlexPlus_AQ;
 using DevExpress.XtraCharts;
 using CMMath;
+using AQData = MasterPlexPlus_AQ.AQData;
 
 namespace MasterPlexPlus_AQS
 {
@@ -284,9 +285,9 @@ namespace MasterPlexPlus_AQS
 
           bool outlier = elem.StdOutlier;
 
-          string csv = RetrieveDataString(well, beadid, "Calculated Values", 
+          string csv = RetrieveDataString(well, beadid, AQSStrings.Concentration, 
             ref pptType);
-          string xval = RetrieveDataString(well, beadid, "Independent Values",
+          string xval = RetrieveDataString(well, beadid, AQSStrings.StandardsXaxis,
             ref pptType);
 
           string delta = "";

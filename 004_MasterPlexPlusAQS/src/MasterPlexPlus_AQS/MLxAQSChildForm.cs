@@ -269,7 +269,10 @@ namespace MasterPlexPlus_AQS
                 // reachable and keep getting update calls. A new delegate with the same target and
                 // method removes the existing subscription. This must come before exportMgr1 is
                 // set to null below, because building this delegate reads exportMgr1.
-                CMGlobals.OnUpdateExpMgr -= new UpdateDelegate(exportMgr1.PopulateFileList);
+                // Mono disposes a closed MDI child twice; on the second call exportMgr1 is
+                // already released and the handler already removed.
+                if (exportMgr1 != null)
+                    CMGlobals.OnUpdateExpMgr -= new UpdateDelegate(exportMgr1.PopulateFileList);
                 CMGlobals.OnUpdatePrefs -= new UpdateDelegate(prefDlg_OnApply);
 
                 // Each part is disposed and then set to null. The null check skips anything

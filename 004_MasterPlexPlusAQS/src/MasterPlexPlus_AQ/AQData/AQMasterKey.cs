@@ -16,7 +16,9 @@ namespace MasterPlexPlus_AQ.AQData
         wtUnknown,
         wtControl,
         wtBackground,
-        wtRegression
+        wtRegression,
+        // A well type with no group: GetWellGroup gives null for it.
+        wtUnknownStd
     }
     public enum FenleLinWeight
     {
@@ -29,12 +31,15 @@ namespace MasterPlexPlus_AQ.AQData
     public enum FenleLinStdAvg
     {
         stdAverage = 0,
-        stdDiscrete
+        stdDiscrete,
+        FENLELIN_AVERAGE_STD = stdAverage,
+        FENLELIN_COPIED_STD = stdDiscrete
     }
 
     public enum FenleLinRegCalType
     {
         rctStandard,
-        rctRegression
+        rctRegression,
+        rctLinear = rctStandard
     }
 }
