@@ -700,11 +700,11 @@ namespace MasterPlexPlus_AQS
                 if (tempSData.Type == WellEditType.Text)
                 {
                     string displayedText = string.Empty;
-                    if (edittype == "Independent Values(X-axis)")
+                    if (edittype == AQSStrings.StandardsXaxis)
                     {
                         displayedText = ((Leaf)beadData.GetChildByKey((int)ComponentKeyID.CMPNT_DQ_SEQUENCE)).Value.ToString();
                     }
-                    else if (edittype == "Dilution Factor")
+                    else if (edittype == AQSStrings.Dilution)
                     {
                         displayedText = ((Leaf)well.GetChildByKey((int)ComponentKeyID.CMPNT_WELL_DIL_FACTOR)).Value.ToString();
                     }

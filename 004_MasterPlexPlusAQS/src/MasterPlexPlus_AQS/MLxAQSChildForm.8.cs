@@ -146,8 +146,8 @@ namespace MasterPlexPlus_AQS
                 Clipboard.Clear();
                 Clipboard.SetText(info, TextDataFormat.Text);
             }
-            catch (Exception error) //DBGX
-            { Console.WriteLine("DBGX " + error);
+            catch (Exception error)
+            {
                 XtraMessageBox.Show(error.Message, "Clipboard Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
@@ -220,8 +220,8 @@ namespace MasterPlexPlus_AQS
                             clipboard.PasteSampleNames(number, info);
                             clipboard = null;
                         }
-                        catch (Exception error) //DBGX
-                        { Console.WriteLine("DBGX " + error);
+                        catch (Exception error)
+                        {
                             XtraMessageBox.Show(error.Message, "Clipboard Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         // The grid is refreshed and the plate marked dirty even if the paste
@@ -271,8 +271,8 @@ namespace MasterPlexPlus_AQS
                     library.Load(library.LoadFileName);
                 }
             }
-            catch (Exception error) //DBGX
-            { Console.WriteLine("DBGX " + error);
+            catch (Exception error)
+            {
                 isSuccess = false;
                 infoStr = error.Message;
             }
@@ -313,8 +313,8 @@ namespace MasterPlexPlus_AQS
                 Clipboard.Clear();
                 Clipboard.SetText(info, TextDataFormat.Text);
             }
-            catch (Exception error) //DBGX
-            { Console.WriteLine("DBGX " + error);
+            catch (Exception error)
+            {
                 XtraMessageBox.Show(error.Message, "Clipboard Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
@@ -344,8 +344,8 @@ namespace MasterPlexPlus_AQS
                             clipboard.PasteGroupNames(number, info);
                             clipboard = null;
                         }
-                        catch (Exception error) //DBGX
-                        { Console.WriteLine("DBGX " + error);
+                        catch (Exception error)
+                        {
                             XtraMessageBox.Show(error.Message, "Clipboard Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         // Group names decide the standard grouping, so the standards tree is
@@ -821,8 +821,8 @@ namespace MasterPlexPlus_AQS
 
                 File.Delete(tmpfile);
             }
-            catch (Exception error) //DBGX
-            { Console.WriteLine("DBGX " + error);
+            catch (Exception error)
+            {
                 // Any failure is reported with the zero-standard hint, since the derived plate
                 // needs a standard well marked with an independent value of zero.
                 string msgStr = error.Message + Environment.NewLine + Environment.NewLine +
