@@ -24,7 +24,7 @@ namespace MasterPlexPlus.Tests
     /// d + (a - d) / (1 + (x / c)^b) with a = 20, b = 1.2, c = 500, d = 20000, and unknowns:
     /// A3 and B3 one sample (conc 90 and 110), C3 above the curve's top, D3 below its bottom, E3 conc 200.
     /// </summary>
-    public class AQCalcTests
+    public partial class AQCalcTests
     {
         const int WellType = 21, WellAttr = 27, Dilution = 26, Outlier = 343;
 

@@ -22,7 +22,7 @@ namespace MasterPlexPlus.Tests
     /// housekeeping gene. IL-6 reads 100, 110 (control) and 200, 220 (treatment); GAPDH reads
     /// 1000, 1100, 1000, 1100.
     /// </summary>
-    public class EXDashboardTests
+    public partial class EXDashboardTests
     {
         const int WellType = 21, GroupId = 89, GroupName = 88, GroupTypeId = 83, Groups = 85;
         const int WellIds = 90, LinkId = 91;

@@ -328,8 +328,8 @@ namespace MasterPlexPlus
                 Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(30, 80) };
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(120, 80) };
                 dlg.Controls.AddRange(new Control[] {
-                    new Label { Text = "Rows", Location = new Point(12, 14) }, rows,
-                    new Label { Text = "Columns", Location = new Point(12, 44) }, cols, ok, cancel });
+                    new Label { Text = "Rows", AutoSize = true, Location = new Point(12, 14) }, rows,
+                    new Label { Text = "Columns", AutoSize = true, Location = new Point(12, 44) }, cols, ok, cancel });
                 dlg.Text = "New " + product.GetProName() + " Plate";
                 dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
                 dlg.ClientSize = new Size(230, 120);

@@ -68,7 +68,7 @@ namespace MasterPlexPlus_EX
                        || col.FieldName.Equals("Normalized")
                        || col.FieldName.Equals("NormalAverage")
                        || col.FieldName.Equals("NormalStdDev")
-                       || col.FieldName.Equals("FoldChangeAvg")
+                       || col.FieldName.Equals("FoldChangeAverage")
                        || col.FieldName.Equals("FoldChangeStdDev")
                        )
                 {

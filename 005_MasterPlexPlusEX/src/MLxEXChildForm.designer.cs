@@ -916,6 +916,7 @@ namespace MasterPlexPlus_EX
             this.colWell.Caption = "Well";
             this.colWell.FieldName = "Addr";
             this.colWell.Name = "colWell";
+            this.colWell.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colWell.Visible = true;
             this.colWell.VisibleIndex = 1;
             // 
@@ -950,6 +951,7 @@ namespace MasterPlexPlus_EX
             this.colMfi.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfi.FieldName = "Mfi";
             this.colMfi.Name = "colMfi";
+            this.colMfi.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfi.Visible = true;
             this.colMfi.VisibleIndex = 5;
             // 
@@ -960,6 +962,7 @@ namespace MasterPlexPlus_EX
             this.colMFIbkgsub.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMFIbkgsub.FieldName = "MfiBkgSub";
             this.colMFIbkgsub.Name = "colMFIbkgsub";
+            this.colMFIbkgsub.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMFIbkgsub.Visible = true;
             this.colMFIbkgsub.VisibleIndex = 6;
             // 
@@ -968,6 +971,7 @@ namespace MasterPlexPlus_EX
             this.colCount.Caption = "Count";
             this.colCount.FieldName = "Count";
             this.colCount.Name = "colCount";
+            this.colCount.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colCount.Visible = true;
             this.colCount.VisibleIndex = 7;
             // 
@@ -986,6 +990,7 @@ namespace MasterPlexPlus_EX
             this.colSampleAmount.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colSampleAmount.FieldName = "SampleAmount";
             this.colSampleAmount.Name = "colSampleAmount";
+            this.colSampleAmount.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colSampleAmount.Visible = true;
             this.colSampleAmount.VisibleIndex = 9;
             // 
@@ -996,6 +1001,7 @@ namespace MasterPlexPlus_EX
             this.colMfiAvg.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfiAvg.FieldName = "MfiAvg";
             this.colMfiAvg.Name = "colMfiAvg";
+            this.colMfiAvg.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfiAvg.Visible = true;
             this.colMfiAvg.VisibleIndex = 10;
             // 
@@ -1006,6 +1012,7 @@ namespace MasterPlexPlus_EX
             this.colMfistdev.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfistdev.FieldName = "MfiStdDev";
             this.colMfistdev.Name = "colMfistdev";
+            this.colMfistdev.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfistdev.Visible = true;
             this.colMfistdev.VisibleIndex = 11;
             // 
@@ -1016,6 +1023,7 @@ namespace MasterPlexPlus_EX
             this.colMfiCv.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfiCv.FieldName = "CV";
             this.colMfiCv.Name = "colMfiCv";
+            this.colMfiCv.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfiCv.Visible = true;
             this.colMfiCv.VisibleIndex = 12;
             // 
@@ -1026,6 +1034,7 @@ namespace MasterPlexPlus_EX
             this.Normalized.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.Normalized.FieldName = "Normalized";
             this.Normalized.Name = "Normalized";
+            this.Normalized.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.Normalized.Visible = true;
             this.Normalized.VisibleIndex = 13;
             // 
@@ -1036,6 +1045,7 @@ namespace MasterPlexPlus_EX
             this.colNormalAverage.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colNormalAverage.FieldName = "NormalAverage";
             this.colNormalAverage.Name = "colNormalAverage";
+            this.colNormalAverage.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colNormalAverage.Visible = true;
             this.colNormalAverage.VisibleIndex = 14;
             // 
@@ -1046,6 +1056,7 @@ namespace MasterPlexPlus_EX
             this.colNormalStdDev.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colNormalStdDev.FieldName = "NormalStdDev";
             this.colNormalStdDev.Name = "colNormalStdDev";
+            this.colNormalStdDev.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colNormalStdDev.Visible = true;
             this.colNormalStdDev.VisibleIndex = 15;
             // 
@@ -1056,6 +1067,7 @@ namespace MasterPlexPlus_EX
             this.FoldChange.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.FoldChange.FieldName = "FoldChange";
             this.FoldChange.Name = "FoldChange";
+            this.FoldChange.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.FoldChange.Visible = true;
             this.FoldChange.VisibleIndex = 16;
             // 
@@ -1066,6 +1078,7 @@ namespace MasterPlexPlus_EX
             this.colFoldChangeAvg.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colFoldChangeAvg.FieldName = "FoldChangeAverage";
             this.colFoldChangeAvg.Name = "colFoldChangeAvg";
+            this.colFoldChangeAvg.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colFoldChangeAvg.Visible = true;
             this.colFoldChangeAvg.VisibleIndex = 17;
             // 
@@ -1076,6 +1089,7 @@ namespace MasterPlexPlus_EX
             this.colFoldChangeStdDev.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colFoldChangeStdDev.FieldName = "FoldChangeStdDev";
             this.colFoldChangeStdDev.Name = "colFoldChangeStdDev";
+            this.colFoldChangeStdDev.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colFoldChangeStdDev.Visible = true;
             this.colFoldChangeStdDev.VisibleIndex = 18;
             // 
@@ -1538,7 +1552,7 @@ namespace MasterPlexPlus_EX
 
                 // for these statistic columns, merge only within the same non-empty group
                 string[]  merge_on = new string[] { "ConAvg", "MfiAvg", "ConCv", "ConStdev", "CV", "MfiStdDev", "MfiStdev",
-                                                        "Normalized", "NormalAverage", "NormalStdDev", "FoldChangeAvg", "FoldChangeStdDev" 
+                                                        "Normalized", "NormalAverage", "NormalStdDev", "FoldChangeAverage", "FoldChangeStdDev" 
                                                        };
 
                 foreach( string s in merge_on)

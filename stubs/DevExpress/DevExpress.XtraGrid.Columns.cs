@@ -47,6 +47,8 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; }
         public string ToolTip { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
+        /// <summary>Custom: the view's CustomColumnSort event orders the column; otherwise by value.</summary>
+        public ColumnSortMode SortMode { get; set; }
 
         public string Caption
         {
@@ -196,6 +198,7 @@ namespace DevExpress.XtraGrid.Columns
             Name = c.Name;
             ToolTip = c.ToolTip;
             ShowButtonMode = c.ShowButtonMode;
+            SortMode = c.SortMode;
             visible = c.Visible;
             visibleIndex = c.visibleIndex;
             sortOrder = c.sortOrder;

@@ -458,7 +458,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal override int? CustomCompare(GridColumn c, object v1, object v2, int index1, int index2)
         {
-            if (CustomColumnSort == null) return null;
+            if (CustomColumnSort == null || c.SortMode != ColumnSortMode.Custom) return null;
             var e = new CustomColumnSortEventArgs(c, v1, v2, index1, index2);
             CustomColumnSort(this, e);
             return e.Handled ? e.Result : (int?)null;

@@ -467,4 +467,13 @@ namespace DevExpress.XtraGrid
             return File.ReadAllBytes(faceName == "grid-bold" ? bold : regular);
         }
     }
+
+    /// <summary>How a column's rows are ordered when it is sorted.</summary>
+    public enum ColumnSortMode
+    {
+        Default,
+        Value,
+        DisplayText,
+        Custom
+    }
 }

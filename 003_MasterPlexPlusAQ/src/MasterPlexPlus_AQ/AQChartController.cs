@@ -170,6 +170,8 @@ namespace MasterPlexPlus_AQ
         {
             if (settings.Wells.Count > 0)
                 PreProcessCharts(settings);
+            else
+                chartSettings.Charts.Clear();
 
             // Each chart type enables its own set of controls; only "Single Analyte" uses the
             // analyte radio, and the two "Group by" types turn the replicate option off.
@@ -202,8 +204,8 @@ namespace MasterPlexPlus_AQ
             }
 
 
-            // The flag is set after every property change, even when no wells were selected and
-            // the chart list was not rebuilt.
+            // The flag is set after every property change; with no wells selected the chart list
+            // is empty.
             chartSettings.NeedsUpdateCharts = true;
 
             if (m_View != null)
@@ -294,13 +296,14 @@ namespace MasterPlexPlus_AQ
                                 args.Add(oneWell);
                                 args.Add(analytes);
                                 // Args are [data type, first selected well of the group, analytes,
-                                // group]; a fifth item is added only for "Count".
+                                // group]; a fifth item is added for "Count" and "Raw MFI".
                                 args.Add(groupData);
 
-                                // Only for "Count" are mean and sigma computed here across the
-                                // group; for the other types GenerateChart reads stored mean and
-                                // sigma leaves from the well passed in args.
-                                if (settings.DataType.Equals("Count"))
+                                // For "Count" and "Raw MFI" mean and sigma are computed here
+                                // across the group (the stored MFI mean may have the background
+                                // subtracted); for "Concentration" GenerateChart reads stored mean
+                                // and sigma leaves from the well passed in args.
+                                if (!settings.DataType.Equals("Concentration"))
                                 {
                                     args.Add(Calculate(groupData, settings.Analytes, m_DataTypes[settings.DataType]));
                                 }
@@ -343,8 +346,8 @@ namespace MasterPlexPlus_AQ
                     else
                     {
                         // One chart with one bar per sample group. The dictionary value is either
-                        // a computed mean and sigma list (for "Count") or a representative well
-                        // (otherwise), and GenerateChart tells them apart by type.
+                        // a computed mean and sigma list (for "Count" and "Raw MFI") or a
+                        // representative well (otherwise), and GenerateChart tells them apart by type.
                         ChartControl chart = settings.Chart.Clone() as ChartControl;
                         ArrayList args = new ArrayList();
                         List<string> listGroupKeys = new List<string>();
@@ -376,7 +379,7 @@ namespace MasterPlexPlus_AQ
                                     // first one met.
                                     if (!dicGroupData.ContainsKey(groupDiscriptiveName))
                                     {
-                                        if (settings.DataType.Equals("Count"))
+                                        if (!settings.DataType.Equals("Concentration"))
                                             dicGroupData.Add(groupDiscriptiveName, Calculate(groupData, dateType, m_DataTypes[settings.DataType]));
                                         else
                                             dicGroupData.Add(groupDiscriptiveName, oneWell);
@@ -658,7 +661,7 @@ namespace MasterPlexPlus_AQ
                         analytes = args[2] as List<string>;
                         Component oneGroup = args[3] as Component;
                         Dictionary<string, ArrayList> dicGroupAnalyteValue = new Dictionary<string, ArrayList>();
-                        // A fifth arg is present only for "Count"; it maps each analyte to [mean,
+                        // A fifth arg is present for "Count" and "Raw MFI"; it maps each analyte to [mean,
                         // sigma] computed over the group. Otherwise mean and sigma come from the
                         // stored leaves of the representative well.
                         if (args.Count > 4)
@@ -938,7 +941,7 @@ namespace MasterPlexPlus_AQ
                             double sigmaValue = -1;                            
                             // A Component value is a representative well whose stored mean and
                             // sigma are read; any other value is taken to be the [mean, sigma]
-                            // list computed for "Count".
+                            // list computed for "Count" and "Raw MFI".
                             if (pair.Value is Component)
                             { 
                                 Component groupData = pair.Value as Component;

@@ -1292,6 +1292,7 @@ namespace MasterPlexPlus_AQS
             this.wellCol.FieldName = "Addr";
             this.wellCol.Name = "wellCol";
             this.wellCol.OptionsColumn.AllowEdit = false;
+            this.wellCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.wellCol.Visible = true;
             this.wellCol.VisibleIndex = 2;
             // 
@@ -1327,6 +1328,7 @@ namespace MasterPlexPlus_AQS
             this.mfiCol.FieldName = "Mfi";
             this.mfiCol.Name = "mfiCol";
             this.mfiCol.OptionsColumn.AllowEdit = false;
+            this.mfiCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.mfiCol.Visible = true;
             this.mfiCol.VisibleIndex = 5;
             // 
@@ -1338,6 +1340,7 @@ namespace MasterPlexPlus_AQS
             this.mfiBkgCol.FieldName = "MfiBkgSub";
             this.mfiBkgCol.Name = "mfiBkgCol";
             this.mfiBkgCol.OptionsColumn.AllowEdit = false;
+            this.mfiBkgCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.mfiBkgCol.Visible = true;
             this.mfiBkgCol.VisibleIndex = 6;
             // 
@@ -1347,6 +1350,7 @@ namespace MasterPlexPlus_AQS
             this.calCol.FieldName = "Con";
             this.calCol.Name = "calCol";
             this.calCol.OptionsColumn.AllowEdit = false;
+            this.calCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.calCol.Visible = true;
             this.calCol.VisibleIndex = 7;
             // 
@@ -1358,6 +1362,7 @@ namespace MasterPlexPlus_AQS
             this.ExpCol.FieldName = "Expected";
             this.ExpCol.Name = "ExpCol";
             this.ExpCol.OptionsColumn.AllowEdit = false;
+            this.ExpCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.ExpCol.Visible = true;
             this.ExpCol.VisibleIndex = 8;
             // 
@@ -1367,6 +1372,7 @@ namespace MasterPlexPlus_AQS
             this.resCol.FieldName = "Res";
             this.resCol.Name = "resCol";
             this.resCol.OptionsColumn.AllowEdit = false;
+            this.resCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.resCol.Visible = true;
             this.resCol.VisibleIndex = 9;
             // 
@@ -1376,6 +1382,7 @@ namespace MasterPlexPlus_AQS
             this.RecCol.FieldName = "Rec";
             this.RecCol.Name = "RecCol";
             this.RecCol.OptionsColumn.AllowEdit = false;
+            this.RecCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.RecCol.Visible = true;
             this.RecCol.VisibleIndex = 10;
             // 
@@ -1387,6 +1394,7 @@ namespace MasterPlexPlus_AQS
             this.bkgCol.FieldName = "Bkg";
             this.bkgCol.Name = "bkgCol";
             this.bkgCol.OptionsColumn.AllowEdit = false;
+            this.bkgCol.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.bkgCol.Visible = true;
             this.bkgCol.VisibleIndex = 11;
             // 
@@ -1471,6 +1479,7 @@ namespace MasterPlexPlus_AQS
             this.colWell.Caption = "Well";
             this.colWell.FieldName = "Addr";
             this.colWell.Name = "colWell";
+            this.colWell.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colWell.Visible = true;
             this.colWell.VisibleIndex = 1;
             // 
@@ -1497,6 +1506,7 @@ namespace MasterPlexPlus_AQS
             this.colMfi.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfi.FieldName = "Mfi";
             this.colMfi.Name = "colMfi";
+            this.colMfi.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfi.Visible = true;
             this.colMfi.VisibleIndex = 4;
             // 
@@ -1507,6 +1517,7 @@ namespace MasterPlexPlus_AQS
             this.colMFIbkgsub.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMFIbkgsub.FieldName = "MfiBkgSub";
             this.colMFIbkgsub.Name = "colMFIbkgsub";
+            this.colMFIbkgsub.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMFIbkgsub.Visible = true;
             this.colMFIbkgsub.VisibleIndex = 5;
             // 
@@ -1515,6 +1526,7 @@ namespace MasterPlexPlus_AQS
             this.colStd.Caption = "Standards";
             this.colStd.FieldName = "Std";
             this.colStd.Name = "colStd";
+            this.colStd.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colStd.Visible = true;
             this.colStd.VisibleIndex = 6;
             // 
@@ -1523,6 +1535,7 @@ namespace MasterPlexPlus_AQS
             this.colCon.Caption = "Concentration";
             this.colCon.FieldName = "Con";
             this.colCon.Name = "colCon";
+            this.colCon.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colCon.Visible = true;
             this.colCon.VisibleIndex = 7;
             // 
@@ -1531,6 +1544,7 @@ namespace MasterPlexPlus_AQS
             this.colResidual.Caption = "Residual";
             this.colResidual.FieldName = "Res";
             this.colResidual.Name = "colResidual";
+            this.colResidual.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colResidual.Visible = true;
             this.colResidual.VisibleIndex = 8;
             // 
@@ -1539,6 +1553,7 @@ namespace MasterPlexPlus_AQS
             this.colRecovery.Caption = "Recovery %";
             this.colRecovery.FieldName = "Rec";
             this.colRecovery.Name = "colRecovery";
+            this.colRecovery.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colRecovery.Visible = true;
             this.colRecovery.VisibleIndex = 9;
             // 
@@ -1549,6 +1564,7 @@ namespace MasterPlexPlus_AQS
             this.colMfiAvg.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfiAvg.FieldName = "MfiAvg";
             this.colMfiAvg.Name = "colMfiAvg";
+            this.colMfiAvg.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfiAvg.Visible = true;
             this.colMfiAvg.VisibleIndex = 10;
             // 
@@ -1559,6 +1575,7 @@ namespace MasterPlexPlus_AQS
             this.colMfistdev.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfistdev.FieldName = "MfiStdev";
             this.colMfistdev.Name = "colMfistdev";
+            this.colMfistdev.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfistdev.Visible = true;
             this.colMfistdev.VisibleIndex = 11;
             // 
@@ -1569,6 +1586,7 @@ namespace MasterPlexPlus_AQS
             this.colMfiCv.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colMfiCv.FieldName = "MfiCv";
             this.colMfiCv.Name = "colMfiCv";
+            this.colMfiCv.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colMfiCv.Visible = true;
             this.colMfiCv.VisibleIndex = 12;
             // 
@@ -1579,6 +1597,7 @@ namespace MasterPlexPlus_AQS
             this.colConAvg.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colConAvg.FieldName = "ConAvg";
             this.colConAvg.Name = "colConAvg";
+            this.colConAvg.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colConAvg.Visible = true;
             this.colConAvg.VisibleIndex = 13;
             // 
@@ -1589,6 +1608,7 @@ namespace MasterPlexPlus_AQS
             this.colConStdev.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colConStdev.FieldName = "ConStdev";
             this.colConStdev.Name = "colConStdev";
+            this.colConStdev.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colConStdev.Visible = true;
             this.colConStdev.VisibleIndex = 14;
             // 
@@ -1599,6 +1619,7 @@ namespace MasterPlexPlus_AQS
             this.colConCv.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colConCv.FieldName = "ConCv";
             this.colConCv.Name = "colConCv";
+            this.colConCv.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colConCv.Visible = true;
             this.colConCv.VisibleIndex = 15;
             // 
@@ -1617,6 +1638,7 @@ namespace MasterPlexPlus_AQS
             this.colDilution.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.colDilution.FieldName = "Dilution";
             this.colDilution.Name = "colDilution";
+            this.colDilution.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             this.colDilution.Visible = true;
             this.colDilution.VisibleIndex = 17;
             // 
@@ -1625,6 +1647,7 @@ namespace MasterPlexPlus_AQS
             this.colEC50.Caption = "EC50";
             this.colEC50.FieldName = "EC50";
             this.colEC50.Name = "colEC50";
+            this.colEC50.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
             // 
             // colQCManager
             // 

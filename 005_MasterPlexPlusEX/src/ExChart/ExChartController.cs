@@ -501,8 +501,9 @@ namespace MasterPlexPlus_EX.ExChart
                     {
                         StdDev = StdDev + Math.Pow((entry.Value[i] - avg), 2);
                     }
-                    // Calculate the variance
-                    StdDev = StdDev / entry.Value.Count;
+                    // Calculate the sample variance (n - 1), as the group statistics do; a single
+                    // value has no spread
+                    StdDev = entry.Value.Count > 1 ? StdDev / (entry.Value.Count - 1) : 0;
                     // Square root the variance to get the stdDev
                     StdDev = Math.Pow(Math.Abs(StdDev), .5);
 
