@@ -340,6 +340,8 @@ namespace MasterPlexPlus.Tests
                     Invoke(wells, "Toggle", new object[] { new List<int> { 1, 13, 25 } });
                     ChartControl chart = Field<List<ChartControl>>(view, "m_Charts").Single();
                     Assert.Equal(new[] { 50.0, 17517.92, 15053.51 }, chart.Series[0].Points.Cast<SeriesPoint>().Select(p => p.Values[0]));
+                    Invoke(wells, "Toggle", new object[] { new List<int> { 1, 13, 25 } });
+                    Assert.Empty(Field<List<ChartControl>>(view, "m_Charts"));
 
                     ShowTab(child, "reportTabPage");
                     string xml = Path.Combine(dir, "report.xml");

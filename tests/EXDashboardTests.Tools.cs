@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -231,6 +233,33 @@ namespace MasterPlexPlus.Tests
                     Assert.Equal(mean - spread, bar.Values.Take(2).Min(), 6);
                     Assert.Equal(mean + spread, bar.Values.Take(2).Max(), 6);
                 }
+                CloseWithout(child);
+            }
+        }
+
+        /// <summary>
+        /// The chart tab draws the picked wells' values (IL-6 MFI of B1, C1: 100, 200; their
+        /// counts 52, 54) and no chart once every well is unpicked again.
+        /// </summary>
+        [Fact]
+        public void ChartTabChartsThePickedWellsAndNoneWhenAllAreUnpicked()
+        {
+            using (MLxMainForm main = NewMain())
+            {
+                Form child = main.OpenPlate(Ex(main), File("ex_layout.csv"));
+                Field<XtraTabControl>(child, "xtraTabControl1").SelectedTabPage = Field<XtraTabPage>(child, "chartTabPage");
+                Control view = Field<Control>(child, "chartView1");
+                Field<ComboBox>(view, "chartTypeCBx").SelectedItem = "Group by Analyte";
+                Control wells = Field<Control>(view, "miniPlate");
+                wells.GetType().GetMethod("Toggle", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(wells, new object[] { new List<int> { 13, 25 } });
+                Func<IEnumerable<double>> values = () => Field<List<DevExpress.XtraCharts.ChartControl>>(view, "m_Charts")
+                    .SelectMany(c => c.Series.Cast<DevExpress.XtraCharts.Series>()).Select(s => s.Points[0].Values[0]);
+                Assert.Equal(new[] { 100.0, 200.0 }, values());
+                Field<ComboBox>(view, "dataTypeCBx").SelectedItem = "Count";
+                Assert.Equal(new[] { 52.0, 54.0 }, values());
+
+                wells.GetType().GetMethod("Toggle", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(wells, new object[] { new List<int> { 13, 25 } });
+                Assert.Empty(values());
                 CloseWithout(child);
             }
         }

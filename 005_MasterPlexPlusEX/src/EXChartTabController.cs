@@ -137,6 +137,8 @@ namespace MasterPlexPlus_EX
         {
             if (settings.Wells.Count > 0)
                 PreProcessCharts(settings);
+            else
+                chartSettings.Charts.Clear();
 
             // Only "Single Analyte" uses the analyte radio; the two "Group by" types have no
             // replicate view.

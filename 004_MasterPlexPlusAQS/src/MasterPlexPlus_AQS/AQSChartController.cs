@@ -174,12 +174,13 @@ namespace MasterPlexPlus_AQS
         /// </summary>
         protected override void m_View_OnPropertyChanged(object sender, AppSettings settings)
         {
-            // Charts are rebuilt only when some well is selected. With no wells, Charts keeps its
-            // previous contents while the flags are still updated.
+            // Charts are rebuilt when some well is selected; with no wells the chart list is emptied.
             if (settings.Wells.Count > 0)
             {
                 PreProcessCharts(settings);
             }
+            else
+                chartSettings.Charts.Clear();
             // The flags are set after the charts are built, and they tell the view which selectors
             // to enable for the chosen chart type. The group charts take the analyte selector and
             // turn off replicate view.
