@@ -161,7 +161,7 @@ namespace MasterPlexPlus.Tests
                 FillStandards(null);
                 Click(child, "createStdBarBtn");
                 Done();
-                PopupMenu menu = Field<PopupMenu>(child, "stdPopupMenu");
+                PopupMenu menu = (PopupMenu)Field<BarButtonItem>(child, "stdBarBtn").DropDownControl;
                 BarItem addToStd1 = menu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item).Single(i => i.Caption == "Add to curve - Std1");
                 Select(child, "C1");
                 FillStandards(null);

@@ -117,6 +117,15 @@ namespace MasterPlexPlus.Tests
                 Click(child, "unmarkBarBtn");
                 Assert.Equal(0, Type(plate, "E1"));
                 Assert.Equal(2, Type(plate, "D1"));
+                // "Add to curve - Std1" from the Standard button's drop-down makes the unmarked E1 a standard of B1's curve.
+                PopupMenu menu = (PopupMenu)Field<BarButtonItem>(child, "stdBarBtn").DropDownControl;
+                BarItem addToStd1 = menu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item).Single(i => i.Caption == "Add to curve - Std1");
+                Select(child, "E1");
+                FillStandards(null);
+                addToStd1.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addToStd1, new object[] { null });
+                Done();
+                Assert.Equal(1, Type(plate, "E1"));
+                Assert.Equal(Convert.ToInt32(Value(Group(child, plate, "B1"), StdLink)), Convert.ToInt32(Value(Group(child, plate, "E1"), StdLink)));
                 CloseWithout(child);
             }
         }

@@ -212,10 +212,13 @@ namespace MasterPlexPlus_UIControls
         }
 
         /// <summary>
-        /// Lays the editors out on the current cell size and focuses the first writable one.
+        /// Covers the current cell (Mono's text-box cell centres the editor as if it were one text
+        /// line high), lays the editors out on it and focuses the first writable one.
         /// </summary>
         public void PrepareEditingControlForEdit(bool selectAll)
         {
+            if (m_grid != null && m_grid.CurrentCell != null)
+                this.Bounds = m_grid.GetCellDisplayRectangle(m_grid.CurrentCell.ColumnIndex, m_grid.CurrentCell.RowIndex, true);
             LayoutEditors();
             foreach (Control editor in m_editors)
             {

@@ -15,7 +15,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarButtonStyle { Default, Check }
+    public enum BarButtonStyle { Default, Check, DropDown }
 
     public enum BarDockStyle { Top, Standalone }
 
@@ -300,10 +300,27 @@ namespace DevExpress.XtraBars
 
         public BorderStyles Border { get; set; }
 
+        /// <summary>The menu a DropDown-style button shows from its arrow.</summary>
+        public PopupMenu DropDownControl { get; set; }
+
         internal override void OnClick(BarItemLink link)
         {
             if (ButtonStyle == BarButtonStyle.Check) Down = !Down;
             RaiseItemClick(link);
+        }
+
+        /// <summary>On a bar a DropDown-style button is a split button: its arrow shows DropDownControl.</summary>
+        internal override IEnumerable<ToolStripItem> CreateViews(BarItemLink link, bool inMenu)
+        {
+            if (inMenu || ButtonStyle != BarButtonStyle.DropDown) return base.CreateViews(link, inMenu);
+            ToolStripSplitButton view = new ToolStripSplitButton();
+            view.ButtonClick += delegate { OnClick(link); };
+            view.DropDownOpening += delegate
+            {
+                if (DropDownControl != null && view.Owner != null)
+                    DropDownControl.ShowPopup(view.Owner.PointToScreen(new Point(view.Bounds.Left, view.Bounds.Bottom)));
+            };
+            return new[] { Track(view) };
         }
 
         internal override void UpdateView(ToolStripItem view)
@@ -803,18 +820,26 @@ namespace DevExpress.XtraBars
 
         public bool DockingEnabled { get; set; }
 
-        /// <summary>Shows the menu when the control is right-clicked.</summary>
+        /// <summary>Shows the menu when the control, or a control inside it, is right-clicked.</summary>
         public void SetPopupContextMenu(Control control, PopupMenu menu)
         {
             if (control == null) return;
             if (!contextMenus.ContainsKey(control))
-                control.MouseUp += (sender, e) =>
-                {
-                    PopupMenu m;
-                    if (e.Button == MouseButtons.Right && contextMenus.TryGetValue(control, out m) && m != null)
-                        m.ShowPopup(Control.MousePosition);
-                };
+                HookRightClick(control, control);
             contextMenus[control] = menu;
+        }
+
+        private void HookRightClick(Control owner, Control target)
+        {
+            target.MouseUp += (sender, e) =>
+            {
+                PopupMenu m;
+                if (e.Button == MouseButtons.Right && contextMenus.TryGetValue(owner, out m) && m != null)
+                    m.ShowPopup(Control.MousePosition);
+            };
+            foreach (Control child in target.Controls)
+                HookRightClick(owner, child);
+            target.ControlAdded += (sender, e) => HookRightClick(owner, e.Control);
         }
 
         internal void RegisterMenu(PopupMenu menu)
