@@ -364,51 +364,61 @@ namespace MasterPlexPlus.Tests
         [Fact]
         public void ThresholdsFlagConcentrationsOutOfRangeAndToolboxGivesTheEC50()
         {
-            using (MLxMainForm main = NewMain())
+            // The toolbox keeps its percentages in the preferences: the test starts from none saved.
+            string prefs = (CMGlobals.g_CommonPath + "\\Data\\ReaderFit\\platepreferences\\AQPrefs.xml").Replace('\\', Path.DirectorySeparatorChar);
+            byte[] kept = System.IO.File.Exists(prefs) ? System.IO.File.ReadAllBytes(prefs) : null;
+            System.IO.File.Delete(prefs);
+            try
             {
-                Form child = OpenCurve(main);
-                Calculate(child);
-                ShowTab(child, "plateTabPage");
-                OnDialog(f => f.Text == "Quality Control Manager", dlg =>
+                using (MLxMainForm main = NewMain())
                 {
-                    CheckEdit concentration = Field<CheckEdit>(dlg, "checkEdit2");
-                    Assert.Equal("Concentration", concentration.Text);
-                    concentration.Checked = true;
-                    Field<TextEdit>(dlg, "lower2").Text = "150";
-                    Field<TextEdit>(dlg, "upper2").Text = "1000";
-                    Field<CheckEdit>(dlg, "showChkEdit").Checked = true;
-                    Field<SimpleButton>(dlg, "applyBtn").PerformClick();
-                    dlg.BeginInvoke((Action)(() => Field<SimpleButton>(dlg, "okBtn").PerformClick()));
-                });
-                Click(child, "qualityBarBtn");
-                Done();
-                // Sample1 (100) and Std4 (125) are below 150; Sample2 (400) is inside.
-                Assert.Equal(new[] { true, true, false, false }, new[] { "A3", "E1", "B3", "C1" }.Select(w => ((CSMLxWellGridCell)Cell(child, w)).ShowOutlier));
-
-                ShowTab(child, "curveTabPage");
-                DataTable ec = null;
-                OnDialog(f => f.Text == "Statistic Toolbox", dlg =>
-                {
-                    // The percentages are kept in the preferences: a 90 from an earlier run is removed first.
-                    ListBox percentages = Field<ListBox>(dlg, "ecListBx");
-                    if (percentages.Items.Contains(90.0))
+                    Form child = OpenCurve(main);
+                    Calculate(child);
+                    ShowTab(child, "plateTabPage");
+                    OnDialog(f => f.Text == "Quality Control Manager", dlg =>
                     {
-                        percentages.SelectedItem = 90.0;
-                        Field<Button>(dlg, "removeBtn").PerformClick();
-                    }
-                    Field<TextBox>(dlg, "ecEdit").Text = "90";
-                    Field<Button>(dlg, "addECBtn").PerformClick();
-                    Control grid = Field<Control>(dlg, "ecGrid");
-                    ec = ((DataTable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Copy();
-                    Field<Button>(dlg, "cancelBtn").PerformClick();
-                });
-                Field<SimpleButton>(child, "toolboxBtn").PerformClick();
-                Done();
-                Assert.Equal("Std1", ec.Rows[0]["Standard"]);
-                Assert.Equal("200.00", ec.Rows[0]["EC50"]);
-                Assert.Equal("2.30", ec.Rows[0]["LogEC50"]);
-                Assert.Equal("1248.05", ec.Rows[0]["EC90"]);
-                CloseWithout(child);
+                        CheckEdit concentration = Field<CheckEdit>(dlg, "checkEdit2");
+                        Assert.Equal("Concentration", concentration.Text);
+                        concentration.Checked = true;
+                        Field<TextEdit>(dlg, "lower2").Text = "150";
+                        Field<TextEdit>(dlg, "upper2").Text = "1000";
+                        Field<CheckEdit>(dlg, "showChkEdit").Checked = true;
+                        Field<SimpleButton>(dlg, "applyBtn").PerformClick();
+                        dlg.BeginInvoke((Action)(() => Field<SimpleButton>(dlg, "okBtn").PerformClick()));
+                    });
+                    Click(child, "qualityBarBtn");
+                    Done();
+                    // Sample1 (100) and Std4 (125) are below 150; Sample2 (400) is inside.
+                    Assert.Equal(new[] { true, true, false, false }, new[] { "A3", "E1", "B3", "C1" }.Select(w => ((CSMLxWellGridCell)Cell(child, w)).ShowOutlier));
+
+                    ShowTab(child, "curveTabPage");
+                    DataTable ec = null;
+                    OnDialog(f => f.Text == "Statistic Toolbox", dlg =>
+                    {
+                        foreach (string percent in new[] { "50", "90" })
+                        {
+                            Field<TextBox>(dlg, "ecEdit").Text = percent;
+                            Field<Button>(dlg, "addECBtn").PerformClick();
+                        }
+                        Control grid = Field<Control>(dlg, "ecGrid");
+                        ec = ((DataTable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Copy();
+                        Field<Button>(dlg, "cancelBtn").PerformClick();
+                    });
+                    Field<SimpleButton>(child, "toolboxBtn").PerformClick();
+                    Done();
+                    Assert.Equal("Std1", ec.Rows[0]["Standard"]);
+                    Assert.Equal("200.00", ec.Rows[0]["EC50"]);
+                    Assert.Equal("2.30", ec.Rows[0]["LogEC50"]);
+                    Assert.Equal("1248.05", ec.Rows[0]["EC90"]);
+                    CloseWithout(child);
+                }
+            }
+            finally
+            {
+                if (kept != null)
+                    System.IO.File.WriteAllBytes(prefs, kept);
+                else
+                    System.IO.File.Delete(prefs);
             }
         }
 
