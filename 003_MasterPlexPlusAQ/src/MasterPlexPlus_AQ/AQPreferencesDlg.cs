@@ -10,7 +10,7 @@ using FactoryProduct.FenleLinData;
 namespace MasterPlexPlus_AQ
 {
     /// <summary>
-    /// Edits the preferences of a QT window: the settings page (background, number format, cell
+    /// Edits the preferences of a QT or ReaderFit window: the settings page (background, number format, cell
     /// colours, auto-fill, auto-calculation, best-fit rule, EC values) and the threshold page (the
     /// wells to flag as outliers). Apply and OK store the values in the preferences, save them and
     /// raise CMGlobals.OnUpdatePrefs, so every open window reloads them. On the threshold page,
@@ -26,21 +26,31 @@ namespace MasterPlexPlus_AQ
         public event Set OnSet;
 
         AQPreferencesData m_prefs;
+        string[] m_errorRangeOps;
 
         #region "Constructors"
         /// <summary>
         /// auto true opens the dialog on the threshold page; false on the settings page.
         /// </summary>
         public AQPreferencesDlg(AQPreferencesData prefs, bool auto)
+            : this(prefs, auto, new string[] { "MFI", "Concentration", "Count", "Error Range" }, new string[] { "MFI", "Concentration" })
+        {
+        }
+
+        /// <summary>
+        /// threshTypes are the data types the window's threshold check compares
+        /// (CheckWellThreshold); errorRangeOps the values an "Error Range" compares.
+        /// </summary>
+        protected AQPreferencesDlg(AQPreferencesData prefs, bool auto, string[] threshTypes, string[] errorRangeOps)
         {
             InitializeComponent();
             m_prefs = prefs;
+            m_errorRangeOps = errorRangeOps;
 
             bkgTypeCBx.Properties.Items.AddRange(new string[] { "Average", "Maximum", "Minimum" });
             formatCBx.Properties.Items.AddRange(new string[] { "F0", "F1", "F2", "F3", "F4", "F5", "E2" });
             bestFitCBx.Properties.Items.AddRange(new string[] { "Lowest error", "Highest R-squared", "Best recovery" });
-            // The data types the window's threshold check compares (CheckWellThreshold).
-            threshTypeCBx.Properties.Items.AddRange(new string[] { "MFI", "Concentration", "Count", "Error Range" });
+            threshTypeCBx.Properties.Items.AddRange(threshTypes);
 
             if (m_prefs != null)
                 ShowValues();
@@ -69,6 +79,7 @@ namespace MasterPlexPlus_AQ
             ecListEdit.Text = string.Join("; ", ecs.ToArray());
 
             showThreshChkEdit.Checked = m_prefs.ShowBelowThresh;
+            // A data type that is not listed (a plate of another kind) is added so it stays selected.
             if (!threshTypeCBx.Properties.Items.Contains(m_prefs.ThreshType))
                 threshTypeCBx.Properties.Items.Add(m_prefs.ThreshType);
             threshTypeCBx.SelectedItem = m_prefs.ThreshType;
@@ -128,14 +139,14 @@ namespace MasterPlexPlus_AQ
         }
 
         /// <summary>
-        /// "Error Range" compares a well with the mean and SD of its group in MFI or concentration;
+        /// "Error Range" compares a well with the mean and SD of its group in the chosen values;
         /// every other data type is compared with the threshold by the chosen sign.
         /// </summary>
         private void FillThreshOps()
         {
             threshOpCBx.Properties.Items.Clear();
             if ("Error Range".Equals(threshTypeCBx.EditValue))
-                threshOpCBx.Properties.Items.AddRange(new string[] { "MFI", "Concentration" });
+                threshOpCBx.Properties.Items.AddRange(m_errorRangeOps);
             else
                 threshOpCBx.Properties.Items.AddRange(new string[] { "<", ">" });
             threshOpCBx.SelectedIndex = 0;
