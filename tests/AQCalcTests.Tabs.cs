@@ -10,6 +10,7 @@ using MasterPlexPlus_Chart;
 using MasterPlexPlus_Report;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {

@@ -15,6 +15,7 @@ using FactoryProduct.FenleLinData;
 using MasterPlexPlus_UIControls;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -332,19 +333,6 @@ namespace MasterPlexPlus.Tests
                 else
                     System.IO.File.Delete(file);
             }
-        }
-
-        /// <summary>
-        /// Opens a print preview. The window is painted first: the preview's document is built on
-        /// a worker thread while the progress dialog runs, and libgdiplus does not take drawing on
-        /// two threads at once.
-        /// </summary>
-        private static PrintPreviewFormEx Preview(Form child, Action open)
-        {
-            child.Refresh();
-            Application.DoEvents();
-            open();
-            return Application.OpenForms.OfType<PrintPreviewFormEx>().Single();
         }
 
         #endregion

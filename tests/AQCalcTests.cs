@@ -15,6 +15,7 @@ using MasterPlexPlus_AQ.AQData;
 using MasterPlexPlus_UIControls;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -292,13 +293,6 @@ namespace MasterPlexPlus.Tests
 
         #region the program and the window
 
-        private static MLxMainForm NewMain()
-        {
-            MLxMainForm main = new MLxMainForm();
-            main.Show();
-            return main;
-        }
-
         private static IFactoryProduct Qt(MLxMainForm main)
         {
             return main.ProductList.Single(p => p.GetFileExtension() == ".mlxq");
@@ -310,30 +304,6 @@ namespace MasterPlexPlus.Tests
             return (FenleLinPlate)Qt(main).GetPlate(child);
         }
 
-        private static CSMLxWellGrid Grid(Form child)
-        {
-            return Field<CSMLxWellGrid>(child, "csmLxWellGrid1");
-        }
-
-        private static DataGridViewCell Cell(Form child, string address)
-        {
-            return Grid(child).WellGrid.Rows[address[0] - 'A'].Cells[int.Parse(address.Substring(1)) - 1];
-        }
-
-        /// <summary>The first value the grid shows in the well.</summary>
-        private static string Shown(Form child, string address)
-        {
-            return ((MLxWellData)Cell(child, address).Value).GetOrderedValue(0);
-        }
-
-        private static void Select(Form child, params string[] addresses)
-        {
-            DataGridView grid = Grid(child).WellGrid;
-            grid.ClearSelection();
-            foreach (string a in addresses)
-                Cell(child, a).Selected = true;
-        }
-
         /// <summary>Picks the analyte in the list beside the grid.</summary>
         private static void ChooseAnalyte(Form child, string analyte)
         {
@@ -342,12 +312,6 @@ namespace MasterPlexPlus.Tests
                 if (((FenleLinBeadInfo)list.GetRow(i)).BeadName == analyte)
                     list.FocusedRowHandle = i;
             Assert.Equal(analyte, ((FenleLinBeadInfo)list.GetFocusedRow()).BeadName);
-        }
-
-        /// <summary>Chooses what the grid shows first in each well.</summary>
-        private static void ShowMeasure(Form child, string measure)
-        {
-            Field<ComboBoxEdit>(child, "gridData1CBx").SelectedItem = measure;
         }
 
         /// <summary>
@@ -362,55 +326,6 @@ namespace MasterPlexPlus.Tests
             CSMLxWellGridCellControl editor = (CSMLxWellGridCellControl)grid.EditingControl;
             editor.Controls.OfType<TextBox>().First().Text = text;
             Assert.True(grid.EndEdit());
-        }
-
-        private static void Mark(Form child, string button, params string[] addresses)
-        {
-            Select(child, addresses);
-            Click(child, button);
-        }
-
-        /// <summary>Clicks a toolbar or menu item of the window.</summary>
-        private static void Click(Form child, string item)
-        {
-            BarItem bar = Field<BarItem>(child, item);
-            bar.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { null });
-        }
-
-        /// <summary>Answers the fill dialog that follows marking standards: a top value, or Cancel.</summary>
-        private static void FillStandards(string top)
-        {
-            OnDialog(f => f is CSMLxFillStandardDlg, dlg =>
-            {
-                if (top == null)
-                {
-                    ClickText(dlg, "Cancel");
-                    return;
-                }
-                Field<TextEdit>(dlg, "topEdit").Text = top;
-                ClickText(dlg, "OK");
-            });
-        }
-
-        /// <summary>Closes the window, answering No to the question about saving.</summary>
-        private static void CloseWithout(Form child)
-        {
-            OnDialog(IsMessageBox, box => ClickText(box, "No"));
-            child.Close();
-            Done();
-        }
-
-        private static void SaveAs(Form dialog, string file, int filterIndex)
-        {
-            Descendants(dialog).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDownList).SelectedIndex = filterIndex - 1;
-            SaveAs(dialog, file);
-        }
-
-        private static void SaveAs(Form dialog, string file)
-        {
-            Control name = Descendants(dialog).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown);
-            name.Text = file;
-            Descendants(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
         }
 
         #endregion
@@ -431,87 +346,6 @@ namespace MasterPlexPlus.Tests
         private static bool IsOutlier(FenleLinPlate plate, string address, string analyte)
         {
             return Convert.ToInt32(Value(BeadSet(plate, address, analyte), Outlier)) == 1;
-        }
-
-        #endregion
-
-        #region helpers
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null)
-                    return (T)f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Descendants(c))
-                    yield return d;
-            }
-        }
-
-        private static void ClickText(Control form, string text)
-        {
-            Descendants(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
-        }
-
-        private static bool IsMessageBox(Form form)
-        {
-            return form.GetType().Name.Contains("MessageBox");
-        }
-
-        private static string MessageText(Form box)
-        {
-            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-        }
-
-        private static readonly List<EventHandler> Pending = new List<EventHandler>();
-        private static Exception DialogFailure;
-
-        /// <summary>
-        /// Runs the action once on the first shown form that matches, from the message loop's
-        /// idle time while a modal dialog runs. What goes wrong closes the form; Done throws it.
-        /// </summary>
-        private static void OnDialog(Func<Form, bool> match, Action<Form> action)
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                try
-                {
-                    action(form);
-                }
-                catch (Exception ex)
-                {
-                    DialogFailure = DialogFailure ?? ex;
-                    form.DialogResult = DialogResult.Abort;
-                }
-            };
-            Pending.Add(idle);
-            Application.Idle += idle;
-        }
-
-        private static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
         }
 
         #endregion

@@ -12,6 +12,7 @@ using FactoryProduct;
 using FactoryProduct.FenleLinData;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {

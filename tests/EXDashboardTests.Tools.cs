@@ -12,6 +12,7 @@ using MasterPlexPlus_Report;
 using MasterPlexPlus_UIControls;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {

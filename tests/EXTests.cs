@@ -11,6 +11,7 @@ using FactoryProduct.FenleLinData;
 using MasterPlexPlus_UIControls;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -335,13 +336,6 @@ namespace MasterPlexPlus.Tests
 
         #region the program and the window
 
-        private static MLxMainForm NewMain()
-        {
-            MLxMainForm main = new MLxMainForm();
-            main.Show();
-            return main;
-        }
-
         private static IFactoryProduct Ex(MLxMainForm main)
         {
             return main.ProductList.Single(p => p.GetFileExtension() == ".mlxe");
@@ -353,28 +347,10 @@ namespace MasterPlexPlus.Tests
             return (FenleLinPlate)Ex(main).GetPlate(child);
         }
 
-        private static CSMLxWellGrid Grid(Form child)
-        {
-            return Field<CSMLxWellGrid>(child, "csmLxWellGrid1");
-        }
-
-        private static DataGridViewCell Cell(Form child, string address)
-        {
-            return Grid(child).WellGrid.Rows[address[0] - 'A'].Cells[int.Parse(address.Substring(1)) - 1];
-        }
-
         /// <summary>A value the grid shows in the well: the first measure (0) or the second (1).</summary>
         private static string Shown(Form child, string address, int line = 0)
         {
             return ((MLxWellData)Cell(child, address).Value).GetOrderedValue(line);
-        }
-
-        private static void Select(Form child, params string[] addresses)
-        {
-            DataGridView grid = Grid(child).WellGrid;
-            grid.ClearSelection();
-            foreach (string a in addresses)
-                Cell(child, a).Selected = true;
         }
 
         /// <summary>Picks the analyte in the list beside the grid.</summary>
@@ -383,12 +359,6 @@ namespace MasterPlexPlus.Tests
             ImageListBoxControl list = Field<ImageListBoxControl>(child, "beadListBx");
             list.SelectedIndex = Array.IndexOf(Analytes(plate), analyte);
             Assert.Equal(analyte, ((FenleLinBeadInfo)list.SelectedValue).BeadName);
-        }
-
-        /// <summary>Chooses what the grid shows first in each well.</summary>
-        private static void ShowMeasure(Form child, string measure)
-        {
-            Field<ComboBoxEdit>(child, "gridData1CBx").SelectedItem = measure;
         }
 
         /// <summary>
@@ -416,34 +386,6 @@ namespace MasterPlexPlus.Tests
             grid.CurrentCell = Cell(child, address);
             Assert.True(grid.BeginEdit(false));
             return (CSMLxWellGridCellControl)grid.EditingControl;
-        }
-
-        private static void Mark(Form child, string button, params string[] addresses)
-        {
-            Select(child, addresses);
-            Click(child, button);
-        }
-
-        /// <summary>Clicks a toolbar or menu item of the window.</summary>
-        private static void Click(Form child, string item)
-        {
-            BarItem bar = Field<BarItem>(child, item);
-            bar.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { null });
-        }
-
-        /// <summary>Closes the window, answering No to the question about saving.</summary>
-        private static void CloseWithout(Form child)
-        {
-            OnDialog(IsMessageBox, box => ClickText(box, "No"));
-            child.Close();
-            Done();
-        }
-
-        private static void SaveAs(Form dialog, string file)
-        {
-            Control name = Descendants(dialog).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown);
-            name.Text = file;
-            Descendants(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
         }
 
         #endregion
@@ -494,49 +436,10 @@ namespace MasterPlexPlus.Tests
 
         #region helpers
 
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null)
-                    return (T)f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Descendants(c))
-                    yield return d;
-            }
-        }
-
         private static Control Find(Form form, string name)
         {
             return form.Controls.Find(name, true).Single();
         }
-
-        private static void ClickText(Control form, string text)
-        {
-            Descendants(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
-        }
-
-        private static bool IsMessageBox(Form form)
-        {
-            return form.GetType().Name.Contains("MessageBox");
-        }
-
-        private static string MessageText(Form box)
-        {
-            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-        }
-
-        private static readonly List<EventHandler> Pending = new List<EventHandler>();
-        private static Exception DialogFailure;
 
         /// <summary>
         /// Runs the action once on the first shown form that matches, from the message loop's
@@ -563,17 +466,6 @@ namespace MasterPlexPlus.Tests
             };
             Pending.Add(idle);
             Application.Idle += idle;
-        }
-
-        private static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
         }
 
         #endregion

@@ -10,6 +10,7 @@ using FactoryProduct.FenleLinData;
 using Part11;
 using Part11.Log;
 using Xunit;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -278,9 +279,6 @@ namespace MasterPlexPlus.Tests
             return plate;
         }
 
-        private static readonly List<EventHandler> Pending = new List<EventHandler>();
-        private static Exception DialogFailure;
-
         /// <summary>
         /// Runs the action once on the form of that name as soon as it is shown (modally), from
         /// the message loop's idle time. What goes wrong closes the form; Done throws it.
@@ -306,21 +304,6 @@ namespace MasterPlexPlus.Tests
             };
             Pending.Add(idle);
             Application.Idle += idle;
-        }
-
-        /// <summary>
-        /// After the modal call: drops the handlers of dialogs that were never shown and throws
-        /// what went wrong in a driven dialog.
-        /// </summary>
-        private static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
         }
 
         private static Control Find(Form form, string name)

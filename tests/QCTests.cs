@@ -16,6 +16,7 @@ using FactoryProduct.FenleLinData;
 using QualityControl;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -476,9 +477,6 @@ namespace MasterPlexPlus.Tests
 
         #region dialogs (as in UIControlsTests)
 
-        static readonly List<EventHandler> Pending = new List<EventHandler>();
-        static Exception DialogFailure;
-
         /// <summary>
         /// Runs the action on the first new visible form that matches, once it is up (the code
         /// shows it modally). An exception in the action is kept and the form is closed; Done
@@ -506,22 +504,6 @@ namespace MasterPlexPlus.Tests
             };
             Pending.Add(idle);
             Application.Idle += idle;
-        }
-
-        static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
-        }
-
-        static bool IsMessageBox(Form form)
-        {
-            return form.GetType().Name.Contains("MessageBox");
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ using FactoryProduct.FenleLinData;
 using MasterPlexPlus_Report;
 using Xunit;
 using static MasterPlexPlus.Tests.PlateData;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -385,52 +386,6 @@ namespace MasterPlexPlus.Tests
         private static Control Find(Control form, string name)
         {
             return form.Controls.Find(name, true).Single();
-        }
-
-        private static bool IsMessageBox(Form form)
-        {
-            return form.GetType().Name.Contains("MessageBox");
-        }
-
-        private static readonly List<EventHandler> Pending = new List<EventHandler>();
-        private static Exception DialogFailure;
-
-        /// <summary>
-        /// Runs the action once on the first shown form that matches, from the message loop's
-        /// idle time while a modal dialog runs. What goes wrong closes the form; Done throws it.
-        /// </summary>
-        private static void OnDialog(Func<Form, bool> match, Action<Form> action)
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                try
-                {
-                    action(form);
-                }
-                catch (Exception ex)
-                {
-                    DialogFailure = DialogFailure ?? ex;
-                    form.DialogResult = DialogResult.Abort;
-                }
-            };
-            Pending.Add(idle);
-            Application.Idle += idle;
-        }
-
-        private static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
         }
 
         #endregion

@@ -14,6 +14,7 @@ using MasterPlexPlus_UIControls;
 using MasterPlexPlus_UIControls.Threshold;
 using MasterPlexPlus_UIControls.Toolbox;
 using Xunit;
+using static MasterPlexPlus.Tests.WindowDriver;
 
 namespace MasterPlexPlus.Tests
 {
@@ -774,9 +775,6 @@ namespace MasterPlexPlus.Tests
 
         #region driving dialogs
 
-        static readonly List<EventHandler> Pending = new List<EventHandler>();
-        static Exception DialogFailure;
-
         static void OnDialog(string name, Action<Form> action)
         {
             OnDialog(f => f.Name == name, action);
@@ -810,28 +808,12 @@ namespace MasterPlexPlus.Tests
             Application.Idle += idle;
         }
 
-        static void Done()
-        {
-            foreach (EventHandler idle in Pending)
-                Application.Idle -= idle;
-            Pending.Clear();
-            Exception ex = DialogFailure;
-            DialogFailure = null;
-            if (ex != null)
-                throw new InvalidOperationException("In a dialog: " + ex.Message, ex);
-        }
-
         /// <summary>
         /// A message box that opens fails the test (instead of waiting for an answer).
         /// </summary>
         static void NoPrompt()
         {
             OnDialog(IsMessageBox, box => { throw new InvalidOperationException("asked: " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text))); });
-        }
-
-        static bool IsMessageBox(Form form)
-        {
-            return form.GetType().Name.Contains("MessageBox");
         }
 
         static Form QCManager()
