@@ -148,49 +148,75 @@ namespace MasterPlexPlus.Tests
             }
         }
 
+        /// <summary>
+        /// From the program: the charts of a QT window's chart tab are offered in Tools ▸ Report
+        /// Designer with that window active and go into the preview; the report leaves the plate
+        /// whole (C2 lies after the empty C1), so a save after it keeps every well.
+        /// </summary>
         [Fact]
-        public void ReportWithChartsHoldsThem()
+        public void ReportWithTheChartTabsChartsHoldsThemAndLeavesThePlateWhole()
         {
-            FenleLinPlate plate = LoadPlate();
-            using (ReportMainForm designer = NewDesigner(plate))
+            string file = Path.Combine(Path.GetTempPath(), "ReportTests " + Guid.NewGuid().ToString("N") + ".mlxq");
+            try
             {
-                TableLayout layout = Layout(designer);
-                ChooseAnalytesByWells(layout);
-                ChooseColumns(layout, "Well", "MFI");
-
-                Dictionary<string, ChartControl> charts = new Dictionary<string, ChartControl>();
-                foreach (string analyte in new[] { "IL-6", "IL-8" })
+                using (MLxMainForm main = NewMain())
                 {
-                    ChartControl chart = new ChartControl();
-                    Series series = new Series(analyte, ViewType.Line);
-                    series.Points.Add(new SeriesPoint(1.0, 10.0));
-                    series.Points.Add(new SeriesPoint(2.0, 20.0));
-                    chart.Series.Add(series);
-                    charts.Add(analyte, chart);
-                }
-                designer.SetChartObject(charts);
-                designer.AutoAddAllCharts();
-                Field<CheckBox>(designer, "chkCreateCharts").Checked = true;
-                layout.numCharts.SelectedItem = "2";
+                    IFactoryProduct qt = main.ProductList.Single(p => p.GetFileExtension() == ".mlxq");
+                    Form child = main.OpenPlate(qt, File("xponent.csv"));
+                    FenleLinPlate plate = (FenleLinPlate)qt.GetPlate(child);
+                    Field<DevExpress.XtraTab.XtraTabControl>(child, "mainTabCtl").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(child, "chartTabPage");
+                    MasterPlexPlus_Chart.ChartView view = Field<MasterPlexPlus_Chart.ChartView>(child, "chartView1");
+                    Control miniPlate = Field<Control>(view, "miniPlate");
+                    miniPlate.GetType().GetMethod("Toggle").Invoke(miniPlate, new object[] { new List<int> { Wid(plate, "A1"), Wid(plate, "B1") } });
+                    Field<ComboBox>(view, "chartTypeCBx").SelectedItem = "Well Group";
 
-                Field<Button>(designer, "bnPreview").PerformClick();
-                Application.DoEvents();
+                    ReportMainForm designer = main.OpenReportDesigner(null);
+                    TableLayout layout = Layout(designer);
+                    ChooseAnalytesByWells(layout);
+                    ChooseColumns(layout, "Well", "MFI");
+                    Field<CheckBox>(designer, "chkCreateCharts").Checked = true;
+                    layout.numCharts.SelectedItem = "2";
+                    // The group of the tab's charts, one chart a picked well; the user adds the group.
+                    DevExpress.XtraTreeList.TreeList tree = Field<DevExpress.XtraTreeList.TreeList>(designer, "treeList1");
+                    TreeView nodes = Field<TreeView>(tree, "tree");
+                    nodes.SelectedNode = nodes.Nodes.Cast<TreeNode>().Single();
+                    Assert.Equal(2, tree.FocusedNode.Nodes.Count);
+                    Field<DevExpress.XtraEditors.SimpleButton>(designer, "bnAddToReport").PerformClick();
 
-                CustomReportFrm preview = Application.OpenForms.OfType<CustomReportFrm>().Single();
-                try
-                {
-                    CustomReport report = Field<CustomReport>(preview, "m_Report");
-                    DevExpress.XtraReports.UI.DetailBand body = Field<DevExpress.XtraReports.UI.DetailBand>(report, "Body");
-                    Assert.Equal(2, body.Controls.OfType<DevExpress.XtraReports.UI.XRChart>().Count());
-                    Assert.Contains(Rows(preview.PrintingSystem), r => r.SequenceEqual(new[] { "A1", "100.50" }));
-                    // The table on the first page, both charts on the next.
-                    Assert.Equal(2, Pages(preview.PrintingSystem));
+                    Field<Button>(designer, "bnPreview").PerformClick();
+                    Application.DoEvents();
+                    CustomReportFrm preview = Application.OpenForms.OfType<CustomReportFrm>().Single();
+                    try
+                    {
+                        CustomReport report = Field<CustomReport>(preview, "m_Report");
+                        DevExpress.XtraReports.UI.DetailBand body = Field<DevExpress.XtraReports.UI.DetailBand>(report, "Body");
+                        Assert.Equal(2, body.Controls.OfType<DevExpress.XtraReports.UI.XRChart>().Count());
+                        Assert.Contains(Rows(preview.PrintingSystem), r => r.SequenceEqual(new[] { "C2", "75.25" }));
+                        // The table on the first page, both charts on the next.
+                        Assert.Equal(2, Pages(preview.PrintingSystem));
+                    }
+                    finally
+                    {
+                        preview.Close();
+                        designer.Close();
+                    }
+
+                    OnDialog(f => f.GetType().Name == "DialogForm", dlg => SaveAs(dlg, file));
+                    main.SavePlate(true);
+                    Done();
+                    CloseWithout(child);
                 }
-                finally
+                using (MLxMainForm main = NewMain())
                 {
-                    preview.Close();
-                    designer.Close();
+                    IFactoryProduct qt = main.ProductList.Single(p => p.GetFileExtension() == ".mlxq");
+                    FenleLinPlate plate = (FenleLinPlate)qt.GetPlate(main.OpenPlate(qt, file));
+                    Assert.Equal(3, plate.GetChildByKey(FenleLinKeys.CML_WELL_ARRAY).GetSize());
+                    Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"), 2);
                 }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
             }
         }
 

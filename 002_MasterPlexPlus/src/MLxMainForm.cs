@@ -296,9 +296,26 @@ namespace MasterPlexPlus
             Component plate = (ActiveProduct != null) ? ActiveProduct.GetPlate(ActiveMdiChild) : null;
             ReportMainForm designer = (template == null) ? new ReportMainForm() : new ReportMainForm(template, plate);
             designer.SetPlate(plate, ExportMgr.GetReportTypes());
+            ExportMgr manager = (ActiveMdiChild != null) ? FindExportMgr(ActiveMdiChild) : null;
+            if (manager != null)
+                manager.OfferCharts(designer);
             designer.FormClosed += (s, e) => { if (CMGlobals.OnUpdateExpMgr != null) CMGlobals.OnUpdateExpMgr(); };
             designer.Show();
             return designer;
+        }
+
+        /// <summary>
+        /// The export manager on a window's report tab, or null.
+        /// </summary>
+        private static ExportMgr FindExportMgr(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                ExportMgr manager = (control as ExportMgr) ?? FindExportMgr(control);
+                if (manager != null)
+                    return manager;
+            }
+            return null;
         }
 
         private void EditReportTemplate()

@@ -551,9 +551,6 @@ namespace MasterPlexPlus_Report
             for (i1 = 0; i1 < component.GetSize(); i1++)
             {
                 C1 = component.GetChild(i1);
-                // An empty plate position (SortWellArray leaves null there) has nothing to report.
-                if (C1 == null)
-                    continue;
 
                 // Create a parent table for each row
                 ParentTable = new XRTable();
@@ -575,11 +572,10 @@ namespace MasterPlexPlus_Report
                 {
                     C2 = component2.GetChild(i2);
                     
-                    // Skips an empty slot. SortWellArray fills unoccupied plate positions with
-                    // null, and the wells after a gap are reported too.
+                    // Stops at the first empty slot.
                     if (C2 == null)
                     {
-                        continue;
+                        break;
                     }
 
                     // Create a parent table for each row
@@ -1371,7 +1367,7 @@ namespace MasterPlexPlus_Report
                 }
 
                 // The wells are rebuilt in place in the same component, so the plate itself is
-                // reordered. Unoccupied positions are added as null children.
+                // reordered. Only the wells that exist are added back.
                 wellArray.Clear();
 
                 // Horizontal order is row by row (row 1 across all 12 columns, then row 2).
@@ -1382,7 +1378,8 @@ namespace MasterPlexPlus_Report
                     {
                         for (int k = 0; k < 12; k++)
                         {
-                            wellArray.AddChild(sortedWells[j, k]);
+                            if (sortedWells[j, k] != null)
+                                wellArray.AddChild(sortedWells[j, k]);
                         }
                     }
                 }
@@ -1392,7 +1389,8 @@ namespace MasterPlexPlus_Report
                     {
                         for (int k = 0; k < 8; k++)
                         {
-                            wellArray.AddChild(sortedWells[k, j]);
+                            if (sortedWells[k, j] != null)
+                                wellArray.AddChild(sortedWells[k, j]);
                         }
                     }
                 }

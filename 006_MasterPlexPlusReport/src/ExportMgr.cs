@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
+using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 
 using FactoryProduct;
@@ -39,6 +40,7 @@ namespace MasterPlexPlus_Report
         private Component m_plate;
         private string m_dataPath = "";
         private bool m_hasBase64;
+        private Dictionary<string, ChartControl> m_charts;
 
         public ExportMgr()
         {
@@ -63,6 +65,23 @@ namespace MasterPlexPlus_Report
         {
             m_plate = plate;
             m_dataPath = dataPath;
+        }
+
+        /// <summary>
+        /// The charts the window's chart tab shows now, by name.
+        /// </summary>
+        public void SetCharts(Dictionary<string, ChartControl> charts)
+        {
+            m_charts = charts;
+        }
+
+        /// <summary>
+        /// Offers the window's charts in a designer opened on its plate.
+        /// </summary>
+        public void OfferCharts(ReportMainForm designer)
+        {
+            if (m_charts != null && m_charts.Count > 0)
+                designer.SetChartObject(m_charts);
         }
 
         /// <summary>
@@ -250,6 +269,7 @@ namespace MasterPlexPlus_Report
         {
             ReportMainForm designer = new ReportMainForm(template.FileName, m_plate);
             designer.SetPlate(m_plate, GetReportTypes());
+            OfferCharts(designer);
             designer.FormClosed += new FormClosedEventHandler(designer_FormClosed);
             designer.Show();
             return designer;
@@ -273,7 +293,10 @@ namespace MasterPlexPlus_Report
                 XtraMessageBox.Show("Please select a report template");
                 return;
             }
-            OpenDesigner(template).Preview(true);
+            // A template with charts on reports every chart of the window's chart tab.
+            ReportMainForm designer = OpenDesigner(template);
+            designer.AutoAddAllCharts();
+            designer.Preview(true);
         }
 
         private void bnEdit_Click(object sender, EventArgs e)

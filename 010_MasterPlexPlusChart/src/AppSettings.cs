@@ -10,6 +10,11 @@ namespace MasterPlexPlus_Chart
     public delegate void PropertyChanged(object sender, AppSettings settings);
 
     /// <summary>
+    /// Raised by the view with the charts it shows now, by name.
+    /// </summary>
+    public delegate void ChartsGenerated(object sender, Dictionary<string, ChartControl> charts);
+
+    /// <summary>
     /// What the view reports: the user's choice.
     /// </summary>
     public class AppSettings

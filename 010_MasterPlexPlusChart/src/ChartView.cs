@@ -42,6 +42,11 @@ namespace MasterPlexPlus_Chart
         /// </summary>
         public event PropertyChanged OnPropertyChanged;
 
+        /// <summary>
+        /// New charts are shown: copies of them, by title, for a report.
+        /// </summary>
+        public event ChartsGenerated OnChartsGenerated;
+
         public ChartView()
         {
             InitializeComponent();
@@ -364,6 +369,16 @@ namespace MasterPlexPlus_Chart
             chartPanel.AutoScrollPosition = new Point(0, 0);
             LayoutCharts();
             chartPanel.ResumeLayout(true);
+
+            if (OnChartsGenerated == null)
+                return;
+            Dictionary<string, ChartControl> copies = new Dictionary<string, ChartControl>();
+            for (int i = 0; i < m_Charts.Count; i++)
+            {
+                string title = m_Charts[i].Titles.Count > 0 ? m_Charts[i].Titles[0].Text : "Chart";
+                copies.Add((i + 1) + ". " + title, (ChartControl)m_Charts[i].Clone());
+            }
+            OnChartsGenerated(this, copies);
         }
 
         protected override void Dispose(bool disposing)

@@ -503,6 +503,7 @@ namespace MasterPlexPlus_AQ
 
         private void chartMain1_OnChartsGenerated(object sender, Dictionary<string, ChartControl> charts)
         {
+            exportMgr1.SetCharts(charts);
         }
 
         /// <summary>

@@ -280,6 +280,7 @@ namespace MasterPlexPlus_AQS
 
         void chartMain1_OnChartsGenerated(object sender, Dictionary<string, ChartControl> charts)
         {
+            exportMgr1.SetCharts(charts);
         }
 
         #region Startup Window Functions

@@ -1675,6 +1675,7 @@ namespace MasterPlexPlus_AQS
             this.chartView1.Name = "chartView1";
             this.chartView1.Size = new System.Drawing.Size(994, 674);
             this.chartView1.TabIndex = 0;
+            this.chartView1.OnChartsGenerated += new MasterPlexPlus_Chart.ChartsGenerated(this.chartMain1_OnChartsGenerated);
             // 
             // reportTabPage
             // 
