@@ -211,7 +211,12 @@ namespace MasterPlexPlus.Tests
 
                     string pdf = export("ExportPDF_Button", "pdf");
                     Assert.Equal("%PDF", new string(System.IO.File.ReadAllBytes(pdf).Take(4).Select(b => (char)b).ToArray()));
-                    Assert.True(PdfSharp.Pdf.IO.PdfReader.Open(pdf, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import).PageCount > 0);
+                    using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+                    {
+                        // Every header and every cell of C1 whole, however narrow its column.
+                        string text = string.Concat(doc.GetPages().Select(p => p.Text));
+                        Assert.All(csv[0].Split(',').Concat(c1Line.Split('|')), cell => Assert.Contains(cell, text));
+                    }
                     CloseWithout(child);
                 }
             }

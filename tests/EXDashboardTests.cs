@@ -146,7 +146,7 @@ namespace MasterPlexPlus.Tests
                     wells.Rows[1].Cells[0].Selected = true;
                     wells.Rows[2].Cells[0].Selected = true;
                     Raise(wells, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-                    Field<ToolStripDropDown>(mini, "dropDown").Close();
+                    Field<Form>(mini, "popupForm").Hide();
                 }
                 double[] values = Descendants(chart).OfType<DevExpress.XtraCharts.ChartControl>()
                     .SelectMany(c => c.Series.Cast<DevExpress.XtraCharts.Series>())
@@ -163,6 +163,40 @@ namespace MasterPlexPlus.Tests
                     Assert.Equal(my + slope * (10 - mx), line[0].Values[0], 6);
                     Assert.Equal(my + slope * (500 - mx), line[1].Values[0], 6);
                 }
+                CloseWithout(child);
+            }
+        }
+
+        /// <summary>
+        /// The well picker that the Sample MFI chart's X axis opens shows the sample name of the
+        /// well the mouse rests on (C1, "Treat") in a tooltip, and the program goes on.
+        /// </summary>
+        [Fact]
+        public void WellPickerShowsTheSampleNameOfTheWellUnderTheMouse()
+        {
+            using (MLxMainForm main = NewMain())
+            {
+                Form child = main.OpenPlate(Ex(main), File("ex_layout.csv"));
+                Control chart = Drop(child, "Sample MFI Comparison", 3);
+                DevExpress.XtraCharts.ChartControl plot = Descendants(chart).OfType<DevExpress.XtraCharts.ChartControl>().First();
+                ClickAt(plot, ((DevExpress.XtraCharts.XYDiagram)plot.Diagram).AxisX);
+                Control mini = Field<Control>(chart, "csmLxMiniPlatePopup1");
+                Assert.True(mini.Visible);
+
+                DataGridView wells = Field<DataGridView>(mini, "mDGView");
+                string shown = null;
+                Field<ToolTip>(mini, "mCellToolTip").Draw += (s, e) => shown = e.ToolTipText;
+                Rectangle c1 = wells.GetCellDisplayRectangle(0, 2, false);
+                Cursor.Position = wells.PointToScreen(new Point(c1.X + c1.Width / 2, c1.Y + c1.Height / 2));
+                Raise(wells, "OnCellMouseEnter", new DataGridViewCellEventArgs(0, 2));
+                for (DateTime until = DateTime.Now.AddSeconds(3); shown == null && DateTime.Now < until; )
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.Equal("Treat", shown);
+
+                Field<Form>(mini, "popupForm").Hide();
                 CloseWithout(child);
             }
         }

@@ -1,7 +1,7 @@
 // Stand-in for the DevExpress namespace DevExpress.XtraBars (bar manager, toolbars, bar items,
 // pop-up menus and pop-up containers), built on System.Windows.Forms: a Bar becomes a ToolStrip
 // in its dock control, a PopupMenu a ContextMenuStrip, a PopupControlContainer a panel shown in a
-// ToolStripDropDown. Only the members the program calls.
+// borderless form. Only the members the program calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1004,8 +1004,8 @@ namespace DevExpress.XtraBars
     public class PopupControlContainer : Panel, ISupportInitialize
     {
         private BorderStyles borderStyle;
-        private ToolStripDropDown dropDown;
-        private ToolStripControlHost host;
+        private Form popupForm;
+        private PopupFilter filter;
 
         public PopupControlContainer()
         {
@@ -1038,29 +1038,42 @@ namespace DevExpress.XtraBars
             ShowPopup(screenPoint);
         }
 
+        /// <summary>Shows the panel in a borderless form owned by the active window (so that the
+        /// panel's controls have a Form as their top-level control, as ToolTip.Show needs); the
+        /// form hides on a click outside it, when it loses focus or on Escape.</summary>
         public void ShowPopup(Point screenPoint)
         {
-            if (dropDown == null)
+            if (popupForm == null)
             {
-                dropDown = new ToolStripDropDown();
-                dropDown.Padding = Padding.Empty;
-                dropDown.Closed += delegate
+                popupForm = new Form();
+                popupForm.FormBorderStyle = FormBorderStyle.None;
+                popupForm.ShowInTaskbar = false;
+                popupForm.StartPosition = FormStartPosition.Manual;
+                popupForm.KeyPreview = true;
+                popupForm.KeyDown += delegate(object s, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) popupForm.Hide(); };
+                popupForm.Deactivate += delegate { popupForm.Hide(); };
+                popupForm.VisibleChanged += delegate
                 {
-                    if (CloseUp != null) CloseUp(this, EventArgs.Empty);
+                    if (popupForm != null && !popupForm.Visible && CloseUp != null) CloseUp(this, EventArgs.Empty);
                 };
+                filter = new PopupFilter(popupForm);
+                Application.AddMessageFilter(filter);
             }
-            if (host == null)
+            if (Parent != popupForm)
             {
                 if (Parent != null) Parent.Controls.Remove(this);
-                host = new ToolStripControlHost(this);
-                host.Margin = Padding.Empty;
-                host.Padding = Padding.Empty;
-                host.AutoSize = false;
-                dropDown.Items.Add(host);
+                Location = Point.Empty;
+                popupForm.Controls.Add(this);
             }
             Visible = true;
-            host.Size = Size;
-            dropDown.Show(screenPoint);
+            popupForm.ClientSize = Size;
+            Rectangle area = Screen.FromPoint(screenPoint).WorkingArea;
+            popupForm.Location = new Point(Math.Max(area.Left, Math.Min(screenPoint.X, area.Right - popupForm.Width)),
+                                           Math.Max(area.Top, Math.Min(screenPoint.Y, area.Bottom - popupForm.Height)));
+            if (popupForm.Owner == null && Form.ActiveForm != null && Form.ActiveForm != popupForm)
+                popupForm.Owner = Form.ActiveForm;
+            popupForm.Show();
+            popupForm.Activate();
         }
 
         public void BeginInit()
@@ -1071,14 +1084,42 @@ namespace DevExpress.XtraBars
         {
         }
 
+        /// <summary>Mouse messages while the pop-up shows. A button pressed outside it closes it, as
+        /// a drop-down closes. Mono shows a ToolTip's window right under the pointer, and X then takes
+        /// the pointer from the control beneath, whose mouse-leave hides the tooltip at once; a tooltip
+        /// does not take the mouse on Windows, so a mouse-leave of a control in the pop-up is dropped
+        /// while the pointer is still over that control.</summary>
+        private class PopupFilter : IMessageFilter
+        {
+            private const int WM_MOUSELEAVE = 0x02A3;
+            private static readonly int[] ButtonDowns = { 0x0201, 0x0204, 0x0207, 0x00A1, 0x00A4, 0x00A7 };
+            private readonly Form form;
+
+            internal PopupFilter(Form form)
+            {
+                this.form = form;
+            }
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                if (!form.Visible) return false;
+                if (Array.IndexOf(ButtonDowns, m.Msg) >= 0 && !form.Bounds.Contains(Control.MousePosition))
+                    form.Hide();
+                if (m.Msg != WM_MOUSELEAVE) return false;
+                Control c = Control.FromHandle(m.HWnd);
+                return c != null && c.FindForm() == form && c.RectangleToScreen(c.ClientRectangle).Contains(Control.MousePosition);
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
-            if (disposing && dropDown != null)
+            if (disposing && popupForm != null)
             {
-                ToolStripDropDown d = dropDown;
-                dropDown = null;
-                if (host != null) d.Items.Remove(host);     // the drop-down must not dispose this panel again
-                d.Dispose();
+                Form f = popupForm;
+                popupForm = null;
+                Application.RemoveMessageFilter(filter);
+                if (Parent == f) f.Controls.Remove(this);   // the form must not dispose this panel again
+                f.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -302,8 +302,6 @@ namespace DevExpress.XtraGrid
             PdfExportFonts.Install();
             List<string[]> table = ExportTable();
             int[] widths = ExportWidths();
-            double total = 0;
-            foreach (int w in widths) total += w;
 
             var doc = new PdfDocument();
             // PDFsharp's deflate streams come out with a bad checksum under Mono; write them plain.
@@ -312,6 +310,20 @@ namespace DevExpress.XtraGrid
             var font = new XFont(PdfExportFonts.Family, 8, XFontStyleEx.Regular);
             var headFont = new XFont(PdfExportFonts.Family, 8, XFontStyleEx.Bold);
             const double margin = 36, rowHeight = 14;
+
+            // A column is as wide as in the grid, or as its longest text at 8 pt where that is wider.
+            double[] need = new double[widths.Length];
+            double total = 0;
+            using (XGraphics m = XGraphics.CreateMeasureContext(new XSize(842, 842), XGraphicsUnit.Point, XPageDirection.Downwards))
+            {
+                for (int i = 0; i < need.Length; i++)
+                {
+                    need[i] = widths[i];
+                    for (int r = 0; r < table.Count; r++)
+                        need[i] = Math.Max(need[i], m.MeasureString(table[r][i], r == 0 ? headFont : font).Width + 4);
+                    total += need[i];
+                }
+            }
             bool landscape = total > 700;
             int next = 1;
             do
@@ -321,14 +333,17 @@ namespace DevExpress.XtraGrid
                 page.Orientation = landscape ? PdfSharp.PageOrientation.Landscape : PdfSharp.PageOrientation.Portrait;
                 using (XGraphics g = XGraphics.FromPdfPage(page))
                 {
+                    // A table wider than the page is drawn smaller, text and all, so every text stays whole.
                     double usable = page.Width.Point - 2 * margin;
                     double scale = total > 0 ? Math.Min(1.0, usable / total) : 1.0;
+                    XFont cellFont = scale < 1 ? new XFont(PdfExportFonts.Family, 8 * scale, XFontStyleEx.Regular) : font;
+                    XFont cellHeadFont = scale < 1 ? new XFont(PdfExportFonts.Family, 8 * scale, XFontStyleEx.Bold) : headFont;
                     double y = margin;
-                    if (table.Count > 0) DrawPdfRow(g, table[0], widths, scale, margin, y, rowHeight, headFont, true);
+                    if (table.Count > 0) DrawPdfRow(g, table[0], need, scale, margin, y, rowHeight, cellHeadFont, true);
                     y += rowHeight;
                     while (next < table.Count && y + rowHeight <= page.Height.Point - margin)
                     {
-                        DrawPdfRow(g, table[next++], widths, scale, margin, y, rowHeight, font, false);
+                        DrawPdfRow(g, table[next++], need, scale, margin, y, rowHeight, cellFont, false);
                         y += rowHeight;
                     }
                 }
@@ -337,7 +352,7 @@ namespace DevExpress.XtraGrid
             doc.Save(fileName);
         }
 
-        private static void DrawPdfRow(XGraphics g, string[] cells, int[] widths, double scale, double x, double y, double h, XFont font, bool head)
+        private static void DrawPdfRow(XGraphics g, string[] cells, double[] widths, double scale, double x, double y, double h, XFont font, bool head)
         {
             for (int i = 0; i < cells.Length; i++)
             {
@@ -345,10 +360,7 @@ namespace DevExpress.XtraGrid
                 var rect = new XRect(x, y, w, h);
                 if (head) g.DrawRectangle(XBrushes.LightGray, rect);
                 g.DrawRectangle(XPens.Gray, rect);
-                string text = cells[i];
-                // Cut the text to the cell.
-                while (text.Length > 1 && g.MeasureString(text, font).Width > w - 4) text = text.Substring(0, text.Length - 1);
-                g.DrawString(text, font, XBrushes.Black, new XRect(x + 2, y, Math.Max(1, w - 4), h), XStringFormats.CenterLeft);
+                g.DrawString(cells[i], font, XBrushes.Black, new XRect(x + 2 * scale, y, Math.Max(1, w - 4 * scale), h), XStringFormats.CenterLeft);
                 x += w;
             }
         }
