@@ -116,7 +116,10 @@ namespace MasterPlexPlus.Tests
             {
                 Form child = OpenExport(main, "aqs_curve.csv");
                 FenleLinPlate plate = Plate(main, child);
-                Mark(child, "bkgBarBtn", "A1", "A2");
+                // The user guide's "background" runs the bar's Background on the selected wells.
+                Select(child, "A1", "A2");
+                LinkLabel background = Descendants(Field<Control>(child, "UserguidegrpContainer")).OfType<LinkLabel>().Single(l => l.Text == "background, ");
+                Invoke(background, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(background.Links[0]) });
                 foreach (string row in StdRows)
                 {
                     FillStandards(null);

@@ -87,46 +87,52 @@ namespace MasterPlexPlus.Tests
             }
         }
 
+        /// <summary>
+        /// On data/qt_curve.csv: A1 Blank, B1:H2 the standards Std1 … Std7 (two replicates each),
+        /// A3 and B3 Sample1, C3 High.
+        /// </summary>
         [Fact]
         public void MarksLinksAndUnmarksWells()
         {
             using (MLxMainForm main = NewMain())
             {
-                Form child = main.OpenPlate(Qt(main), File("qt_layout.csv"));
+                Form child = main.OpenPlate(Qt(main), File("qt_curve.csv"));
                 FenleLinPlate plate = Plate(main, child);
+                string[] rows = { "B", "C", "D", "E", "F", "G", "H" };
 
                 Mark(child, "bkgBarBtn", "A1");
+                // The seven levels marked in one selection fill level by level, halving from 1000.
                 FillStandards("1000");
-                Mark(child, "stdBarBtn", "B1", "C1");
+                Mark(child, "stdBarBtn", rows.SelectMany(r => new[] { r + "1", r + "2" }).ToArray());
                 Done();
-                Mark(child, "unkBarBtn", "D1", "E1");
+                Mark(child, "unkBarBtn", "A3", "B3");
                 FillStandards(null);
-                Mark(child, "ctlBarBtn", "F1");
+                Mark(child, "ctlBarBtn", "C3");
                 Done();
-                Assert.Equal(new[] { 4, 1, 1, 2, 2, 3 }, new[] { "A1", "B1", "C1", "D1", "E1", "F1" }.Select(w => Type(plate, w)));
-                // B1 and C1 are replicates of one standard: both took the filled concentration.
-                Assert.Equal(1000.0, Convert.ToDouble(Value(BeadSet(plate, "B1", "IL-6"), StdValue)));
-                Assert.Equal(1000.0, Convert.ToDouble(Value(BeadSet(plate, "C1", "IL-8"), StdValue)));
+                Assert.Equal(new[] { 4, 1, 1, 2, 2, 3 }, new[] { "A1", "B1", "H2", "A3", "B3", "C3" }.Select(w => Type(plate, w)));
+                for (int level = 0; level < rows.Length; level++)
+                    foreach (string column in new[] { "1", "2" })
+                        Assert.Equal(1000 / Math.Pow(2, level), Convert.ToDouble(Value(BeadSet(plate, rows[level] + column, "IL-6"), StdValue)), 9);
 
                 // The unknowns are linked to the standard curve.
-                Select(child, "B1", "D1", "E1");
+                Select(child, "B1", "A3", "B3");
                 Click(child, "linkBarBtn");
-                Component unknowns = Group(child, plate, "D1");
+                Component unknowns = Group(child, plate, "A3");
                 Assert.Equal(Convert.ToInt32(Value(Group(child, plate, "B1"), StdLink)), Convert.ToInt32(Value(unknowns, StdLink)));
 
-                Select(child, "E1");
+                Select(child, "B3");
                 Click(child, "unmarkBarBtn");
-                Assert.Equal(0, Type(plate, "E1"));
-                Assert.Equal(2, Type(plate, "D1"));
-                // "Add to curve - Std1" from the Standard button's drop-down makes the unmarked E1 a standard of B1's curve.
+                Assert.Equal(0, Type(plate, "B3"));
+                Assert.Equal(2, Type(plate, "A3"));
+                // "Add to curve - Std1" from the Standard button's drop-down makes the unmarked B3 a standard of B1's curve.
                 PopupMenu menu = (PopupMenu)Field<BarButtonItem>(child, "stdBarBtn").DropDownControl;
                 BarItem addToStd1 = menu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item).Single(i => i.Caption == "Add to curve - Std1");
-                Select(child, "E1");
+                Select(child, "B3");
                 FillStandards(null);
                 addToStd1.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addToStd1, new object[] { null });
                 Done();
-                Assert.Equal(1, Type(plate, "E1"));
-                Assert.Equal(Convert.ToInt32(Value(Group(child, plate, "B1"), StdLink)), Convert.ToInt32(Value(Group(child, plate, "E1"), StdLink)));
+                Assert.Equal(1, Type(plate, "B3"));
+                Assert.Equal(Convert.ToInt32(Value(Group(child, plate, "B1"), StdLink)), Convert.ToInt32(Value(Group(child, plate, "B3"), StdLink)));
                 CloseWithout(child);
             }
         }
@@ -261,7 +267,7 @@ namespace MasterPlexPlus.Tests
                     FenleLinPlate plate = Plate(main, child);
                     Assert.Equal(new[] { 0, 1, 1, 2 }, new[] { "A1", "B1", "C1", "D1" }.Select(w => Type(plate, w)));
                     Assert.Equal("Patient 7", SampleName(plate, "D1"));
-                    Assert.Equal(800.0, Convert.ToDouble(Value(BeadSet(plate, "C1", "IL-6"), StdValue)));
+                    Assert.Equal(800.0, Convert.ToDouble(Value(BeadSet(plate, "B1", "IL-6"), StdValue)));
                     ChooseAnalyte(child, "IL-8");
                     Assert.Equal("250.00", Shown(child, "D1"));
                 }

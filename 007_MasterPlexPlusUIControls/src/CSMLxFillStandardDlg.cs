@@ -8,9 +8,9 @@ using FactoryProduct;
 namespace MasterPlexPlus_UIControls
 {
     /// <summary>
-    /// Fills the standard values of the given wells as a serial dilution: the first group gets the
-    /// highest value, and each next group that value divided by the dilution factor once more.
-    /// Replicates (wells of one group) share a value. The value is written under the given key in
+    /// Fills the standard values of the given wells as a serial dilution: the first level gets the
+    /// highest value, and each next level that value divided by the dilution factor once more.
+    /// Replicates (wells of one level) share a value. The value is written under the given key in
     /// every bead set of each well.
     /// </summary>
     public class CSMLxFillStandardDlg : XtraForm
@@ -33,23 +33,25 @@ namespace MasterPlexPlus_UIControls
         }
 
         /// <summary>
-        /// Wells in fill order, one list per group. Wells of no group (group id -1) stand alone.
-        /// Groups come in the order of their first well id, so A1/A2 comes before B1/B2 and a
-        /// column A1..H1 runs top down.
+        /// Wells in fill order, one list per standard level: the wells of one group that carry one
+        /// name (Std1, Std2 …), so a block marked in one selection is filled level by level. Wells
+        /// of no group (group id -1) stand alone. Levels come in the order of their first well id,
+        /// so A1/A2 comes before B1/B2 and a column A1..H1 runs top down.
         /// </summary>
         internal static List<List<Component>> OrderByGroup(IEnumerable<Component> wells)
         {
-            Dictionary<int, List<Component>> groups = new Dictionary<int, List<Component>>();
+            Dictionary<string, List<Component>> groups = new Dictionary<string, List<Component>>();
             List<List<Component>> order = new List<List<Component>>();
             foreach (Component well in wells)
             {
                 int group = Convert.ToInt32(((Leaf)well.GetChildByKey(27).GetChildByKey(89)).Value);
+                string level = group + "/" + ((Leaf)well.GetChildByKey(27).GetChildByKey(20)).Value;
                 List<Component> list;
-                if (group < 0 || !groups.TryGetValue(group, out list))
+                if (group < 0 || !groups.TryGetValue(level, out list))
                 {
                     list = new List<Component>();
                     if (group >= 0)
-                        groups.Add(group, list);
+                        groups.Add(level, list);
                     order.Add(list);
                 }
                 list.Add(well);

@@ -214,6 +214,12 @@ namespace DevExpress.XtraBars
 
         internal bool IsLocked { get { return updateLock > 0; } }
 
+        /// <summary>Clicks the item, as the user does.</summary>
+        public void PerformClick()
+        {
+            OnClick(null);
+        }
+
         /// <summary>The user clicked the item.</summary>
         internal virtual void OnClick(BarItemLink link)
         {
