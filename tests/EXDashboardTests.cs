@@ -403,25 +403,7 @@ namespace MasterPlexPlus.Tests
         /// </summary>
         private static void OnDialog(Func<Form, bool> match, Action<Form> action)
         {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && match(f));
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                try
-                {
-                    action(form);
-                }
-                catch (Exception ex)
-                {
-                    DialogFailure = DialogFailure ?? ex;
-                    form.DialogResult = DialogResult.Abort;
-                }
-            };
-            Pending.Add(idle);
-            Application.Idle += idle;
+            WindowDriver.OnDialog(f => f.Modal && match(f), action);
         }
 
         #endregion

@@ -485,25 +485,7 @@ namespace MasterPlexPlus.Tests
         static void OnDialog(Func<Form, bool> match, Action<Form> action)
         {
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f) && !before.Contains(f));
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                try
-                {
-                    action(form);
-                }
-                catch (Exception ex)
-                {
-                    DialogFailure = DialogFailure ?? ex;
-                    form.DialogResult = DialogResult.Abort;
-                }
-            };
-            Pending.Add(idle);
-            Application.Idle += idle;
+            WindowDriver.OnDialog(f => match(f) && !before.Contains(f), action);
         }
 
         /// <summary>
