@@ -76,12 +76,17 @@ namespace MasterPlexPlus_Report
         }
 
         /// <summary>
-        /// Offers the window's charts in a designer opened on its plate.
+        /// Offers copies of the window's charts in a designer opened on its plate; the chart tab
+        /// disposes its charts when it draws new ones.
         /// </summary>
         public void OfferCharts(ReportMainForm designer)
         {
-            if (m_charts != null && m_charts.Count > 0)
-                designer.SetChartObject(m_charts);
+            if (m_charts == null || m_charts.Count == 0)
+                return;
+            Dictionary<string, ChartControl> copies = new Dictionary<string, ChartControl>();
+            foreach (KeyValuePair<string, ChartControl> chart in m_charts)
+                copies.Add(chart.Key, (ChartControl)chart.Value.Clone());
+            designer.SetChartObject(copies);
         }
 
         /// <summary>

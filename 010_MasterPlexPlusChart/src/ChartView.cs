@@ -43,7 +43,7 @@ namespace MasterPlexPlus_Chart
         public event PropertyChanged OnPropertyChanged;
 
         /// <summary>
-        /// New charts are shown: copies of them, by title, for a report.
+        /// New charts are shown: the charts, by title, for a report.
         /// </summary>
         public event ChartsGenerated OnChartsGenerated;
 
@@ -372,13 +372,13 @@ namespace MasterPlexPlus_Chart
 
             if (OnChartsGenerated == null)
                 return;
-            Dictionary<string, ChartControl> copies = new Dictionary<string, ChartControl>();
+            Dictionary<string, ChartControl> named = new Dictionary<string, ChartControl>();
             for (int i = 0; i < m_Charts.Count; i++)
             {
                 string title = m_Charts[i].Titles.Count > 0 ? m_Charts[i].Titles[0].Text : "Chart";
-                copies.Add((i + 1) + ". " + title, (ChartControl)m_Charts[i].Clone());
+                named.Add((i + 1) + ". " + title, m_Charts[i]);
             }
-            OnChartsGenerated(this, copies);
+            OnChartsGenerated(this, named);
         }
 
         protected override void Dispose(bool disposing)
