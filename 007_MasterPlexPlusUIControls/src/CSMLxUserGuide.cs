@@ -63,8 +63,8 @@ namespace MasterPlexPlus_UIControls
             for (int i = 0; i < Links.GetLength(0); i++)
             {
                 int at = text.IndexOf(Links[i, 0], StringComparison.Ordinal);
-                BarItem item = FindItem(Links[i, 1]);
-                if (at >= 0 && item != null)
+                BarItem item = at >= 0 ? FindItem(Links[i, 1]) : null;
+                if (item != null)
                 {
                     LinkLabel link = new LinkLabel();
                     link.AutoSize = true;
