@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -145,6 +146,25 @@ namespace MasterPlexPlus.Tests
                 Click(child, "autofillBarBtn");
                 Done();
                 Assert.Equal(new[] { 1000.0, 500.0, 250.0, 125.0, 62.5, 31.25, 15.625 }, StdRows.Select(r => Std(plate, r + "1")));
+
+                // The guide's last link, "export", lies in the side panel's view and saves the data;
+                // "print" previews the results of the Data tab.
+                Control guide = Field<Control>(child, "UserguidegrpContainer");
+                Control navBar = Field<Control>(child, "navBarControl2");
+                Rectangle view = Rectangle.Intersect(guide.RectangleToScreen(guide.ClientRectangle), navBar.RectangleToScreen(navBar.ClientRectangle));
+                LinkLabel export = Descendants(guide).OfType<LinkLabel>().Last();
+                Assert.True(view.Contains(export.RectangleToScreen(export.ClientRectangle)), export.Text + " out of " + view);
+                string xls = Path.Combine(Path.GetTempPath(), "AQSTests " + Guid.NewGuid().ToString("N") + ".xls");
+                OnDialog(f => f.GetType().Name == "DialogForm", dlg => SaveAs(dlg, xls));
+                OnDialog(IsMessageBox, box => ClickText(box, "No"));
+                Invoke(export, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(export.Links[0]) });
+                Done();
+                Assert.True(System.IO.File.Exists(xls));
+                System.IO.File.Delete(xls);
+                LinkLabel print = Descendants(guide).OfType<LinkLabel>().Single(l => l.Text == "print ");
+                PrintPreviewFormEx preview = Preview(child, () => Invoke(print, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(print.Links[0]) }));
+                Assert.Same(Field<PrintingSystem>(child, "printingSystem1"), Field<PrintingSystem>(preview, "printingSystem"));
+                preview.Close();
                 CloseWithout(child);
             }
         }

@@ -36,11 +36,12 @@ namespace MasterPlexPlus_UIControls
             m_barManager = barManager;
 
             // One control a word, so that the lines wrap to the panel and each link is a control
-            // of its own.
+            // of its own. The panel grows to its lines and the guide scrolls it.
             guidePanel = new FlowLayoutPanel();
-            guidePanel.Dock = DockStyle.Fill;
-            guidePanel.AutoScroll = true;
-            guidePanel.BackColor = Color.White;
+            guidePanel.Dock = DockStyle.Top;
+            guidePanel.AutoSize = true;
+            this.AutoScroll = true;
+            this.BackColor = Color.White;
             foreach (string line in GuideText().Split(new string[] { Environment.NewLine }, StringSplitOptions.None))
             {
                 Control word = null;
@@ -93,15 +94,24 @@ namespace MasterPlexPlus_UIControls
             return null;
         }
 
+        /// <summary>
+        /// Raised with the bar item as sender before a link runs it, so that the window can bring up
+        /// what the item works on.
+        /// </summary>
+        public event EventHandler LinkRunning;
+
         private void link_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            ((BarItem)e.Link.LinkData).PerformClick();
+            BarItem item = (BarItem)e.Link.LinkData;
+            if (LinkRunning != null)
+                LinkRunning(item, EventArgs.Empty);
+            item.PerformClick();
         }
 
         private string GuideText()
         {
             string nl = Environment.NewLine;
-            string text = "User Guide" + nl + nl;
+            string text = "";
             int step = 1;
             if (m_platetype == FenleLinPlateType.ptVirtual)
                 text += (step++) + ". Type or paste the response values of the wells (Paste: Ctrl+V)." + nl;

@@ -124,6 +124,7 @@ namespace DevExpress.XtraCharts.Native
             {
                 za.Type = a.Logarithmic ? Z.AxisType.Log : Z.AxisType.Linear;
                 za.Scale.IsUseTenPower = false;
+                za.Scale.MagAuto = false;
                 if (a.Logarithmic) za.Scale.Format = "G6";
             }
             za.MajorTic.IsOpposite = false;

@@ -14,7 +14,8 @@ namespace DevExpress.XtraNavBar
 {
     public class NavBarControl : Panel, ISupportInitialize
     {
-        internal const int HeaderHeight = 22;
+        // Two headers and the border fit in the 45 pixels the windows leave for them.
+        internal const int HeaderHeight = 21;
         private int initCount;
         private bool layingOut;
         private BorderStyles borderStyle;

@@ -571,6 +571,13 @@ namespace MasterPlexPlus_AQS
             CSMLxUserGuide userGuide = new CSMLxUserGuide(m_plate.PlateType, m_datapath, barManager1);
             UserguidegrpContainer.Controls.Add(userGuide);
             userGuide.Dock = DockStyle.Fill;
+            userGuide.LinkRunning += new EventHandler(userGuide_LinkRunning);
+        }
+        private void userGuide_LinkRunning(object sender, EventArgs e)
+        {
+            // Print Preview prints the results from the Data tab.
+            if (sender == bnPrintPreview)
+                mainTabCtl.SelectedTabPage = dataTabPage;
         }
         private void gridView2_CellMerge(object sender, DevExpress.XtraGrid.Views.Grid.CellMergeEventArgs e)
         {

@@ -849,7 +849,7 @@ namespace MasterPlexPlus_AQS
             this.Userguidegrp.Caption = "User Guide";
             this.Userguidegrp.ControlContainer = this.UserguidegrpContainer;
             this.Userguidegrp.Expanded = true;
-            this.Userguidegrp.GroupClientHeight = 150;
+            this.Userguidegrp.GroupClientHeight = 190;
             this.Userguidegrp.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.ControlContainer;
             this.Userguidegrp.Name = "Userguidegrp";
             // 
@@ -863,7 +863,7 @@ namespace MasterPlexPlus_AQS
             // UserguidegrpContainer
             // 
             this.UserguidegrpContainer.Name = "UserguidegrpContainer";
-            this.UserguidegrpContainer.Size = new System.Drawing.Size(212, 150);
+            this.UserguidegrpContainer.Size = new System.Drawing.Size(212, 190);
             this.UserguidegrpContainer.TabIndex = 1;
             // 
             // beadListBx
