@@ -119,8 +119,9 @@ namespace MasterPlexPlus.Tests
                 FenleLinPlate plate = Plate(main, child);
                 // The user guide's "background" runs the bar's Background on the selected wells.
                 Select(child, "A1", "A2");
-                LinkLabel background = Descendants(Field<Control>(child, "UserguidegrpContainer")).OfType<LinkLabel>().Single(l => l.Text == "background, ");
-                Invoke(background, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(background.Links[0]) });
+                Control guide = Field<Control>(child, "UserguidegrpContainer");
+                LinkLabel[] links = Descendants(guide).OfType<LinkLabel>().ToArray();
+                ClickLink(links.Single(l => l.Text == "background, "));
                 foreach (string row in StdRows)
                 {
                     FillStandards(null);
@@ -149,20 +150,18 @@ namespace MasterPlexPlus.Tests
 
                 // The guide's last link, "export", lies in the side panel's view and saves the data;
                 // "print" previews the results of the Data tab.
-                Control guide = Field<Control>(child, "UserguidegrpContainer");
                 Control navBar = Field<Control>(child, "navBarControl2");
                 Rectangle view = Rectangle.Intersect(guide.RectangleToScreen(guide.ClientRectangle), navBar.RectangleToScreen(navBar.ClientRectangle));
-                LinkLabel export = Descendants(guide).OfType<LinkLabel>().Last();
+                LinkLabel export = links.Last();
                 Assert.True(view.Contains(export.RectangleToScreen(export.ClientRectangle)), export.Text + " out of " + view);
                 string xls = Path.Combine(Path.GetTempPath(), "AQSTests " + Guid.NewGuid().ToString("N") + ".xls");
                 OnDialog(f => f.GetType().Name == "DialogForm", dlg => SaveAs(dlg, xls));
                 OnDialog(IsMessageBox, box => ClickText(box, "No"));
-                Invoke(export, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(export.Links[0]) });
+                ClickLink(export);
                 Done();
                 Assert.True(System.IO.File.Exists(xls));
                 System.IO.File.Delete(xls);
-                LinkLabel print = Descendants(guide).OfType<LinkLabel>().Single(l => l.Text == "print ");
-                PrintPreviewFormEx preview = Preview(child, () => Invoke(print, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(print.Links[0]) }));
+                PrintPreviewFormEx preview = Preview(child, () => ClickLink(links.Single(l => l.Text == "print ")));
                 Assert.Same(Field<PrintingSystem>(child, "printingSystem1"), Field<PrintingSystem>(preview, "printingSystem"));
                 preview.Close();
                 CloseWithout(child);
@@ -583,6 +582,12 @@ namespace MasterPlexPlus.Tests
         private static object Invoke(object owner, string method, object[] args)
         {
             return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        /// <summary>Clicks the first link of a label, as a user's click on it does.</summary>
+        private static void ClickLink(LinkLabel label)
+        {
+            Invoke(label, "OnLinkClicked", new object[] { new LinkLabelLinkClickedEventArgs(label.Links[0]) });
         }
 
         private static string Prop(object owner, string name)
