@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Serialization;
@@ -257,7 +258,7 @@ namespace FactoryProduct.FenleLinData
                     if (rstsptr != null)
                     {
                         bok = true;
-                        if (bok = (Double.TryParse(rstsptr.Attributes["val"].InnerText, out dval)))
+                        if (bok = (Double.TryParse(rstsptr.Attributes["val"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dval)))
                         {
                             bok = bok && utils.IsValidDouble(dval);
                         }
