@@ -23,6 +23,7 @@ namespace FactoryProduct.FenleLinData
         private Component m_dbia;
         private List<int> m_selwells;
         private List<int> m_dstwells; // User selected wells on the destination plate
+        private List<int> m_srcwells = new List<int>(); // Source wells paired with m_dstwells
         private List<double> m_bkg;
         private bool m_filteron;
         private bool m_beadnamechanged;
@@ -139,7 +140,7 @@ namespace FactoryProduct.FenleLinData
         {
             get
             {
-                return m_selwells;
+                return m_srcwells;
             }
         }
 
@@ -304,9 +305,9 @@ namespace FactoryProduct.FenleLinData
             List<int> seq = null;
             // Only as many pairs as the shorter list are copied. For example, 5 selected sources
             // and 3 destinations copy 3 wells, and the extra sources are ignored.
-            if (m_dstwells.Count > m_selwells.Count)
+            if (m_dstwells.Count > m_srcwells.Count)
             {
-                seq = m_selwells;
+                seq = m_srcwells;
             }
             else
             {
@@ -318,7 +319,7 @@ namespace FactoryProduct.FenleLinData
             for (int i = 0; i < siz; i++)
             {
                 int dwid = m_dstwells[i];
-                int swid = m_selwells[i];
+                int swid = m_srcwells[i];
 
                 Component swptr = m_splate.GetWell(swid);
                 Component dwptr = m_dplate.GetWell(dwid);
@@ -445,6 +446,7 @@ namespace FactoryProduct.FenleLinData
 
             // A single destination id is treated as an anchor: the source selection's layout is
             // replayed from that well.
+            m_srcwells = new List<int>(m_selwells);
             if (dwlist.Count == 1)
             {
                 int id = dwlist[0];
@@ -456,7 +458,7 @@ namespace FactoryProduct.FenleLinData
                 {
                     m_dstwells = new List<int>();
                 }
-                ExpandDestinationWellList(id, m_dstwells, m_selwells);
+                ExpandDestinationWellList(id, m_dstwells, m_srcwells);
             }
             else
             {
@@ -515,6 +517,10 @@ namespace FactoryProduct.FenleLinData
                     
                     int cur_did = destUtil.ComponentsToID(nrow, ncol);
                     dwlist.Add(cur_did);    // convert it into a real destination well id
+                }
+                else
+                {
+                    swlist.RemoveAt(i--);
                 }
             }
         }
