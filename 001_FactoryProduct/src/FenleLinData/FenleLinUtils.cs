@@ -134,14 +134,16 @@ namespace FactoryProduct.FenleLinData
                         int val = lpAddr[i] - 'A' + 1 + 8 * (numOfplate - 1);
                         major = major * 26 + val;
                     }
-                    wid = ComponentsToID(major, minor);
+                    if (minor >= 1 && minor <= m_cols)
+                        wid = ComponentsToID(major, minor);
                 }
             }
             else
             {
                 // Plain numbers are counted down the columns, then turned into row-major order. On
                 // an 8 x 12 plate, 9 is column 2, row 1, so it gives wid 2.
-                int.TryParse(nAddr, out wid);
+                if (int.TryParse(nAddr, out wid) && wid > m_rows * m_cols)
+                    wid = -1;
                 int remainder = (wid - 1) / m_rows;
                 wid = (wid - remainder * m_rows - 1) * m_cols + (remainder) + 1;
             }
@@ -188,14 +190,16 @@ namespace FactoryProduct.FenleLinData
                         int val = lpAddr[i] - 'A' + 1;
                         major = major * 26 + val;
                     }
-                    wid = ComponentsToID(major, minor);
+                    if (minor >= 1 && minor <= m_cols)
+                        wid = ComponentsToID(major, minor);
                 }
             }
             else
             {
                 // A number that fails to parse leaves wid 0, which the range check below turns
                 // into -1.
-                int.TryParse(nAddr, out wid);
+                if (int.TryParse(nAddr, out wid) && wid > m_rows * m_cols)
+                    wid = -1;
                 int remainder = (wid - 1) / m_rows;
                 wid = (wid - remainder * m_rows - 1) * m_cols + (remainder) + 1;
             }
