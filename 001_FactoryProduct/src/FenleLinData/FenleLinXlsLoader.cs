@@ -121,12 +121,14 @@ namespace FactoryProduct.FenleLinData
 
             // A data row needs a well address in column A; blank rows are skipped. A missing
             // Description column makes wellnamecol 0, so the well name becomes the address.
+            List<int> datarows = new List<int>();
             for (int i = (headersrow + 1); i <= xlreader.MaxRowIndex; ++i)
             {
                 string cell = xlreader.Cells[i, 0];
                 if (cell != null)
                 {
                     m_welladdrs.Add(cell);
+                    datarows.Add(i);
                     
                     cell = xlreader.Cells[i, wellnamecol];
                     
@@ -148,9 +150,9 @@ namespace FactoryProduct.FenleLinData
                 {
 
                     string val = String.Empty;
-                    // The matrix is read from the rows directly after the header. If blank rows
-                    // are skipped above, the matrix rows no longer line up with m_welladdrs.
-                    string cell = xlreader.Cells[headersrow + 1 + i, beadnamescol + j];
+                    // The matrix is read from the same rows as m_welladdrs, so blank rows are
+                    // skipped here as well.
+                    string cell = xlreader.Cells[datarows[i], beadnamescol + j];
                     if (cell != null)
                     {
                         val = cell;
