@@ -425,15 +425,15 @@ namespace MasterPlexPlus_AQ
                                 Component oneBeadInfo = null;
 
                                 // Linear search for the bead whose id matches the analyte. If none
-                                // matches, oneBeadInfo keeps the last bead in the array, and that
-                                // bead's value is used; it stays null only when the well has no
-                                // beads.
+                                // matches, oneBeadInfo is null and no value is stored for that
+                                // analyte.
                                 for (int i = 0; i < beadInfoArray.GetSize(); i++)
                                 {
                                     oneBeadInfo = beadInfoArray.GetChild(i);
                                     dateType = Convert.ToInt32(((Leaf)oneBeadInfo.GetChildByKey(19)).Value);
                                     if (dateType == analyteId)
                                         break;
+                                    oneBeadInfo = null;
                                 }
                                 
                                 if (null != oneBeadInfo)
@@ -479,14 +479,15 @@ namespace MasterPlexPlus_AQ
                                Component beadInfoArray = oneWell.GetChildByKey(10);
                                Component oneBeadInfo = null;
 
-                                // Same search as in "Group by Analyte": a missing bead falls back
-                                // to the well's last bead, not to an empty value.
+                                // Same search as in "Group by Analyte": a missing bead leaves
+                                // oneBeadInfo null, so no value is stored for that well.
                                 for (int i = 0; i < beadInfoArray.GetSize(); i++)
                                 {
                                     oneBeadInfo = beadInfoArray.GetChild(i);
                                     dateType = Convert.ToInt32(((Leaf)oneBeadInfo.GetChildByKey(19)).Value);
                                     if (dateType == analyteId)
                                         break;
+                                    oneBeadInfo = null;
                                 }
 
                                 if (null != oneBeadInfo)
@@ -720,9 +721,10 @@ namespace MasterPlexPlus_AQ
                                     beadId = Convert.ToInt32(((Leaf)oneBeadInfo.GetChildByKey(19)).Value);
                                     if (analyteId.Equals(beadId))
                                         break;
+                                    oneBeadInfo = null;
                                 }
-                                // The search leaves oneBeadInfo on the last bead when nothing
-                                // matches, so this check only skips wells with no beads at all.
+                                // The search leaves oneBeadInfo null when nothing matches, so an
+                                // analyte without a bead in this well is skipped.
                                 if (null == oneBeadInfo)
                                     continue;
 
@@ -955,9 +957,10 @@ namespace MasterPlexPlus_AQ
 
                                     if (count.Equals(beadId))
                                         break;
+                                    beadInfo = null;
                                 }
-                                // As above, a bead that does not match falls back to the last bead
-                                // in the array, and only an empty bead array skips the group.
+                                // As above, when no bead matches, beadInfo is null and the group
+                                // is skipped.
                                 if (null == beadInfo)
                                     continue;
 
