@@ -455,7 +455,7 @@ namespace MasterPlexPlus_AQ.AQData
             {
                 FenleLinBeadInfo bind = beadList.GetChild(i) as FenleLinBeadInfo;
                 int bid = bind.BeadId;
-                Component stddata = GetStdDataById(bid, CurrentCurveID);
+                Component stddata = GetStdDataById(i, CurrentCurveID);
                 if (stddata != null)
                 {
                     Component serarray = stddata.GetChildByKey((int)FenleLinBuilderKey.KEY_AQ_SERIESARRAY);
@@ -587,7 +587,7 @@ namespace MasterPlexPlus_AQ.AQData
                 FenleLinBeadInfo bead = std.GetChild(i) as FenleLinBeadInfo;
                 int bid = bead.BeadId;
 
-                Component stddata = GetStdDataById(bid, curve);
+                Component stddata = GetStdDataById(i, curve);
                 if (stddata == null)
                     continue;
                 bool find = false;
