@@ -329,7 +329,7 @@ namespace MasterPlexPlus_AQ {
             }
             // The intensity range must be built before the cells are coloured, since
             // SetWellIntensityColor is fed values on that scale.
-            if (gridData2CE.Checked && gridData2CBx.EditValue.ToString().Contains("Intensity")) {
+            if (gridData2CE.Checked && gridData2CBx.EditValue != null && gridData2CBx.EditValue.ToString().Contains("Intensity")) {
                 ShowIntensityMap(gridData1CBx.SelectedItem.ToString());
             }
             FenleLinBeadInfo beadInfo = CurrentSelectedBead;
