@@ -201,7 +201,7 @@ namespace MasterPlexPlus_AQ
                         {
                             // A fitting exception marks the standard as failed through its flag
                             // leaf and moves on to the next standard. The message text built here
-                            // is never shown, and the exception is not counted in succ.
+                            // is never shown, and the exception is counted as a failure in succ.
                             curveFitSucc = fitter.Fit();
                         }
                         catch (System.Exception e)
@@ -210,6 +210,7 @@ namespace MasterPlexPlus_AQ
                             var markString = "Curve fitting failed. \n\n";
                             markString += e.Message;
                             ((FactoryProduct.Leaf)std.GetChildByKey(1048624)).Value = 1;
+                            succ = false;
                             continue;
                         }
                         finally
@@ -636,8 +637,10 @@ namespace MasterPlexPlus_AQ
                 SetOutliersByThreshold();
             else
                 ClearOutliers();
+            m_grpCalc.CalculateBkg(m_Prefs.BkgType);
             m_grpCalc.CalculateGroup(subBkgBarBtn.Down);
             UpdateGrid();
+            SetCalcFlag(true);
         }
         /// <summary>
         /// Only sets flags and never clears them, so outliers that were already marked stay marked.
