@@ -97,16 +97,16 @@ namespace MasterPlexPlus_AQ
 
 					if (this.m_Prefs.ThreshOp.Equals("MFI"))
 					{
-						dWellMean = Convert.ToDouble(RetrieveDataString(well, bid,
+						dWellMean = ParseThreshValue(RetrieveDataString(well, bid,
 							"MFI Average", ref wt1));
-						dWellStdev = Convert.ToDouble(RetrieveDataString(well, bid,
+						dWellStdev = ParseThreshValue(RetrieveDataString(well, bid,
 							"MFI Stdev", ref wt1));
 					}
 					else if (this.m_Prefs.ThreshOp.Equals("Concentration"))
 					{
-						dWellMean = Convert.ToDouble(RetrieveDataString(well, bid,
+						dWellMean = ParseThreshValue(RetrieveDataString(well, bid,
 							"Conc. Average", ref wt1));
-						dWellStdev = Convert.ToDouble(RetrieveDataString(well, bid,
+						dWellStdev = ParseThreshValue(RetrieveDataString(well, bid,
 							"Conc. Stdev", ref wt1));
 					}
 
@@ -120,6 +120,17 @@ namespace MasterPlexPlus_AQ
 				}
 			}
 			return bIsBelowThreshold;
+		}
+
+		private double ParseThreshValue(string s)
+		{
+			double d = 0;
+			if (s.StartsWith("<") || s.StartsWith(">"))
+			{
+				s = s.Substring(1);
+			}
+			double.TryParse(s, out d);
+			return d;
 		}
         private void subBkgBarBtn_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
@@ -259,11 +270,9 @@ namespace MasterPlexPlus_AQ
 						}
 					}
 
-					Thread tp = new Thread(new ParameterizedThreadStart(this.StartProgressBar));
-					tp.Start(progressbar);
-					Thread.Sleep(0);
-					link.CreateDocument(ps);
-					if (progressbar.DialogResult != DialogResult.Cancel)
+					progressbar.OnProgress += delegate { link.CreateDocument(ps); };
+					System.Windows.Forms.DialogResult dialogResult = progressbar.ShowDialog();
+					if (dialogResult != DialogResult.Cancel)
 					{
 						preview.PrintingSystem = ps;
 						preview.Show();
@@ -272,10 +281,8 @@ namespace MasterPlexPlus_AQ
 					{
 						this.printStdBtn.Controls.Clear();
 					}
-					progressbar.Close();
 					progressbar.Dispose();
 					progressbar = null;
-					tp.Abort();
 					this.chartControl1.Visible = true;
 				}
 			}
