@@ -209,6 +209,7 @@ namespace MasterPlexPlus_AQ
 				// The bitmap is built from the memory stream while the stream is still open inside
 				// the using block. Moving this line outside the block would read a disposed
 				// stream.
+				ms.Seek(0, SeekOrigin.Begin);
 				Bitmap bm = new Bitmap(ms);
 				Clipboard.SetData(DataFormats.Bitmap, bm);
             }
