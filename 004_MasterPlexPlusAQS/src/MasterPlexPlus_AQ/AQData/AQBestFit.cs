@@ -337,8 +337,11 @@ namespace MasterPlexPlus_AQ.AQData
                     ret = false;
                 }
             }
-            // Throws when ChooseStrategy returned null for an equation id it does not list.
-            strategy.Dispose();
+            // ChooseStrategy returns null for an equation id it does not list.
+            if (strategy != null)
+            {
+                strategy.Dispose();
+            }
 
             return ret;
         }
