@@ -289,7 +289,7 @@ namespace MasterPlexPlus_AQ.AQData
             {
                 FenleLinBeadInfo beadinfo = cbeadinfo.GetChild(i) as FenleLinBeadInfo;
                 int beadid = beadinfo.BeadId;
-                Component stddata = GetStdDataById(beadid, CurrentCurveID);
+                Component stddata = GetStdDataById(i, CurrentCurveID);
                 if (stddata != null)
                 {
                     Component stddatas = stddata.GetChildByKey((int)AQKeyID.AQ_STDDATA);
@@ -417,7 +417,7 @@ namespace MasterPlexPlus_AQ.AQData
             {
                 FenleLinBeadInfo beadinfo = cbeadinfo.GetChild(beadid) as FenleLinBeadInfo;
                 int cbeadid = beadinfo.BeadId;
-                Component stddata = GetStdDataById(cbeadid, _curveid);
+                Component stddata = GetStdDataById(beadid, _curveid);
                 if (stddata != null)
                 {
                     bool isfound = false;
