@@ -294,7 +294,7 @@ namespace MasterPlexPlus_AQS
                 }
 
                 //reset cell group index and type
-                if (myCell.CellsInGrp != null && !myCell.CellsInGrp.Contains(markindex))
+                if (myCell.CellsInGrp == null || !myCell.CellsInGrp.Contains(markindex))
                 {
                     myCell.CellsInGrp = null;
                     myCell.GroupType = -1;
