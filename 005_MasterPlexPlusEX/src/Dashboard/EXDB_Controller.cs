@@ -320,7 +320,11 @@ namespace MasterPlexPlus_EX.Dashboard
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
             {
                 chart.ExportToImage(stream, format);
-                image = System.Drawing.Image.FromStream(stream);
+                stream.Position = 0;
+                using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(stream))
+                {
+                    image = new System.Drawing.Bitmap(loaded);
+                }
             }
             return image;
         }
