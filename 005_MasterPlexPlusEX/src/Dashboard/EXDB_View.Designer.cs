@@ -17,6 +17,7 @@ namespace MasterPlexPlus_EX.Dashboard
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EXDB_View));
             DevExpress.Utils.SuperToolTip superToolTip1 = new DevExpress.Utils.SuperToolTip();
             DevExpress.Utils.ToolTipTitleItem toolTipTitleItem1 = new DevExpress.Utils.ToolTipTitleItem();
@@ -45,7 +46,7 @@ namespace MasterPlexPlus_EX.Dashboard
             this.button_Calculate = new DevExpress.XtraEditors.SimpleButton();
             this.navBarGroupControlContainer1 = new DevExpress.XtraNavBar.NavBarGroupControlContainer();
             this.imageListBoxControl1 = new DevExpress.XtraEditors.ImageListBoxControl();
-            this.imageList1 = new System.Windows.Forms.ImageList();
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.navBarGroupControlContainer2 = new DevExpress.XtraNavBar.NavBarGroupControlContainer();
             this.toolboxBtn = new DevExpress.XtraEditors.SimpleButton();
             this.navBarGroup5 = new DevExpress.XtraNavBar.NavBarGroup();
@@ -54,17 +55,17 @@ namespace MasterPlexPlus_EX.Dashboard
             this.navBarGroup1 = new DevExpress.XtraNavBar.NavBarGroup();
             this.navBarItem1 = new DevExpress.XtraNavBar.NavBarItem();
             this.navBarItem2 = new DevExpress.XtraNavBar.NavBarItem();
-            this.ViewToolBarManager = new DevExpress.XtraBars.BarManager();
+            this.ViewToolBarManager = new DevExpress.XtraBars.BarManager(this.components);
             this.viewcontrolBar = new DevExpress.XtraBars.Bar();
             this.barButtonItem1 = new DevExpress.XtraBars.BarButtonItem();
             this.barButtonItem2 = new DevExpress.XtraBars.BarButtonItem();
             this.barButtonItem3 = new DevExpress.XtraBars.BarButtonItem();
-            this.ViewToolBarController = new DevExpress.XtraBars.BarAndDockingController();
+            this.ViewToolBarController = new DevExpress.XtraBars.BarAndDockingController(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
-            this.dashboard_ButtonImages = new System.Windows.Forms.ImageList();
+            this.dashboard_ButtonImages = new System.Windows.Forms.ImageList(this.components);
             this.Chart_CopyBarButton = new DevExpress.XtraBars.BarButtonItem();
             this.Chart_ExportBarButton = new DevExpress.XtraBars.BarButtonItem();
             this.splitterControl1 = new DevExpress.XtraEditors.SplitterControl();
