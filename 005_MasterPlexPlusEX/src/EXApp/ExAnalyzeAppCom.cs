@@ -226,9 +226,9 @@ namespace MasterPlexPlus_EX.EXApp
                     break;
                 case NormalizationOptions.GeometricMean:
                     int[] hkgeneIDs = ((ExPlateAppCom)mParentManager[typeof(ExPlateAppCom)]).getAllHouseKeeperGeneIDs().ToArray();
-                    // ToArray never returns null, so this check does not catch an empty
+                    // ToArray never returns null, so the length test is what catches an empty
                     // housekeeper list.
-                    if (hkgeneIDs == null)
+                    if (hkgeneIDs == null || hkgeneIDs.Length == 0)
                         throw new Exception("Must have at least one house keeper gene marked in order to normalize by geometric mean.");
                     ((Leaf)cplate.BeadInfoArray.GetChild(bid).GetChildByKey(2097187)).Value = NormalizationOptions.GeometricMean;
                     NormalizeByMean(plate, bid, hkgeneIDs, useBkg);
