@@ -122,9 +122,9 @@ namespace MasterPlexPlus_EX.EXData
             // set ACTIVE to 1
             for (int i = 0; i < targetArray.GetSize(); ++i)
             {
-                // Only positions present in both arrays are checked; target entries past the
-                // source count are never activated.
-                if (i >= sourceArray.GetSize())
+                // Every target entry is checked by name; when the template has no active bead
+                // there is nothing to match, so the loop stops.
+                if (name2Active.Count == 0)
                     break;
                 // Matching is by bead name (key 18), not by position. Beads missing from the
                 // template keep their current active flag, because this loop only ever sets it to
