@@ -178,9 +178,11 @@ namespace MasterPlexPlus_EX.ExChart
 
         public void UpdateChart(ExChartController controller)
         {
-            // The bead list is replaced on every update; indices chosen earlier are not rechecked
-            // against the new count.
+            // The bead list is replaced on every update; indices chosen earlier that no longer fit
+            // the new count are reset to no selection.
             mBeadNames = controller.GetBeadNames();
+            if (m_AnalyteSelection_1 >= mBeadNames.Count) { m_AnalyteSelection_1 = -1; }
+            if (m_AnalyteSelection_2 >= mBeadNames.Count) { m_AnalyteSelection_2 = -1; }
             
 
             Series[] runningAverage = controller.GetAnalyteComparisonData(m_AnalyteSelection_1, m_AnalyteSelection_2, mCorrelationOptions);
@@ -244,13 +246,14 @@ namespace MasterPlexPlus_EX.ExChart
             set
             {
                 // The handler replaced earlier is detached before the new one is attached, so
-                // assigning again never doubles a subscription. Both properties hook DragEnter.
+                // assigning again never doubles a subscription. This property hooks DragDrop and
+                // ParentDragEnter hooks DragEnter.
                 if (pdd != null)
                 {
-                    Chart_AnalyteComparison.DragEnter -= pdd;
+                    Chart_AnalyteComparison.DragDrop -= pdd;
                 }
                 pdd = value;
-                Chart_AnalyteComparison.DragEnter += pdd;
+                Chart_AnalyteComparison.DragDrop += pdd;
             }
         }
 
