@@ -100,9 +100,9 @@ namespace MasterPlexPlus_EX.ExChart
             set
             {
                 if (pdd != null)
-                    Chart_Correlation.DragEnter -= pdd;
+                    Chart_Correlation.DragDrop -= pdd;
                 pdd = value;
-                Chart_Correlation.DragEnter += pdd;
+                Chart_Correlation.DragDrop += pdd;
             }
         }
 
