@@ -128,7 +128,8 @@ namespace MasterPlexPlus_EX.ExChart
             for (int i = 1; i < wellSeries.Length; i += 2)
             {
                 ((LineSeriesView)wellSeries[i - 1].View).LineStyle.Thickness = 1;
-                ((LineSeriesView)wellSeries[i].View).AxisY = ((XYDiagram)Chart_Wells.Diagram).SecondaryAxesY[0];
+                if (((XYDiagram)Chart_Wells.Diagram).SecondaryAxesY.Count > 0)
+                    ((LineSeriesView)wellSeries[i].View).AxisY = ((XYDiagram)Chart_Wells.Diagram).SecondaryAxesY[0];
             }
             if (this.m_bDisplayMFI)
             {
