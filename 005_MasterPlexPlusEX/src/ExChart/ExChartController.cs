@@ -368,7 +368,7 @@ namespace MasterPlexPlus_EX.ExChart
                 EXData.ExChartPoint[] cpl = mExApp.getAnalyzeChartPointList(CurrentSelectedBeads[beadIdx]);
                 
                 Series viewRaw = new Series(mExApp.getBeadNames()[CurrentSelectedBeads[beadIdx]] + " MFI", viewType);
-                ((LineSeriesView)viewRaw.View).LineMarkerOptions.Visible = false;
+                if (viewRaw.View is LineSeriesView) ((LineSeriesView)viewRaw.View).LineMarkerOptions.Visible = false;
                 viewRaw.Label.Visible = false;
                 // Sorting is off and arguments are qualitative well names, so points appear in the
                 // order of the selection list, not by value or name.
@@ -378,7 +378,7 @@ namespace MasterPlexPlus_EX.ExChart
                 Series viewNor = new Series(
                     mExApp.getBeadNames()[CurrentSelectedBeads[beadIdx]] + " N-MFI",
                     viewType);
-                ((LineSeriesView)viewNor.View).LineMarkerOptions.Visible = false;
+                if (viewNor.View is LineSeriesView) ((LineSeriesView)viewNor.View).LineMarkerOptions.Visible = false;
                 viewNor.SeriesPointsSorting = SortingMode.None;
                 viewNor.ArgumentScaleType = ScaleType.Qualitative;
                 viewNor.Label.Visible = false;
