@@ -290,7 +290,7 @@ namespace MasterPlexPlus_Report
 
                         // The first order can only change while the second is still "None", the
                         // same rule groupControl1_Click uses.
-                        if (m_ComponentLayout.groupOrder2.Text.Equals("None"))
+                        if (m_ComponentLayout.groupOrder2.Text.Equals("None") && a_FirstOrders.Contains(Var.InnerText))
                         {
                             grp1 = (int)a_FirstOrders.IndexOf(Var.InnerText);
 
@@ -599,14 +599,14 @@ namespace MasterPlexPlus_Report
             int j = m_Globals.iPageWidth / 10;
             int k = m_Globals.iPageHeight / 10;
 
-            // Both edges grow one pixel at a time from a tenth of the page until either reaches
-            // the viewer size or the page size. With an 850x1100 page and a 559x710 viewer, j runs
-            // from 85 to 559 while k is only at 584, so the scale is 559 / 850 - 0.05, about 0.61.
+            // Both edges grow from a tenth of the page, the height in proportion to the width,
+            // until either reaches the viewer size or the page size. With an 850x1100 page and a
+            // 559x710 viewer, k reaches 710 when j is 549, so the scale is 549 / 850 - 0.05, about 0.60.
             while (j < xtraScrollableControl1.Width && k < xtraScrollableControl1.Height
                 && j < m_Globals.iPageWidth && k < m_Globals.iPageHeight)
             {
                 j++;
-                k++;
+                k = j * m_Globals.iPageHeight / m_Globals.iPageWidth;
             }
             double temp = (double)j / m_Globals.iPageWidth;
             // The 0.05 is taken off so the scaled page sits a little inside the viewer rather than
