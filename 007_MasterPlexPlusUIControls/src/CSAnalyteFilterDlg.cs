@@ -37,12 +37,17 @@ namespace MasterPlexPlus_UIControls {
     var sbiBeadName = sbi.BeadName;
 
     // NewHashList is indexed by source analyte, so it must hold at least as many entries as the
-    // source plate; X == 0 means Y is a destination child index.
+    // source plate; X == 0 means Y is a destination bead id.
     var pptBeadInfo = m_ppt.NewHashList[i];
     var pptBeadInfoAlias = "Click here to assign";
     if (pptBeadInfo.X == 0) {
-     var dbi = destinationBeadInfo.GetChild(pptBeadInfo.Y) as FactoryProduct.FenleLinData.FenleLinBeadInfo;
-     pptBeadInfoAlias = dbi.BeadName;
+     for (int j = 0; j < numberOfDestinationBeadInfo; j++) {
+      var dbi = destinationBeadInfo.GetChild(j) as FactoryProduct.FenleLinData.FenleLinBeadInfo;
+      if (dbi != null && dbi.BeadId == pptBeadInfo.Y) {
+       pptBeadInfoAlias = dbi.BeadName;
+       break;
+      }
+     }
     }
     // Kept per row so clearing "Add all as new" restores each row's starting alias, index for
     // index with m_records.
