@@ -140,9 +140,10 @@ namespace MasterPlexPlus_UIControls
 
         public void BeginEdit()
         {
-            editing = true;
             // This snapshot of the current values is what CancelEdit copies back.
-            RecordCache.Assign(this);
+            if (!editing)
+                RecordCache.Assign(this);
+            editing = true;
 
             // Fire the editing start event
             if (OnEditingStart != null)
@@ -159,7 +160,10 @@ namespace MasterPlexPlus_UIControls
             // Assign goes through the public setters, so the restored values pass the same
             // validation and raise ItemChanged again.
             if (editing)
+            {
                 this.Assign(RecordCache);
+                editing = false;
+            }
 
         }
         /// <summary>
@@ -353,6 +357,20 @@ namespace MasterPlexPlus_UIControls
             // This fires for both Add and AddNew, since both go through List.Add.
             OnListChanged(new
             ListChangedEventArgs(ListChangedType.ItemAdded, index));
+        }
+
+        // Fire appropriate event on successful Clear. 
+        protected override void OnClearComplete()
+        {
+            OnListChanged(new
+            ListChangedEventArgs(ListChangedType.Reset, -1));
+        }
+
+        // Fire appropriate event on successful Set. 
+        protected override void OnSetComplete(int index, Object oldValue, Object newValue)
+        {
+            OnListChanged(new
+            ListChangedEventArgs(ListChangedType.ItemChanged, index));
         }
 
         //Not supporting indexing
