@@ -364,6 +364,7 @@ namespace MasterPlexPlus_UIControls
         {
             ttGridColIndex = -1;
             ttGridRowIndex = -1;
+            mCellToolTipTimer.Stop();
 
             mCellToolTip.Hide(mDGView);
 
