@@ -343,9 +343,9 @@ namespace MasterPlexPlus_UIControls
                 {
                     this.timerAutoClose.Stop();
 
-                    // Join blocks the UI thread until OnProgress returns. Nothing here ends the
-                    // work early.
-                    m_thread.Join();
+                    // Abort ends the work early; the loop below waits until the worker thread has
+                    // stopped.
+                    m_thread.Abort();
                     while ((m_thread.ThreadState & System.Threading.ThreadState.Aborted) == 0
                         && (m_thread.ThreadState & System.Threading.ThreadState.Stopped) == 0)
                     {
