@@ -91,9 +91,8 @@ namespace MasterPlexPlus_UIControls
                 var keyValue = dataline.Split('=');
                 if (keyValue.Length > 1)
                 {
-                    // Lookup is by substring, so a key such as "A1" can return the entry for "A10"
-                    // when that one comes first.
-                    if (keyValue[0].Contains(key))
+                    // Lookup is by exact key match.
+                    if (keyValue[0].Equals(key))
                     {
                         return keyValue[1];
                     }
@@ -118,7 +117,7 @@ namespace MasterPlexPlus_UIControls
                 var keyValue = dataline.Split('=');
                 if (keyValue.Length > 2)
                 {
-                    if (keyValue[0].Contains(key))
+                    if (keyValue[0].Equals(key))
                     {
                         return keyValue[2];
                     }
@@ -228,6 +227,7 @@ namespace MasterPlexPlus_UIControls
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
     }
