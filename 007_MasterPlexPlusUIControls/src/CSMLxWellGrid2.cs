@@ -261,8 +261,8 @@ namespace MasterPlexPlus_UIControls
         }
 
         /// <summary>
-        /// Only the back colour is reset. The loop stops at the first selected cell that has no
-        /// group, so the cells after it keep their colour.
+        /// The back colour and the group list are reset. The loop stops at the first selected cell
+        /// that has no group, so the cells after it keep their colour.
         /// </summary>
         public void UnGroupWells()
         {
@@ -277,6 +277,7 @@ namespace MasterPlexPlus_UIControls
                     return;
                 }
                 gcell.Style.BackColor = this.WellGrid.DefaultCellStyle.BackColor;
+                gcell.CellsInGrp = null;
             }
         }
         
@@ -407,17 +408,17 @@ namespace MasterPlexPlus_UIControls
                                 cellHeight * mPatternDimensionY - (CSMLxWellGrid_rows - prow) * cellHeight);
 
                                 mAutoGroupSelectionRectangles.Add(rect1);
-                                //Get all wells
-                                List<int> ar = new List<int>();
-                                for (int i = 0; i < mPatternDimensionX; i++)
-                                {
-                                    for (int j = 0; j < mPatternDimensionY; j++)
-                                    {
-                                        ar.Add(mUtil.ComponentsToID(pcol + i + 1, prow + j + 1));
-                                    }
-                                }
-                                mAutoGroupWellIDs.Add(ar);
                             }
+                            //Get all wells
+                            List<int> ar = new List<int>();
+                            for (int i = 0; i < mPatternDimensionX; i++)
+                            {
+                                for (int j = 0; j < mPatternDimensionY; j++)
+                                {
+                                    ar.Add(mUtil.ComponentsToID(pcol + i + 1, prow + j + 1));
+                                }
+                            }
+                            mAutoGroupWellIDs.Add(ar);
                         }
                         dataGridView1.Invalidate();
                         break;
@@ -586,6 +587,10 @@ namespace MasterPlexPlus_UIControls
                 // The group type is taken from the first selected cell, so the host must still see
                 // the original pattern selected when the drag ends.
                 FinishAutoGrouping();
+                mAutoGroupSelectionRectangles.Clear();
+                mAutoGroupWellIDs = new List<List<int>>();
+                mAutoGroupMode = AutoGroupSelectMode.Invalid;
+                mPrevPatternCount = -1;
             }
 
             this.Cursor = Cursors.Arrow;
