@@ -245,12 +245,12 @@ namespace MasterPlexPlus_UIControls.Threshold
                 CSMLxThresholdValue val = Controller.GetBeadValue(row);
 
                 #region manual
-                Dictionary<string, CMPoint<double>> d = val.ManualData;
+                Dictionary<string, CMPoint<double>> d = val?.ManualData;
 
                 // Rows are matched by the check-box caption, not by position in the dictionary.
                 if (d != null)
                 {
-                    for (int i = 0; i < d.Count; i++)
+                    for (int i = 0; i < d.Count && i < M_COUNT; i++)
                     {
                         string s = m_manualChecks[i].Text;
                         Double low = d[s].X;
@@ -329,7 +329,7 @@ namespace MasterPlexPlus_UIControls.Threshold
             bool checkedd = false;
 
             #region manual
-            for (int i = 0; i < val.ManualData.Count; i++)
+            for (int i = 0; i < val.ManualData.Count && i < M_COUNT; i++)
             {
                 CMPoint<double> p = val.ManualData[m_manualChecks[i].Text];
 
