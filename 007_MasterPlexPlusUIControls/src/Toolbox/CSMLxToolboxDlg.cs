@@ -55,7 +55,7 @@ namespace MasterPlexPlus_UIControls.Toolbox
             if ((m_tabs & CSMLxToolboxController.ToolboxTabs.TTest) ==
                 CSMLxToolboxController.ToolboxTabs.TTest)
             {
-                ttestTabPage.PageVisible = false;
+                ttestTabPage.PageVisible = true;
                 m_controller.SetDataMiniPlate(this.csmLxMiniPlatePopup1);
                 m_controller.SetDataMiniPlate(this.csmLxMiniPlatePopup2);
                 beadCmbx.Properties.Items.AddRange(m_controller.GetBeadList());
