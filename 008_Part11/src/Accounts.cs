@@ -231,9 +231,16 @@ namespace Part11
             // Add permission for all users to modify this file
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)   // ACLs are Windows only
             {
-                FileSecurity fsecurity = File.GetAccessControl(m_filename);
-                fsecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
-                File.SetAccessControl(m_filename, fsecurity);
+                try
+                {
+                    FileSecurity fsecurity = File.GetAccessControl(m_filename);
+                    fsecurity.SetAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
+                    File.SetAccessControl(m_filename, fsecurity);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // Only the file's owner may change its rules; other users still save it.
+                }
             }
         }
 
