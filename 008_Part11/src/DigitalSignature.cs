@@ -247,7 +247,10 @@ namespace Part11
                 CryptoStream decStream = new CryptoStream(memStream, cryptor, CryptoStreamMode.Read);
 
                 byte[] bytesDecrypted = new byte[Data.Length];
-                decStream.Read(bytesDecrypted, 0, bytesDecrypted.Length);
+                int total = 0, read;
+                while (total < bytesDecrypted.Length && (read = decStream.Read(bytesDecrypted, total, bytesDecrypted.Length - total)) > 0)
+                    total += read;
+                Array.Resize(ref bytesDecrypted, total);
                 decStream.Close();
                 memStream.Close();
 
