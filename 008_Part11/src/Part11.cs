@@ -214,6 +214,11 @@ namespace Part11
                 committed = true;
             }
 
+            internal void SetOwner(LogRecords records)
+            {
+                m_Records = records;
+            }
+
             /// <summary>
             /// Raises ItemChanged on the owning list at this record's position. It does nothing
             /// while the record has no list.
@@ -431,7 +436,7 @@ namespace Part11
             #region IBindingList Members
 
             /// <summary>
-            /// Appends a blank record for a new grid row. It is not linked to this list and stays
+            /// Appends a blank record for a new grid row. It is linked to this list and stays
             /// uncommitted until EndEdit.
             /// </summary>
             public object AddNew()
@@ -439,6 +444,7 @@ namespace Part11
                 LogRecord rec = new LogRecord();
                
                 List.Add(rec);
+                rec.SetOwner(this);
                 return rec;
             }
              
@@ -486,11 +492,29 @@ namespace Part11
             }
 
             /// <summary>
-            /// Only calls the base, so removals raise no ListChanged notice.
+            /// Only calls the base. The ListChanged notice is raised once the removal completes.
             /// </summary>
             protected override void OnRemove(int index, object value)
             {
                 base.OnRemove(index, value);
+            }
+
+            protected override void OnRemoveComplete(int index, object value)
+            {
+                base.OnRemoveComplete(index, value);
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
+            }
+
+            protected override void OnInsertComplete(int index, object value)
+            {
+                base.OnInsertComplete(index, value);
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+            }
+
+            protected override void OnClearComplete()
+            {
+                base.OnClearComplete();
+                OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
             }
 
             public void AddIndex(PropertyDescriptor pd)
@@ -534,7 +558,7 @@ namespace Part11
             }
 
             /// <summary>
-            /// The only notices raised in this code are ItemChanged, sent from LogRecord.
+            /// ItemChanged is sent from LogRecord; inserts, removals and clears are sent by this list.
             /// </summary>
             public bool SupportsChangeNotification
             {
