@@ -578,6 +578,7 @@ namespace MasterPlexPlus_AQ
                     }
                     return;
                 }
+                ms.Seek(0, SeekOrigin.Begin);
                 Bitmap bmp = new Bitmap(ms);
                 Clipboard.SetData(System.Windows.Forms.DataFormats.Bitmap, (Image)bmp);
             }
