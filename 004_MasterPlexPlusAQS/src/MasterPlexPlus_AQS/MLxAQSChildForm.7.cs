@@ -394,6 +394,7 @@ namespace MasterPlexPlus_AQS
                     }
                     // The Bitmap is created while the stream is open. GDI+ needs the stream for
                     // the bitmap's lifetime, which is why SetData runs inside the using block.
+                    s.Seek(0, SeekOrigin.Begin);
                     Bitmap bm = new Bitmap(s);
                     Clipboard.SetData(DataFormats.Bitmap, bm);
                 }
@@ -739,6 +740,7 @@ namespace MasterPlexPlus_AQS
 
                     return;
                 }
+                s.Seek(0, SeekOrigin.Begin);
                 Bitmap bm = new Bitmap(s);
                 Clipboard.SetData(DataFormats.Bitmap, bm);
             }
