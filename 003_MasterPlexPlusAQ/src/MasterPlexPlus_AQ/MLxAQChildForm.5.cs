@@ -217,7 +217,10 @@ namespace MasterPlexPlus_AQ
                         {
                             // The strategy is created anew for each standard, so it is disposed
                             // after each fit, including the failing path.
-                            rm.Dispose();
+                            if (rm != null)
+                            {
+                                rm.Dispose();
+                            }
                         }
                         succ = succ && curveFitSucc;
                     }
