@@ -146,13 +146,17 @@ namespace MasterPlexPlus_AQS
                 Leaf stdoutlier = std.GetChildByKey(1048624)
                 as Leaf;
                 stdoutlier.Value = 1;
+                curveResult = false;
                 continue;
               }
               finally
               {
                 // This runs whether Fit returns or throws, so every strategy is disposed once per
                 // standard. The continue in the catch block still passes through here.
-                strategy.Dispose();
+                if (strategy != null)
+                {
+                  strategy.Dispose();
+                }
               }
               // Once any standard fails, the overall result stays false; later successes cannot
               // turn it back to true.
@@ -679,8 +683,10 @@ namespace MasterPlexPlus_AQS
       {
         ClearOutliers();
       }
+      m_grpCalc.CalculateBkg(m_Prefs.BkgType);
       m_grpCalc.CalculateGroup(subBkgBarBtn.Down);
       UpdateGrid();
+      this.SetCalcFlag(true);
     }
 
     /**
