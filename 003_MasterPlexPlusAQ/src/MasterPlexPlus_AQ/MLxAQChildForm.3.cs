@@ -532,7 +532,7 @@ namespace MasterPlexPlus_AQ
                     wgdvc.CV = 0.0;
                 }
 
-                if (wgdvc.CellsInGrp != null && !wgdvc.CellsInGrp.Contains(str))
+                if (wgdvc.CellsInGrp == null || !wgdvc.CellsInGrp.Contains(str))
                 {
                     wgdvc.CellsInGrp = null;
                     wgdvc.GroupType = -1;
