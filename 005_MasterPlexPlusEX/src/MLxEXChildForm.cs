@@ -588,9 +588,9 @@ namespace MasterPlexPlus_EX
                     wellGridCell.CellsInGrp = null;
                 }
 
-                // CellsInGrp was set to null just above when it existed, so this branch only acts
-                // on lists that still hold a value.
-                if (wellGridCell.CellsInGrp != null &&
+                // CellsInGrp was set to null just above when it existed, so the cell's group type
+                // is reset as well.
+                if (wellGridCell.CellsInGrp == null ||
                     (!wellGridCell.CellsInGrp.Contains(selectedCell)))
                 {
                     wellGridCell.CellsInGrp = null;
