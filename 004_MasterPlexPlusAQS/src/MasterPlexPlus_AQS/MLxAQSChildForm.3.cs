@@ -128,7 +128,7 @@ namespace MasterPlexPlus_AQS
             if (m_init) return;
 
             ///refresh the intensity map
-            if ((gridData2CE.Checked) && (gridData2CBx.EditValue.ToString().Contains("Intensity")))
+            if ((gridData2CE.Checked) && (gridData2CBx.EditValue != null) && (gridData2CBx.EditValue.ToString().Contains("Intensity")))
             {
                 ShowIntensityMap(gridData1CBx.SelectedItem.ToString());
             }
