@@ -1006,8 +1006,7 @@ namespace MasterPlexPlus_AQS
                                 Component beadData = null;
                                 // The loop scans the bead children for one whose key 19 matches
                                 // beadID, rather than indexing by beadID as the non-replicate
-                                // paths do. If nothing matches, beadData is left as the last child
-                                // scanned.
+                                // paths do. If nothing matches, beadData is null.
                                 for (int i = 0; i < dataFlocPlex.GetSize(); i++)
                                 {
                                     beadData = dataFlocPlex.GetChild(i);
@@ -1016,9 +1015,10 @@ namespace MasterPlexPlus_AQS
                                     {
                                         break;
                                     }
+                                    beadData = null;
                                 }
-                                // beadData is null only when the well has no bead children, and in
-                                // that case the group is skipped.
+                                // beadData is null when no bead child matches, and in that case the
+                                // group is skipped.
                                 if (beadData == null)
                                 {
                                     continue;
@@ -1199,6 +1199,7 @@ namespace MasterPlexPlus_AQS
                                     {
                                         break;
                                     }
+                                    beadData = null;
                                 }
                                 if (beadData == null)
                                 {
