@@ -259,7 +259,7 @@ namespace MasterPlexPlus_EX.EXApp
                 // leaves the earlier stored name in place.
                 case NormalizationOptions.IntersampleNormalizationFactor:
                     int[] allHKs = ((ExPlateAppCom)mParentManager[typeof(ExPlateAppCom)]).getAllHouseKeeperGeneIDs().ToArray();
-                    if (allHKs == null)
+                    if (allHKs == null || allHKs.Length == 0)
                         throw new Exception("Must have at least one house keeper gene marked to normalize by intersample normalization factor");
                     NormalizeByINF(plate, bid, allHKs, INFGroup, useBkg);
                     ((Leaf)cplate.BeadInfoArray.GetChild(bid).GetChildByKey(2097187)).Value = NormalizationOptions.IntersampleNormalizationFactor;
