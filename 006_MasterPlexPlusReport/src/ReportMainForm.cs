@@ -359,7 +359,7 @@ namespace MasterPlexPlus_Report
                         // The second order is applied only while the third is "None" and the first
                         // order has built the second-order list.
                         if (m_ComponentLayout.groupOrder3.Text.Equals("None")
-                            && a_SecondOrders.Count > 0)
+                            && a_SecondOrders.Contains(Var.InnerText))
                         {
 
                             if (grp2 >= a_SecondOrders.Count)
