@@ -8,6 +8,7 @@ namespace MasterPlexPlus_UIControls.Toolbox
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CSMLxToolboxDlg));
             this.cancelBtn = new DevExpress.XtraEditors.SimpleButton();
             this.TabControl = new DevExpress.XtraTab.XtraTabControl();
@@ -26,7 +27,7 @@ namespace MasterPlexPlus_UIControls.Toolbox
             this.gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.ttestTabPage = new DevExpress.XtraTab.XtraTabPage();
             this.beadCmbx = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.barManager1 = new DevExpress.XtraBars.BarManager();
+            this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
