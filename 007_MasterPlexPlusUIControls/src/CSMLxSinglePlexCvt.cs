@@ -937,9 +937,8 @@ namespace MasterPlexPlus_UIControls
                 var keyValue = dataline.Split('=');
                 if (keyValue.Length > 1)
                 {
-                    // Keys are found by substring, so "A1" also matches "A10" and similar. The
-                    // first entry in list order wins.
-                    if (keyValue[0].Contains(key))
+                    // Keys are matched exactly.
+                    if (keyValue[0].Equals(key))
                     {
                         return keyValue[1];
                     }
@@ -956,7 +955,7 @@ namespace MasterPlexPlus_UIControls
                 var keyValue = dataline.Split('=');
                 if (keyValue.Length > 1)
                 {
-                    if (keyValue[0].Contains(key))
+                    if (keyValue[0].Equals(key))
                     {
                         // The sample segment is appended only when it is non-empty, so entries
                         // keep two or three '='-separated parts.
