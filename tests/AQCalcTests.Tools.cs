@@ -73,6 +73,7 @@ namespace MasterPlexPlus.Tests
                     FenleLinPlate plate = Plate(main, child);
                     string[] wells = { "A1", "A2", "H1", "H2", "D3", "G1", "A3", "B3", "C3" };
                     bool[] set = null, cleared = null, errorRange = null;
+                    double bkgSet = -1, bkgCleared = -1;
                     OnDialog(f => f.Text == "Preferences", dlg =>
                     {
                         ShowPage(dlg, "thresholdTabPage");
@@ -82,8 +83,10 @@ namespace MasterPlexPlus.Tests
                         Field<TextEdit>(dlg, "threshValueEdit").Text = "100";
                         Field<SimpleButton>(dlg, "setOutliersBtn").PerformClick();
                         set = wells.Select(w => IsOutlier(plate, w, "IL-6")).ToArray();
+                        bkgSet = ((FenleLinBeadInfo)plate.BeadInfoArray.GetChild(0)).BkgValue;
                         Field<SimpleButton>(dlg, "clearOutliersBtn").PerformClick();
                         cleared = wells.Select(w => IsOutlier(plate, w, "IL-6")).ToArray();
+                        bkgCleared = ((FenleLinBeadInfo)plate.BeadInfoArray.GetChild(0)).BkgValue;
 
                         // Half a SD from the group mean: only the two differing replicates A3 and
                         // B3 (2283.15 and 2813.20) lie outside, each 0.71 SD from their mean.
@@ -99,6 +102,9 @@ namespace MasterPlexPlus.Tests
                     // MFI less the background (20) under 100: the blanks (0), H (33.6) and D3 (-5).
                     Assert.Equal(new[] { true, true, true, true, true, false, false, false, false }, set);
                     Assert.All(cleared, Assert.False);
+                    // The background is taken again without the blanks marked as outliers.
+                    Assert.Equal(0, bkgSet);
+                    Assert.Equal(20, bkgCleared);
                     Assert.Equal(new[] { false, false, false, false, false, false, true, true, false }, errorRange);
                     CloseWithout(child);
                 }

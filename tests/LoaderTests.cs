@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using FactoryProduct;
 using FactoryProduct.FenleLinData;
 using Xunit;
@@ -61,6 +62,20 @@ namespace MasterPlexPlus.Tests
             Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
             // A region the well has no reading for is hidden.
             Assert.Equal(1, (int)Value(BeadSet(plate, "C2", "IL-8"), (int)FenleLinKeyID.OUTLIERBS));
+
+            // The readings keep their point decimals where the culture writes a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                builder = new FenleLinPlateBuilder();
+                plate = Load(new FenleLinLxdLoader(File("plate.lxd"), builder), builder);
+                Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -128,6 +143,28 @@ namespace MasterPlexPlus.Tests
             Assert.Equal(100.5, Mfi(dest, "D5", "IL-6"));
             Assert.Equal(60.0, Mfi(dest, "E5", "IL-8"));
             Assert.Null(dest.GetWell(Wid(dest, "A1")));
+        }
+
+        [Fact]
+        public void PipetteFromOneAnchorSkipsTheWellsOffThePlate()
+        {
+            var sbuilder = new FenleLinPlateBuilder();
+            FenleLinPlate source = Load(new FenleLinXmlLoader(File("plate_4x6.xml"), sbuilder, (int)FenleLinKeyID.PLATE), sbuilder);
+            var dbuilder = new FenleLinPlateBuilder();
+            FenleLinPlate dest = Load(new FenleLinXmlLoader(File("plate_4x6.xml"), dbuilder, (int)FenleLinKeyID.PLATE), dbuilder);
+
+            FenleLinPipette pipette = FenleLinPipette.Instance;
+            pipette.ClearPipette();
+            pipette.SourcePlate = source;
+            pipette.DestinationPlate = dest;
+            Assert.True(pipette.Draw(new List<int> { Wid(source, "A1"), Wid(source, "A3"), Wid(source, "B1") }));
+            pipette.SetDefaultBidx();
+            // From anchor A5, A3 would land on A7, past the sixth column, and is left out.
+            Assert.True(pipette.Dispense(new List<int> { Wid(dest, "A5") }, dbuilder));
+
+            string analyte = Analytes(source)[0];
+            Assert.Equal(Mfi(source, "A1", analyte), Mfi(dest, "A5", analyte));
+            Assert.Equal(Mfi(source, "B1", analyte), Mfi(dest, "B5", analyte));
         }
     }
 }

@@ -146,6 +146,10 @@ namespace MasterPlexPlus.Tests
                     Assert.Equal("Administrator", record.UserID);
                     Assert.Equal("Plate1", record.FileName);
                     Assert.Contains(records.Cast<LogRecord>(), r => r.Message == "Logon" && r.UserID == "Administrator");
+                    // A new grid row that is abandoned leaves the list again.
+                    LogRecord row = (LogRecord)records.AddNew();
+                    row.CancelEdit();
+                    Assert.DoesNotContain(row, records.Cast<LogRecord>());
                 }
             }
             finally

@@ -451,6 +451,19 @@ namespace MasterPlexPlus.Tests
                 Assert.Equal(DialogResult.OK, progress.ShowDialog());
             }
             Assert.True(ran);
+
+            // Cancel ends the work at once instead of waiting for it.
+            ran = false;
+            DateTime start = DateTime.Now;
+            using (CSMLxProgressBar progress = new CSMLxProgressBar(CSMLxProgressType.CONTINUOUS))
+            {
+                progress.OnProgress += () => { System.Threading.Thread.Sleep(5000); ran = true; };
+                OnDialog(f => f is CSMLxProgressBar, f => Field<Button>(f, "bnCancel").PerformClick());
+                Assert.Equal(DialogResult.Cancel, progress.ShowDialog());
+            }
+            Done();
+            Assert.False(ran);
+            Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(3));
         }
 
         [Fact]
