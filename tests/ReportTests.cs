@@ -85,6 +85,27 @@ namespace MasterPlexPlus.Tests
         }
 
         [Fact]
+        public void TemplateSavedBeforeAnyOrderIsChosenOpensAgain()
+        {
+            FenleLinPlate plate = LoadPlate();
+            string name = "ReportTests " + Guid.NewGuid().ToString("N");
+            string file = TemplateFile(name);
+            try
+            {
+                SaveTemplate(plate, name, false, "Well");
+                using (ReportMainForm designer = new ReportMainForm(file, plate))
+                {
+                    Assert.Equal("None", Layout(designer).groupOrder1.Text);
+                    designer.Close();
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ReportFromATemplateHoldsTheChosenColumnsAndExportsItsPagesToPdf()
         {
             FenleLinPlate plate = LoadPlate();
@@ -331,10 +352,16 @@ namespace MasterPlexPlus.Tests
         /// </summary>
         private static void SaveTemplate(Component plate, string name, params string[] columns)
         {
+            SaveTemplate(plate, name, true, columns);
+        }
+
+        private static void SaveTemplate(Component plate, string name, bool byAnalytesAndWells, params string[] columns)
+        {
             using (ReportMainForm designer = NewDesigner(plate))
             {
                 TableLayout layout = Layout(designer);
-                ChooseAnalytesByWells(layout);
+                if (byAnalytesAndWells)
+                    ChooseAnalytesByWells(layout);
                 ChooseColumns(layout, columns);
                 OnDialog(f => f is TemplateSaveDlg, f =>
                 {

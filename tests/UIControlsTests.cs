@@ -309,8 +309,10 @@ namespace MasterPlexPlus.Tests
             FittedCurveToolbox controller = new FittedCurveToolbox(plate);
             DataTable ec = null, ic = null;
             string label = null;
+            bool ttestShown = false;
             OnDialog(f => f.Text == "Statistic Toolbox", form =>
             {
+                ttestShown = Field<DevExpress.XtraTab.XtraTabPage>(form, "ttestTabPage").PageVisible;
                 Field<TextBox>(form, "ecEdit").Text = "90";
                 Field<Button>(form, "addECBtn").PerformClick();
                 ec = ((DataTable)Field<Control>(form, "ecGrid").GetType().GetProperty("DataSource").GetValue(Field<Control>(form, "ecGrid"))).Copy();
@@ -325,6 +327,7 @@ namespace MasterPlexPlus.Tests
             Done();
 
             // The curve of IL-6 has its midpoint c = 100 and slope b = 1: EC50 = 100, EC90 = 900.
+            Assert.True(ttestShown);
             Assert.Equal(new[] { 50.0, 90.0 }, controller.Percentages);
             Assert.Equal("100.00", ec.Rows[0]["EC50"]);
             Assert.Equal("900.00", ec.Rows[0]["EC90"]);
