@@ -163,6 +163,14 @@ namespace MasterPlexPlus.Tests
                     Assert.Equal(my + slope * (10 - mx), line[0].Values[0], 6);
                     Assert.Equal(my + slope * (500 - mx), line[1].Values[0], 6);
                 }
+
+                // Another kind dragged over the chart leaves it in its slot until it is dropped.
+                Control view = Field<Control>(child, "EXDB_View1");
+                ImageListBoxControl kinds = Field<ImageListBoxControl>(view, "imageListBoxControl1");
+                Rectangle item = kinds.GetItemRectangle(kinds.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(kind == "Well Chart" ? "Analyte Comparison" : "Well Chart"));
+                Raise(kinds, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, item.X + 2, item.Y + 2, 0));
+                Raise(plot, "OnDragEnter", new DragEventArgs(null, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Same(chart, Field<Control>(view, "control_chart" + layout).Controls.Cast<Control>().Single());
                 CloseWithout(child);
             }
         }
