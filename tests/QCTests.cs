@@ -1,4 +1,4 @@
-// The AssayCheX jobs of issue 12, through the program as it joins them: the main form loads the
+// The AssayCheX jobs, through the program as it joins them: the main form loads the
 // parts, the QT (AQ) product opens a plate, and its QC button (QCBarBtn) launches the QCPlugin the
 // main form put in its PluginList. Each test sets the plug-in's Enabled (its licence) in its own
 // call and puts it back. Run with MONO_IOMAP=all (QCTemplate joins its path with backslashes).
