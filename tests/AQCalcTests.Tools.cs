@@ -20,7 +20,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The tools of the QT window (003) on data/qt_curve.csv: preferences, QC thresholds, the
+    /// The tools of the QT window (MasterPlexPlus_AQ) on data/qt_curve.csv: preferences, QC thresholds, the
     /// statistics toolbox, and the data tab's merged cells, column templates and print preview.
     /// </summary>
     public partial class AQCalcTests

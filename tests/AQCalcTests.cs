@@ -20,7 +20,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// Calculations of the QT window (003) on data/qt_curve.csv: IL-6 with background in A1-A2,
+    /// Calculations of the QT window (MasterPlexPlus_AQ) on data/qt_curve.csv: IL-6 with background in A1-A2,
     /// seven standards in duplicate in B1-H2 (10000 down to 2.44, factor 4) whose MFI follow the 4PL
     /// d + (a - d) / (1 + (x / c)^b) with a = 20, b = 1.2, c = 500, d = 20000, and unknowns:
     /// A3 and B3 one sample (conc 90 and 110), C3 above the curve's top, D3 below its bottom, E3 conc 200.

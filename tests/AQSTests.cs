@@ -25,7 +25,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The ReaderFit window (004) as the program opens it: File New and Open through the main form
+    /// The ReaderFit window (MasterPlexPlus_AQS) as the program opens it: File New and Open through the main form
     /// and the ReaderFit factory it found in its folder, then the window's bars, well grid and tabs.
     /// data/aqs_curve.csv is a single-plex export (analyte "aqs_curve"): Blank in A1/A2 (MFI 50),
     /// Std1..Std7 in rows B..H, columns 1 and 2 (1000 halving down to 15.625), Sample1 in A3/A4

@@ -19,7 +19,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The QT product's plate window (003) as the program opens it: File New and Open through the
+    /// The QT product's plate window (MasterPlexPlus_AQ) as the program opens it: File New and Open through the
     /// main form and the QT factory it found in its folder, then the window's bars and well grid.
     /// data/qt_layout.csv holds IL-6 and IL-8 in A1 (Blank), B1 (Std1), C1 (Std2), D1 (Sample1),
     /// E1 (Sample2) and F1 (Ctrl1).

@@ -17,7 +17,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The EX window's data tab (005) on data/ex_layout.csv, marked and calculated as in
+    /// The EX window's data tab (MasterPlexPlus_EX) on data/ex_layout.csv, marked and calculated as in
     /// EXDashboardTests.cs with the "Constant" method, constant 4.
     /// </summary>
     public partial class EXDashboardTests

@@ -18,7 +18,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The EX window's dashboard (005) as the program opens it, on data/ex_layout.csv: A1, A2
+    /// The EX window's dashboard (MasterPlexPlus_EX) as the program opens it, on data/ex_layout.csv: A1, A2
     /// marked background, B1, B2 control, C1, C2 treatment linked to B1's group, GAPDH marked as
     /// housekeeping gene. IL-6 reads 100, 110 (control) and 200, 220 (treatment); GAPDH reads
     /// 1000, 1100, 1000, 1100.

@@ -16,7 +16,7 @@ using static MasterPlexPlus.Tests.WindowDriver;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The EX product's plate window (005) as the program opens it: File New and Open through the
+    /// The EX product's plate window (MasterPlexPlus_EX) as the program opens it: File New and Open through the
     /// main form and the EX factory it found in its folder, then the window's bars and well grid.
     /// data/ex_layout.csv holds IL-6 and GAPDH in A1, A2 (Blank), B1, B2 (Ctrl), C1, C2 (Treat),
     /// D1 (Ctrl2), D2 (TreatR) and E1 (TreatB); IL-6 reads 10, 20, 100, 110, 200, 220, 300, 400

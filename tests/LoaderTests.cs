@@ -9,7 +9,7 @@ using static MasterPlexPlus.Tests.PlateData;
 namespace MasterPlexPlus.Tests
 {
     /// <summary>
-    /// The loaders of 001 as the products call them: a builder, the loader, BuildObject.
+    /// The loaders of FactoryProduct as the products call them: a builder, the loader, BuildObject.
     /// </summary>
     public class LoaderTests
     {

@@ -96,7 +96,7 @@ namespace MasterPlexPlus.Tests
                         Assert.Equal(flag, Convert.ToInt32(Value(BeadSet(plate, address, "IL-6"), (int)FenleLinKeyID.OUTLIERBS)));
                     }
 
-                    // 003's QC column is there because the plug-in was on when the window opened.
+                    // The QT window's QC column is there because the plug-in was on when the window opened.
                     Assert.NotNull(Field<object>(child, "colQCResult"));
 
                     // The report preview is open with the header and the failed wells.
@@ -254,7 +254,7 @@ namespace MasterPlexPlus.Tests
                     Form child = OpenPlate(main);
                     FenleLinPlate plate = PlateOf(main, child);
                     List<int> failed = Field<List<int>>(child, "m_qcResults");
-                    // No QC column without the licence (003 .7.cs:859).
+                    // No QC column without the licence (MLxAQChildForm.Export.cs).
                     Assert.Null(Field<object>(child, "colQCResult"));
 
                     string message = null, caption = null;
@@ -284,7 +284,7 @@ namespace MasterPlexPlus.Tests
 
         #endregion
 
-        #region the program and 003's window
+        #region the program and the QT window
 
         /// <summary>
         /// The plate in a QT window, opened as File Open does, then calculated as a user does:

@@ -522,10 +522,10 @@ namespace MasterPlexPlus.Tests
 
         #endregion
 
-        #region product stand-ins: what the products supply to 007's controllers
+        #region product stand-ins: what the products supply to the UIControls controllers
 
         /// <summary>
-        /// Builder of a product plate: the 001 plate plus the products' two bead-set values.
+        /// Builder of a product plate: the FactoryProduct plate plus the products' two bead-set values.
         /// </summary>
         class ProductBuilder : FenleLinPlateBuilder
         {

@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress.XtraReports.UI namespace (DevExpress reports), which is not to be had
-// here. Written from its one caller, 006_MasterPlexPlusReport/src/CustomReport.cs (a report built in
+// here. Written from its one caller, MasterPlexPlus_Report/src/CustomReport.cs (a report built in
 // code) and its preview window CustomReportFrm: CreateDocument lays the bands (report header, group
 // header repeated on every page, detail, report footer) and their controls (labels, panels, nested
 // tables, charts, page breaks) out into pages of the report's PrintingSystem, which a

@@ -1,7 +1,7 @@
 // Stand-in for Part11.Vein.VeinRegisterDlg, the dialog of the finger-vein reader (a biometric
 // device that is not to be had here). It reports no reader connected, never raises OnVeinCapture
 // and matches no one, so login and signatures go by user ID and password. Compiled into Part11
-// (see 008_Part11/Part11.csproj).
+// (see Part11/Part11.csproj).
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Stand-in for the uCalc expression evaluator (uCalcNET), which is not to be had here. It holds
-// the members CMMathParser calls (003 and 004 src/CMMath/CMMathParser.cs): one process-wide table
+// the members CMMathParser calls (MasterPlexPlus_AQ and MasterPlexPlus_AQS src/CMMath/CMMathParser.cs): one process-wide table
 // of variables, user functions and parsed expressions addressed by integer handles, a
 // recursive-descent parser and an evaluator. Expressions know + - * /, ^ (power,
 // right-associative), unary minus, parentheses, the comparisons < > <= >= = <> (1 or 0), and the

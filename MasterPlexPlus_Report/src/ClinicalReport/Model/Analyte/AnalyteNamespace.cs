@@ -1,7 +1,7 @@
 namespace MasterPlexPlus_Report.ClinicalReport.Model.Analyte
 {
     /// <summary>
-    /// The EX product imports this namespace (005 Dashboard/EXDB_Model.cs) and uses no type from
+    /// The EX product imports this namespace (MasterPlexPlus_EX Dashboard/EXDB_Model.cs) and uses no type from
     /// it. A namespace exists in an assembly only through a type it holds, so this empty class
     /// keeps it.
     /// </summary>
