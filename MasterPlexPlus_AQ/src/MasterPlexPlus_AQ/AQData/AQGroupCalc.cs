@@ -696,7 +696,7 @@ namespace MasterPlexPlus_AQ.AQData
 
         /// <summary>
         /// EC value at the given percentage for a bead's curve. Returns NaN when the curve is
-        /// missing, its fit type is 2, or the equation is not a recognized form.
+        /// missing, not fitted, or the equation is not a recognized form.
         /// </summary>
         public double GetECAnything_ByGid(int bid, int curveid, double percentage)
         {
@@ -710,8 +710,8 @@ namespace MasterPlexPlus_AQ.AQData
                 if (cid == curveid)
                 {
                     if (stddata == null) break;
-                    int nfit = Convert.ToInt32(((Leaf)stddata.GetChildByKey((int)FenleLinBuilderKey.KEY_AQ_FITTYPE)).Value);
-                    if (nfit != 2)// non spline
+                    int nfit = Convert.ToInt32(((Leaf)stddata.GetChildByKey((int)FenleLinBuilderKey.KEY_AQ_FITFLAG)).Value);
+                    if (nfit != (int)FenleLinFitStatus.stsFitted)
                         break;
                     eq = stddata.GetChildByKey((int)FenleLinBuilderKey.KEY_AQ_EQUATION) as FenleLinEquation;
                     break;

@@ -30,7 +30,7 @@ namespace MasterPlexPlus_AQ.AQData
         KEY_AQ_STDDATA_ARRAY = 1048608,   // AQ_LOCALSTDARRAY
         KEY_AQ_POINTER = 1048610,         // AQ_STDDATAATTR
         KEY_AQ_SERIESARRAY = 1048611,     // AQ_DATASERIES
-        KEY_AQ_FITTYPE = 1048624,         // AQ_FITFLAG
+        KEY_AQ_FITFLAG = 1048624,         // AQ_FITFLAG
         KEY_AQ_CURVEID = 1048628,         // AQ_CURVEID
         KEY_AQ_TYPE = 1048630,            // AQ_CURVENAME
         KEY_AQ_EQUATION = 1048888         // AQ_EQUATION
