@@ -356,8 +356,8 @@ namespace MasterPlexPlus_Report
                     {
                         ((TableLayout)pictureBox1.Controls["table layout"]).AddOrder("two", Var.InnerText);
 
-                        // The second order is applied only while the third is "None" and the first
-                        // order has built the second-order list.
+                        // The second order is applied only while the third is "None" and the saved
+                        // order is in the second-order list the first order has built.
                         if (m_ComponentLayout.groupOrder3.Text.Equals("None")
                             && a_SecondOrders.Contains(Var.InnerText))
                         {
