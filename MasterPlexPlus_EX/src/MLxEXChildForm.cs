@@ -991,7 +991,7 @@ namespace MasterPlexPlus_EX
         /// </summary>
         private void ColumnDataButton_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!m_ColumnSelectorVisisble)
+            if (!m_ColumnSelectorVisible)
             {
                 ColumnDataButton.Caption = "Hide Column Selector";
 
@@ -1000,14 +1000,14 @@ namespace MasterPlexPlus_EX
                 // The handler keeps the caption and flag in step when the user closes the selector
                 // with its own close button.
                 gridView1.CustomizationForm.FormClosed += new FormClosedEventHandler(CustomizationForm_FormClosed);
-                m_ColumnSelectorVisisble = true;
+                m_ColumnSelectorVisible = true;
             }
             else
             {
                 ColumnDataButton.Caption = "Show Column Selector";
 
                 gridView1.DestroyCustomization();
-                m_ColumnSelectorVisisble = false;
+                m_ColumnSelectorVisible = false;
             }
 
         }
@@ -1019,7 +1019,7 @@ namespace MasterPlexPlus_EX
         private void CustomizationForm_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
             ColumnDataButton.Caption = "Show Column Selector";
-            m_ColumnSelectorVisisble = false;
+            m_ColumnSelectorVisible = false;
         }
         #endregion
 

@@ -33,7 +33,7 @@ namespace MasterPlexPlus_EX
         public Dictionary<string, int> m_exDictionary = new Dictionary<string, int>();
 
         private string m_datapath = string.Empty;
-        private bool m_ColumnSelectorVisisble;
+        private bool m_ColumnSelectorVisible;
         private EXChartController m_ChartController;
         private CSMLxAutoFillDlg m_autofillDlg;
         private ToolTipItem topToolTip = new ToolTipItem();

@@ -12,7 +12,7 @@ namespace MasterPlexPlus_UIControls {
   /// </summary>
   private FactoryProduct.FenleLinData.FenleLinPipette m_ppt;
   private List<string> m_defaultAlias = new List<string>();
-  private List<CSMLxAnaylteFilterRecord> m_records = new List<CSMLxAnaylteFilterRecord>();
+  private List<CSMLxAnalyteFilterRecord> m_records = new List<CSMLxAnalyteFilterRecord>();
 
   public CSMLxAnalyteFilterDlg() {
    InitializeComponent();
@@ -52,14 +52,14 @@ namespace MasterPlexPlus_UIControls {
     // Kept per row so clearing "Add all as new" restores each row's starting alias, index for
     // index with m_records.
     m_defaultAlias.Add(pptBeadInfoAlias);
-    m_records.Add(new CSMLxAnaylteFilterRecord(false, sbiBeadName, pptBeadInfoAlias));
+    m_records.Add(new CSMLxAnalyteFilterRecord(false, sbiBeadName, pptBeadInfoAlias));
    }
    beadInfoGrid.DataSource = m_records;
   }
 
   private void checkAllChkEdit_CheckedChanged(object sender, EventArgs e) {
    bool cb = checkAllChkEdit.Checked;
-   foreach (CSMLxAnaylteFilterRecord record in m_records) {
+   foreach (CSMLxAnalyteFilterRecord record in m_records) {
     record.Check = cb;
    }
    beadInfoGrid.RefreshDataSource();
@@ -131,12 +131,12 @@ namespace MasterPlexPlus_UIControls {
  /// <summary>
  /// One grid row; Check and Alias are edited through the grid's data binding.
  /// </summary>
- class CSMLxAnaylteFilterRecord {
+ class CSMLxAnalyteFilterRecord {
   private bool m_checkEdit;
   private string m_beadname = "";
   private string m_alias = "";
 
-  public CSMLxAnaylteFilterRecord(bool check, string beadname, string alias) {
+  public CSMLxAnalyteFilterRecord(bool check, string beadname, string alias) {
    m_checkEdit = check;
    m_beadname = beadname;
    m_alias = alias;

@@ -21,7 +21,7 @@ namespace MasterPlexPlus_UIControls
         /// Call Write once per instance: the XML document is a field, and a second call would add a
         /// second declaration and root element to it.
         /// </summary>
-        public virtual void Write(string filename, string tmptnmae, string description, int rootkey)
+        public virtual void Write(string filename, string tmptname, string description, int rootkey)
         {
             // create the file header
             WriteHeaderBlock();
@@ -32,7 +32,7 @@ namespace MasterPlexPlus_UIControls
             m_xmldoc.AppendChild(nodeTop);
 
             XmlNode nName = m_xmldoc.CreateNode(XmlNodeType.Element, "Name", "");
-            nName.InnerText = tmptnmae;
+            nName.InnerText = tmptname;
             nodeTop.AppendChild(nName);
 
             XmlNode description1 = m_xmldoc.CreateNode(XmlNodeType.Element, "Description", "");

@@ -92,7 +92,7 @@ namespace Part11
 
                 if (LoadDefault())
                 {
-                    LoadAcounts();
+                    LoadAccounts();
                     string strMessage = "Please set Administrator password in the next dialog.";
                     DevExpress.XtraEditors.XtraMessageBox.Show(strMessage, "Initial setup",
                                       System.Windows.Forms.MessageBoxButtons.OK,
@@ -130,7 +130,7 @@ namespace Part11
             else {
                 if (DigitalSignature.OpenXMLFile(m_filename, m_xmldoc))
                 {
-                    LoadAcounts();
+                    LoadAccounts();
                     ret = true;
                 }
                 else
@@ -160,7 +160,7 @@ namespace Part11
             return true;
         }
 
-        public void LoadAcounts()
+        public void LoadAccounts()
         {
             XmlNode xmlnode = m_xmldoc.DocumentElement;
             if (xmlnode == null)

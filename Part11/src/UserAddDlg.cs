@@ -104,7 +104,7 @@ namespace Part11
                 }
             }
             bool isEnrolled = m_user.Vein.Equals(string.Empty) ? false : true;
-            UpdateVeinLable(isEnrolled);
+            UpdateVeinLabel(isEnrolled);
         }
         /// <summary>
         /// Every check runs in turn, and each one may show its own message. The form stays open
@@ -280,7 +280,7 @@ namespace Part11
             m_user.IsLocked = lockChk.Checked;
             m_user.IsPrompt = promptChk.Checked;
         }
-        private void UpdateVeinLable(bool isRegistered)
+        private void UpdateVeinLabel(bool isRegistered)
         {
             if (isRegistered)
             {
@@ -350,7 +350,7 @@ namespace Part11
                 dlg.DoSuccess();
             else
                 dlg.DoFailure();
-            UpdateVeinLable(success);
+            UpdateVeinLabel(success);
             dlg.Dispose();
             dlg = null;
         }

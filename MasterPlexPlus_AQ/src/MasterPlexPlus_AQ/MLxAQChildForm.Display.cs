@@ -27,7 +27,7 @@ namespace MasterPlexPlus_AQ {
         /// Zeroes every computed value so a later recalculation starts from nothing: each analyte's
         /// background, then four per-bead leaves in every well. Raw readings are not touched.
         /// </summary>
-        private void ClearGridClculations() {
+        private void ClearGridCalculations() {
             Component beadInfoArray = m_plate.BeadInfoArray;
             for (int i = 0; i < beadInfoArray.GetSize(); i++) {
                 FenleLinBeadInfo beadInfo = beadInfoArray.GetChild(i) as FenleLinBeadInfo;

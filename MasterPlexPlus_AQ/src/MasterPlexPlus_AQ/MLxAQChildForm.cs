@@ -690,7 +690,7 @@ namespace MasterPlexPlus_AQ
             }
             if (!bApplied)
             {
-                this.ClearGridClculations();
+                this.ClearGridCalculations();
             }
 
             // Group results are recalculated only after all groups are marked back onto the grid,

@@ -383,7 +383,7 @@ namespace MasterPlexPlus_AQS
             // in the wells, so they are zeroed before recalculating.
             if (!hasGroup)
             {
-                ClearGridClculations();
+                ClearGridCalculations();
             }
 
             // Background must be computed before the group averages, because CalculateGroup may
@@ -393,7 +393,7 @@ namespace MasterPlexPlus_AQS
             UpdateGrid();
         }
 
-        private void ClearGridClculations()
+        private void ClearGridCalculations()
         {
             Component beadInfo = m_plate.BeadInfoArray;
             for (int b = 0; b < beadInfo.GetSize(); b++)

@@ -396,7 +396,7 @@ namespace MasterPlexPlus_EX.ExChart
 
                 DevExpress.XtraBars.BarCheckItem item2 = new DevExpress.XtraBars.BarCheckItem(barManager1, mCorrelationOptions == MasterPlexPlus_EX.Dashboard.CorrelationOptions.NormalizedMFI);
                 item2.Caption = "Display Normalized MFI";
-                item2.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(NoramlizedCheckChanged);
+                item2.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(NormalizedCheckChanged);
                 popupMenu_RightClick.AddItem(item2);
                 // Links 0 and 1 are the designer's Copy and Export, so index 2 is the first
                 // display-mode item and begins a separator group.
@@ -404,7 +404,7 @@ namespace MasterPlexPlus_EX.ExChart
             }
         }
 
-        private void NoramlizedCheckChanged(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void NormalizedCheckChanged(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // Both handlers toggle the mode instead of setting it, so each check item flips
             // between MFI and Normalized MFI no matter which one was clicked.

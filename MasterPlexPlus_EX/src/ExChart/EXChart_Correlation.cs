@@ -262,7 +262,7 @@ namespace MasterPlexPlus_EX.ExChart
             
             barCheckItem = new BarCheckItem(barManager1, mCorrelationOptions == CorrelationOptions.NormalizedMFI);
             barCheckItem.Caption = "Display Normalized MFI";
-            barCheckItem.CheckedChanged += NoramlizedCheckChanged;
+            barCheckItem.CheckedChanged += NormalizedCheckChanged;
             popupMenu_RightClick.AddItem(barCheckItem); 
 
             // Link 2 is the first check item after Copy and Export, so this puts a separator
@@ -270,7 +270,7 @@ namespace MasterPlexPlus_EX.ExChart
             popupMenu_RightClick.ItemLinks[2].BeginGroup = true; 
         }
 
-        void NoramlizedCheckChanged(object sender, ItemClickEventArgs e)
+        void NormalizedCheckChanged(object sender, ItemClickEventArgs e)
         {
             // The handler toggles the option rather than setting it, and MFICheckChanged does the
             // same. SendUpdate must be assigned, because the host is expected to call UpdateChart

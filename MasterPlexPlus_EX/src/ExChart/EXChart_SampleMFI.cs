@@ -344,7 +344,7 @@ namespace MasterPlexPlus_EX.ExChart
             this.SendUpdate();
         }
 
-        private void NoramlizedCheckChanged(object sender, ItemClickEventArgs e)
+        private void NormalizedCheckChanged(object sender, ItemClickEventArgs e)
         {
             this.mCorrelationOptions = (this.mCorrelationOptions == CorrelationOptions.NormalizedMFI) ? CorrelationOptions.MFI : CorrelationOptions.NormalizedMFI;
             this.SendUpdate();
@@ -376,7 +376,7 @@ namespace MasterPlexPlus_EX.ExChart
             item3 = new BarCheckItem(this.barManager1, this.mCorrelationOptions == CorrelationOptions.NormalizedMFI) {
                 Caption = "Display Normalized MFI"
             };
-            item3.CheckedChanged += new ItemClickEventHandler(this.NoramlizedCheckChanged);
+            item3.CheckedChanged += new ItemClickEventHandler(this.NormalizedCheckChanged);
             this.popupMenu_RightClick.AddItem(item3);
             // Index 2 is the first check item after Copy and Export, so this puts a separator
             // between the commands and the display options.

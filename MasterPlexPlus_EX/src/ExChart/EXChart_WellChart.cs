@@ -328,7 +328,7 @@ namespace MasterPlexPlus_EX.ExChart
             this.popupMenu_RightClick.AddItem(barItemMFI);
             barItemMFI = new BarCheckItem(this.barManager1, m_bDisplayNormalized);
             barItemMFI.Caption = "Display Normalized MFI";
-            barItemMFI.CheckedChanged += this.NoramlizedCheckChanged;
+            barItemMFI.CheckedChanged += this.NormalizedCheckChanged;
             this.popupMenu_RightClick.AddItem(barItemMFI);
 
 
@@ -358,7 +358,7 @@ namespace MasterPlexPlus_EX.ExChart
         /// The flag is toggled rather than read from the item, so it relies on the item's initial
         /// checked state matching the flag. SendUpdate is called without a null check here.
         /// </summary>
-        private void NoramlizedCheckChanged(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void NormalizedCheckChanged(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             this.m_bDisplayNormalized = !this.m_bDisplayNormalized;
             this.SendUpdate();
