@@ -22,9 +22,9 @@ namespace MasterPlexPlus_EX
         /// </summary>
         private void ModifyOutlierSelection(int value, int bID)
         {
-            foreach (DataGridViewCell celll in csmLxWellGrid1.WellGrid.SelectedCells)
+            foreach (DataGridViewCell cell in csmLxWellGrid1.WellGrid.SelectedCells)
             {
-                MLxWellData datax = celll.Value as MLxWellData;
+                MLxWellData datax = cell.Value as MLxWellData;
                 // This line assumes every selected cell holds an MLxWellData. Only the Object
                 // inside it may be null, and a null Object means an empty well, which is skipped.
                 Component compo = datax.Object as Component;

@@ -548,10 +548,10 @@ namespace MasterPlexPlus_UIControls
                                 {
                                     // bid selects the bead set by index and keyID selects the
                                     // value written. A well without that bead set is skipped.
-                                    Component beidset = well.GetChildByKey(FenleLinKeys.Tags.kTagBeadsets).GetChild(bid);
-                                    if (beidset != null)
+                                    Component beadset = well.GetChildByKey(FenleLinKeys.Tags.kTagBeadsets).GetChild(bid);
+                                    if (beadset != null)
                                     {
-                                        ((Leaf)beidset.GetChildByKey(keyID)).Value = Convert.ToDouble(curLine[j]);
+                                        ((Leaf)beadset.GetChildByKey(keyID)).Value = Convert.ToDouble(curLine[j]);
                                     }
                                 }
                             }

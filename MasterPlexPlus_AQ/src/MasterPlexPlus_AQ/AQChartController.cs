@@ -248,12 +248,12 @@ namespace MasterPlexPlus_AQ
                             int splitInt = Convert.ToInt32(splitStrs[0]);
                             int splitInt1 = Convert.ToInt32(splitStrs[1]);
                             Component oneWell = m_Plate.GetWell(utils.ComponentsToID(splitInt + 1, splitInt1 + 1));
-                            string wellDiscriptiveName = ((Leaf)oneWell.GetChildByKey(25)).Value.ToString();
+                            string wellDescriptiveName = ((Leaf)oneWell.GetChildByKey(25)).Value.ToString();
                             args.Add(settings.DataType);
                             args.Add(oneWell);
                             args.Add(analytes);
                             GenerateChart(chart, args, settings.ChartType, settings.ReplicateView.Value);
-                            chart.Name = "Chart for well " + wellDiscriptiveName;
+                            chart.Name = "Chart for well " + wellDescriptiveName;
                             chartSettings.Charts.Add(chart);
                         }
 
@@ -373,16 +373,16 @@ namespace MasterPlexPlus_AQ
                                 Component groupData = m_View.Utility.GetGroup(m_Plate, samType, samId);
                                 if (groupData != null)
                                 {
-                                    string groupDiscriptiveName = ((Leaf)groupData.GetChildByKey(88)).Value.ToString();
+                                    string groupDescriptiveName = ((Leaf)groupData.GetChildByKey(88)).Value.ToString();
                                     // Groups are also deduplicated by their displayed name, so two
                                     // groups with the same name produce one bar, taken from the
                                     // first one met.
-                                    if (!dicGroupData.ContainsKey(groupDiscriptiveName))
+                                    if (!dicGroupData.ContainsKey(groupDescriptiveName))
                                     {
                                         if (!settings.DataType.Equals("Concentration"))
-                                            dicGroupData.Add(groupDiscriptiveName, Calculate(groupData, dateType, m_DataTypes[settings.DataType]));
+                                            dicGroupData.Add(groupDescriptiveName, Calculate(groupData, dateType, m_DataTypes[settings.DataType]));
                                         else
-                                            dicGroupData.Add(groupDiscriptiveName, oneWell);
+                                            dicGroupData.Add(groupDescriptiveName, oneWell);
                                     }
                                 }
                             }
@@ -526,7 +526,7 @@ namespace MasterPlexPlus_AQ
             string dataType;
             int beadId = -1;
             string analyte = "";
-            string wellDiscryptive = "";
+            string wellDescriptive = "";
             string title = "";
 
             while (chart.Titles.Count > 0)
@@ -568,14 +568,14 @@ namespace MasterPlexPlus_AQ
                         dataType = args[0].ToString();
                         Component oneWell = args[1] as Component;
                         analytes = args[2] as List<string>;
-                        wellDiscryptive = ((Leaf)oneWell.GetChildByKey(27).GetChildByKey(20)).Value.ToString();
+                        wellDescriptive = ((Leaf)oneWell.GetChildByKey(27).GetChildByKey(20)).Value.ToString();
 
                         if (chart.Titles.Count == 0) 
                         {
 
                             ChartTitle chartTitle = new ChartTitle();
                             chartTitle.Font = new Font("Tahoma", 12);
-                            chartTitle.Text = "Selected analytes in well " + wellDiscryptive + "(" + ((Leaf)oneWell.GetChildByKey(25)).Value.ToString() + ")";
+                            chartTitle.Text = "Selected analytes in well " + wellDescriptive + "(" + ((Leaf)oneWell.GetChildByKey(25)).Value.ToString() + ")";
                             chartTitle.Antialiasing = true;
                             chart.Titles.Add(chartTitle);
 

@@ -723,17 +723,17 @@ namespace MasterPlexPlus_AQ
                 if (well != null)
                 {
                     
-                    int wlltype = Convert.ToInt32((well.GetChildByKey((int)AQKeyID.AQ_WELL_TYPE) as FactoryProduct.Leaf).Value);
+                    int wellType = Convert.ToInt32((well.GetChildByKey((int)AQKeyID.AQ_WELL_TYPE) as FactoryProduct.Leaf).Value);
                     // if it is a standard or control, it's good
-                    if (wlltype == (int)MLxWellType.wtStandard || wlltype == (int)MLxWellType.wtControl) // standard or control groups
+                    if (wellType == (int)MLxWellType.wtStandard || wellType == (int)MLxWellType.wtControl) // standard or control groups
                     {
                         // All selected wells must share one type, so a mix of standards and
                         // controls is rejected. The group id passed on is the one from the last
                         // accepted well.
-                        if (prevType == wlltype || prevType == -1)
+                        if (prevType == wellType || prevType == -1)
                         {
                             stdGroupSelection = Convert.ToInt32((well.GetChildByKey((int)AQKeyID.AQ_GROUP_ID) as FactoryProduct.Leaf).Value);
-                            prevType = wlltype;
+                            prevType = wellType;
                             string line = "";
                             line += dgvc.OwningRow.HeaderCell.Value;
                             line += dgvc.OwningColumn.HeaderText;

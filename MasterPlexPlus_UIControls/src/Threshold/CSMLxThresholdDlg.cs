@@ -326,7 +326,7 @@ namespace MasterPlexPlus_UIControls.Threshold
         /// </summary>
         private void ApplyBeadValue(CSMLxThresholdValue val)
         {
-            bool checkedd = false;
+            bool isChecked = false;
 
             #region manual
             for (int i = 0; i < val.ManualData.Count && i < M_COUNT; i++)
@@ -335,7 +335,7 @@ namespace MasterPlexPlus_UIControls.Threshold
 
                 if (m_manualChecks[i].Checked)
                 {
-                    checkedd = true;
+                    isChecked = true;
 
                     double x;
                     p.X = double.TryParse(m_manualLowers[i].EditValue.ToString(), out x) ? x : double.NaN;
@@ -350,7 +350,7 @@ namespace MasterPlexPlus_UIControls.Threshold
             #endregion
 
             // ManualSelected is true if at least one row was checked for this bead.
-            val.ManualSelected = checkedd;
+            val.ManualSelected = isChecked;
         }
 
         private void applyBtn_Click(object sender, EventArgs e)
