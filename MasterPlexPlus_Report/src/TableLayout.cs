@@ -389,7 +389,7 @@ namespace MasterPlexPlus_Report {
             // Width is the 850 px page less both margins, then scaled. For example, margins of 50
             // and 50 at scale 1.5 give 750 * 1.5 = 1125 px.
             m_Globals.DefaultWidth = (850 - (lMargin + rMargin));
-            int dw = (int)((double)m_Globals.DefaultWidth * (double)scale);
+            int dw = (int)((double)m_Globals.DefaultWidth * scale);
             this.Size = new System.Drawing.Size(dw, this.Size.Height);
 
             m_Globals.TableItems = new Dictionary<string, int>();
@@ -540,7 +540,7 @@ namespace MasterPlexPlus_Report {
 
         public void SetSize(double scale, int lMargin, int rMargin) {
             m_Globals.DefaultWidth = (850 - (lMargin + rMargin));
-            int dw = (int)((double)m_Globals.DefaultWidth * (double)scale);
+            int dw = (int)((double)m_Globals.DefaultWidth * scale);
             this.Size = new System.Drawing.Size(dw, this.Size.Height);
 
             dataGridView1.Size = new Size(this.Size.Width - (23*2), dataGridView1.Rows[0].Cells[0].Size.Height);

@@ -318,8 +318,7 @@ namespace FactoryProduct.FenleLinData
         /// <returns>return nodename</returns>
         public string KeyToNode(int kid)
         {
-            string nodename = "K_" + kid.ToString();
-            return nodename;
+            return "K_" + kid.ToString();
         }
 
         /// <summary>

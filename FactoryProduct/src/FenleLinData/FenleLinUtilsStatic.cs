@@ -116,8 +116,7 @@ namespace FactoryProduct.FenleLinData
         /// <returns>return nodename</returns>
         public static string KeyToNode(int kid)
         {
-            string nodename = "K_" + kid.ToString();
-            return nodename;
+            return "K_" + kid.ToString();
         }
 
         /// <summary>

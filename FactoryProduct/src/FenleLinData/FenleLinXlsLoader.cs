@@ -414,8 +414,7 @@ namespace FactoryProduct.FenleLinData
             string[] tokens = str.Split(separator);
             if (index < tokens.Length)
             {
-                string rt = tokens[index];
-                return rt;
+                return tokens[index];
             }
 
             return "";

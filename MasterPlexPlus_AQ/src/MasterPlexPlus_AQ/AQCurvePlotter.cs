@@ -72,7 +72,7 @@ namespace MasterPlexPlus_AQ
                 {
                     xydiagram.AxisX.Title.Text = value;
                     Component optcomp = ((Component)m_plate).GetChildByKey((int)FenleLinDataIds.cdOptionStorage).GetChildByKey((int)AQData.FenleLinOptionIds.fenleLinAxisTitle);
-                    ((Leaf)optcomp).Value = (object)value;
+                    ((Leaf)optcomp).Value = value;
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace MasterPlexPlus_AQ
                 {
                     xydiagram.AxisY.Title.Text = value;
                     Component optcomp = ((Component)m_plate).GetChildByKey((int)FenleLinDataIds.cdOptionStorage).GetChildByKey((int)AQData.FenleLinOptionIds.cmlYAxisTitle);
-                    ((Leaf)optcomp).Value = (object)value;
+                    ((Leaf)optcomp).Value = value;
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace MasterPlexPlus_AQ
                     m_chart.Titles[0].Text = m_OptTitle;
 
                     Component optcomp = ((Component)m_plate).GetChildByKey((int)FenleLinDataIds.cdOptionStorage).GetChildByKey((int)AQData.FenleLinOptionIds.cmlChartTitle);
-                    ((Leaf)optcomp).Value = (object)m_OptTitle;
+                    ((Leaf)optcomp).Value = m_OptTitle;
                     if (string.IsNullOrEmpty(m_OptTitle) == true)
                     {
                         m_chart.Titles[0].Visible = false;
@@ -352,7 +352,7 @@ namespace MasterPlexPlus_AQ
                                 }
                                 if (FenleLinUtilsStatic.IsValidDouble(ix) == true && FenleLinUtilsStatic.IsValidDouble(yval) == true)
                                 {
-                                    SeriesPoint point = new SeriesPoint(ix, (double)yval);
+                                    SeriesPoint point = new SeriesPoint(ix, yval);
                                     lineseries.Points.Add(point);
                                 }
                             }
@@ -386,7 +386,7 @@ namespace MasterPlexPlus_AQ
                                 }
                                 if (FenleLinUtilsStatic.IsValidDouble(ix) == true && FenleLinUtilsStatic.IsValidDouble(yval) == true)
                                 {
-                                    SeriesPoint point = new SeriesPoint(ix, (double)yval);
+                                    SeriesPoint point = new SeriesPoint(ix, yval);
                                     lineseries.Points.Add(point);
                                 }
                             }

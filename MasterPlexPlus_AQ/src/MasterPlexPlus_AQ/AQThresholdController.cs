@@ -78,7 +78,7 @@ namespace MasterPlexPlus_AQ
 
                         Component beadList = wellInfo.GetChildByKey((int)CMWellKeys.kWellBeadList);
 
-                        Component thisBeadInfo = beadList.GetChild((int)beadID);
+                        Component thisBeadInfo = beadList.GetChild(beadID);
                         Boolean outRange = false;
                         
                         // A single out-of-range reading is enough to flag the well, so the loop

@@ -580,7 +580,7 @@ namespace MasterPlexPlus_AQ
                 }
                 ms.Seek(0, SeekOrigin.Begin);
                 Bitmap bmp = new Bitmap(ms);
-                Clipboard.SetData(System.Windows.Forms.DataFormats.Bitmap, (Image)bmp);
+                Clipboard.SetData(System.Windows.Forms.DataFormats.Bitmap, bmp);
             }
         }
 

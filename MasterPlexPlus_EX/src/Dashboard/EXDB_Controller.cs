@@ -84,8 +84,7 @@ namespace MasterPlexPlus_EX.Dashboard
             // X holds the row count and Y the column count, not screen coordinates.
             ExPlateAppCom platecom = (ExPlateAppCom)mExApp[typeof(ExPlateAppCom)];
             FenleLinPlate plate = platecom.Plate as FenleLinPlate;
-            Point returned = new Point(plate.RowsCount, plate.ColsCount);
-            return returned;
+            return new Point(plate.RowsCount, plate.ColsCount);
         }
 
         /// <summary>

@@ -128,8 +128,7 @@ namespace MasterPlexPlus_EX.EXApp
             if (contrMFI == 0)
                 return 0;
 
-            double out_value = (double)wellMFI / (double)contrMFI;
-            return out_value;
+            return wellMFI / contrMFI;
         }
 
         private double normalizeWellMFI(double wellmfi, double divisor)

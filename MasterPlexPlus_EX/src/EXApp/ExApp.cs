@@ -639,22 +639,22 @@ namespace MasterPlexPlus_EX.EXApp
                             FenleLinAvgCVCalc calcNormalized = new FenleLinAvgCVCalc();
                             // One background value per analyte is shared by every well in the
                             // group.
-                            double bkg = pCom.getBackgroundValue((int)analyteType);
+                            double bkg = pCom.getBackgroundValue(analyteType);
                             foreach (Component w in wells)
                             {
                                 // Only wells whose filter flag is 0 contribute; filtered wells
                                 // still receive the group results below.
-                                if ((int)((Leaf)w.GetChildByKey(10).GetChild((int)analyteType).GetChildByKey(343)).Value == 0)
+                                if ((int)((Leaf)w.GetChildByKey(10).GetChild(analyteType).GetChildByKey(343)).Value == 0)
                                 {
 
-                                    double subtractedValue = (Double)((Leaf)w.GetChildByKey(10).GetChild((int)analyteType).GetChildByKey(14)).Value;
+                                    double subtractedValue = (Double)((Leaf)w.GetChildByKey(10).GetChild(analyteType).GetChildByKey(14)).Value;
                                     
                                     if (useBkg)
                                     {
                                         subtractedValue -= bkg;
                                     }
-                                    double RawValue = (Double)((Leaf)w.GetChildByKey(10).GetChild((int)analyteType).GetChildByKey(2097155)).Value;
-                                    double NormalizedValue = (Double)((Leaf)w.GetChildByKey(10).GetChild((int)analyteType).GetChildByKey(2097156)).Value;
+                                    double RawValue = (Double)((Leaf)w.GetChildByKey(10).GetChild(analyteType).GetChildByKey(2097155)).Value;
+                                    double NormalizedValue = (Double)((Leaf)w.GetChildByKey(10).GetChild(analyteType).GetChildByKey(2097156)).Value;
                                     
 
                                     // Infinite and NaN readings are dropped so one bad well cannot
@@ -690,7 +690,7 @@ namespace MasterPlexPlus_EX.EXApp
                             // statistics so any well can show its group's summary.
                             for (int w = 0; w < wells.Length; w++)
                             {
-                                Component bead = wells[w].GetChildByKey(10).GetChild((int)analyteType);
+                                Component bead = wells[w].GetChildByKey(10).GetChild(analyteType);
                                 ((Leaf)bead.GetChildByKey(2097157)).Value = calc.CV;
                                 ((Leaf)bead.GetChildByKey(305)).Value = Avg;
                                 ((Leaf)bead.GetChildByKey(158)).Value = calc.Stdv;
@@ -723,7 +723,7 @@ namespace MasterPlexPlus_EX.EXApp
                 for (int analyteType = 0; analyteType < analyteCount; analyteType++)
                 {
 
-                    Component bead = wells[i].GetChildByKey(10).GetChild((int)analyteType);
+                    Component bead = wells[i].GetChildByKey(10).GetChild(analyteType);
                     ((Leaf)bead.GetChildByKey(2097157)).Value = 0d;
                     ((Leaf)bead.GetChildByKey(305)).Value = 0d;
                     ((Leaf)bead.GetChildByKey(158)).Value = 0d;
@@ -749,7 +749,7 @@ namespace MasterPlexPlus_EX.EXApp
                 for (int analyteType = 0; analyteType < analyteCount; analyteType++)
                 {
 
-                    Component bead = wells[i].GetChildByKey(10).GetChild((int)analyteType);
+                    Component bead = wells[i].GetChildByKey(10).GetChild(analyteType);
                     ((Leaf)bead.GetChildByKey(2097156)).Value = 0d;
                     ((Leaf)bead.GetChildByKey(2097157)).Value = 0d;
                     ((Leaf)bead.GetChildByKey(305)).Value = 0d;
