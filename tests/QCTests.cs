@@ -214,7 +214,7 @@ namespace MasterPlexPlus.Tests
                     Assert.Equal("30", bead.GetAttribute("methodvalue"));
                     Assert.Equal(700.0, double.Parse(bead.GetAttribute("lower")));
                     Assert.Equal(1300.0, double.Parse(bead.GetAttribute("upper")));
-                    // "Save as Default" turns quick launch on (survey §6 slip 14).
+                    // "Save as Default" turns quick launch on.
                     Assert.Equal("True", doc.SelectSingleNode("/QCTemplate/QuickLaunch").InnerText);
 
                     // Next run: quick launch from the template straight to the results page.
