@@ -56,13 +56,7 @@ namespace MasterPlexPlus_AQ
 					if (dValue != -1 && sOperator != "")
 					{
 						WellEditType wt = WellEditType.MFI_AVERAGE;
-						string strWell = RetrieveDataString(well, bid, this.m_Prefs.ThreshType, ref wt);
-						double well_value = 0;
-						if (strWell.StartsWith("<") || strWell.StartsWith(">"))
-						{
-							strWell = strWell.Substring(1);
-						}
-						double.TryParse(strWell, out well_value);
+						double well_value = ParseThreshValue(RetrieveDataString(well, bid, this.m_Prefs.ThreshType, ref wt));
 						switch (sOperator)
 						{
 							case "<":
@@ -85,13 +79,7 @@ namespace MasterPlexPlus_AQ
 				else if (this.m_Prefs.ThreshType.Equals("Error Range"))
 				{
 					WellEditType wt1 = WellEditType.MFI_AVERAGE;
-					string strWell1 = RetrieveDataString(well, bid, this.m_Prefs.ThreshOp, ref wt1);
-					double well_value1 = 0;
-					if (strWell1.StartsWith("<") || strWell1.StartsWith(">"))
-					{
-						strWell1 = strWell1.Substring(1);
-					}
-					double.TryParse(strWell1, out well_value1);
+					double well_value1 = ParseThreshValue(RetrieveDataString(well, bid, this.m_Prefs.ThreshOp, ref wt1));
 					double dWellMean = 0;
 					double dWellStdev = 0;
 
