@@ -287,12 +287,6 @@ namespace MasterPlexPlus_AQ
 			this.printStdBtn.Controls.Clear();
 		}
 
-		private void StartProgressBar(object pb)
-		{
-			CSMLxProgressBar progressbar = pb as CSMLxProgressBar;
-			progressbar.ShowDialog();
-		}
-
 		private void OnBase64Image(string filename, bool doBase64)
 		{
 			XmlDocument xd = new XmlDocument();
