@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using FactoryProduct;
 using FactoryProduct.FenleLinData;
 using Xunit;
@@ -31,6 +32,28 @@ namespace MasterPlexPlus.Tests
             Component bad = BeadSet(plate, "C2", "IL-8");
             Assert.Equal(0.0, (double)Value(bad, (int)FenleLinKeyID.MFI));
             Assert.Equal(1, (int)Value(bad, (int)FenleLinKeyID.OUTLIERBS));
+
+            // The same plate from a title row that ends with an analyte name, and from a batch file
+            // ("1(1,A1)") whose blocks end in a summary row with no address.
+            string text = System.IO.File.ReadAllText(File("xponent.csv"));
+            string batch = Regex.Replace(text, @"^([A-H]\d+),", "\"1(1,$1)\",", RegexOptions.Multiline);
+            foreach (string variant in new[] { text.Replace(",Total Events", ""), batch.Replace("DataType:,Count", "1,,0,0,0\nDataType:,Count") + "1,,0,0,0\n" })
+            {
+                string file = System.IO.Path.GetTempFileName();
+                try
+                {
+                    System.IO.File.WriteAllText(file, variant);
+                    builder = new FenleLinPlateBuilder();
+                    plate = Load(new FenleLinCsvLoader(file, builder), builder);
+                    Assert.Equal(new[] { "IL-6", "IL-8" }, Analytes(plate));
+                    Assert.Equal(3, plate.WellArray.GetSize());
+                    Assert.Equal(75.25, Mfi(plate, "C2", "IL-6"));
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                }
+            }
         }
 
         [Fact]

@@ -404,9 +404,8 @@ namespace FactoryProduct.FenleLinData
                     }
                     ++bdid;
 
-                    // Reads past the end of the row if the title row has no empty cell and no
-                    // "Total Events" cell.
-                    bdname = m_parsedLine[col + 1][++cur].Trim();
+                    // The end of the title row also ends the names.
+                    bdname = ++cur < m_parsedLine[col + 1].Length ? m_parsedLine[col + 1][cur].Trim() : "";
                 }
 
                 // m_colWrapNum is set after the first block only. Each block after that must hold
@@ -947,13 +946,17 @@ namespace FactoryProduct.FenleLinData
                 }
 
                 // Example: "1(1,A1)" gives sp 2 and ep 1, so the plate id is "1". int.Parse throws
-                // if that text is not a number.
+                // if that text is not a number. A first cell with no comma, such as a summary
+                // row's, names no plate or well.
                 int ep = m_parsedLine[linenum][0].IndexOf(',') - sp;
 
-                plateid = m_parsedLine[linenum][0].Substring(sp, ep);
-                if (m_multi < int.Parse(plateid))
+                if (ep >= 0)
                 {
-                    m_multi = int.Parse(plateid);
+                    plateid = m_parsedLine[linenum][0].Substring(sp, ep);
+                    if (m_multi < int.Parse(plateid))
+                    {
+                        m_multi = int.Parse(plateid);
+                    }
                 }
                 PlateCount = m_multi;
 
@@ -1011,9 +1014,13 @@ namespace FactoryProduct.FenleLinData
                 int ep = addrSummStr.IndexOf(',') - sp;
 
                 // int.Parse throws on text that is not a number. A batch row is expected to carry
-                // its plate number before the comma.
-                plateid = addrSummStr.Substring(sp, ep);
-                if (int.Parse(plateid) == currentPlate)
+                // its plate number before the comma; a first cell with no comma, such as a
+                // summary row's, names no plate and is passed over like another plate's row.
+                if (ep >= 0)
+                {
+                    plateid = addrSummStr.Substring(sp, ep);
+                }
+                if (ep >= 0 && int.Parse(plateid) == currentPlate)
                 {
                     addrstr = GetNext(addrSummStr, 1, ',');
                     RemoveParenthesis(ref addrstr);
