@@ -40,6 +40,10 @@ namespace MasterPlexPlus.Tests
                     TableLayout layout = Layout(designer);
                     ChooseAnalytesByWells(layout);
                     ChooseColumns(layout, "Well", "Sample name", "MFI");
+                    // A column added after a pick no longer offers the names picked before it.
+                    IList offered = ((DataGridViewComboBoxCell)Field<DataGridView>(layout, "dataGridView1").Rows[0].Cells[2]).Items;
+                    Assert.DoesNotContain("Well", offered.Cast<string>());
+                    Assert.DoesNotContain("Sample name", offered.Cast<string>());
                     // The operator leaves the header; the plate name stays in it.
                     Field<CheckBox>(designer, "chkOperator").Checked = false;
                     AddMarker(layout, "MFI", ">", "80", Color.Red);
@@ -195,6 +199,8 @@ namespace MasterPlexPlus.Tests
                     TableLayout layout = Layout(designer);
                     ChooseAnalytesByWells(layout);
                     ChooseColumns(layout, "Well", "MFI");
+                    // A threshold on a decimal value is compared as a number.
+                    AddMarker(layout, "MFI", ">", "80.5", Color.Red);
                     Field<CheckBox>(designer, "chkCreateCharts").Checked = true;
                     layout.numCharts.SelectedItem = "2";
                     // The group of the tab's charts, one chart a picked well; the user adds the group.
@@ -215,6 +221,19 @@ namespace MasterPlexPlus.Tests
                         Assert.Contains(Rows(preview.PrintingSystem), r => r.SequenceEqual(new[] { "C2", "75.25" }));
                         // The table on the first page, both charts on the next.
                         Assert.Equal(2, Pages(preview.PrintingSystem));
+
+                        // Table turned on after the charts: the charts come first, each part on its own
+                        // page after the header's (header, charts, table).
+                        preview.Close();
+                        Field<CheckBox>(designer, "chkCreatetable").Checked = false;
+                        Field<CheckBox>(designer, "chkCreatetable").Checked = true;
+                        Field<Button>(designer, "bnPreview").PerformClick();
+                        Application.DoEvents();
+                        preview = Application.OpenForms.OfType<CustomReportFrm>().Single();
+                        body = Field<DevExpress.XtraReports.UI.DetailBand>(Field<CustomReport>(preview, "m_Report"), "Body");
+                        Assert.Equal(2, body.Controls.OfType<DevExpress.XtraReports.UI.XRChart>().Count());
+                        Assert.Contains(Rows(preview.PrintingSystem), r => r.SequenceEqual(new[] { "C2", "75.25" }));
+                        Assert.Equal(3, Pages(preview.PrintingSystem));
                     }
                     finally
                     {

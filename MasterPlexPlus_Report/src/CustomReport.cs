@@ -432,6 +432,15 @@ namespace MasterPlexPlus_Report
         private void GenerateTable(ReportTableProperties tableProperties)
         {
             int yloc = 0;
+            // Charts that come first are already in Body, so the tables start on a new page
+            // below the last of them.
+            if (Body.Controls.Count > 0)
+            {
+                XRPageBreak pageBreak = new XRPageBreak();
+                pageBreak.Location = new Point(20, Body.Controls[Body.Controls.Count - 1].Location.Y + Body.Controls[Body.Controls.Count - 1].Size.Height + 20);
+                Body.Controls.Add(pageBreak);
+                yloc = pageBreak.Location.Y;
+            }
             Component component;
             // "Replicates" resolves to one named replicate's member list. Other order names
             // resolve to plate collections, and key 8 (Wells) is re-sorted into plate order.
@@ -667,13 +676,11 @@ namespace MasterPlexPlus_Report
                                         {
                                             firstNum = GetValue(C3, m_Keys[firstNum]);
                                         }
-                                        // double.Parse throws if either value is null or not
-                                        // numeric. Division by zero gives Infinity or NaN rather
+                                        // A value that is missing or not numeric leaves the cell
+                                        // empty. Division by zero gives Infinity or NaN rather
                                         // than throwing. The result is not passed through Format,
                                         // so precision is not applied.
-                                        val1 = double.Parse(tmpValue);
-                                        val2 = double.Parse(firstNum);
-
+                                        if (double.TryParse(tmpValue, out val1) && double.TryParse(firstNum, out val2))
                                         switch (lambda[1])
                                         {
                                             case "+": Cell.Text = ((double)(val1 + val2)).ToString();
@@ -806,11 +813,11 @@ namespace MasterPlexPlus_Report
                                                     markerVarName = GetValue(C3, m_Types[markerVarName]);
                                                 }
 
-                                                // Calling Equals on a null string throws rather than
-                                                // returning true, so this fallback is not reached
-                                                // when the first lookup returned null.
-                                                if (markerVarName.Equals(null))
+                                                // A value missing on C3 is looked up on C2 under the
+                                                // same column name.
+                                                if (markerVarName == null)
                                                 {
+                                                    markerVarName = m.Equation.Split(new char[] { ' ' })[0];
                                                     if (m_Keys.ContainsKey(markerVarName))
                                                     {
                                                         markerVarName = GetValue(C2, m_Keys[markerVarName]);
@@ -825,12 +832,13 @@ namespace MasterPlexPlus_Report
 
                                                 // After a successful TryParse, recurrence holds the
                                                 // parsed integer. After a failed one, it is 0 and
-                                                // markerVal holds the field's value. In the branches
-                                                // below, recurrence != -1 therefore compares against
+                                                // markerVal holds the number or, for a column name,
+                                                // the field's value. In the branches below,
+                                                // recurrence != -1 therefore compares against
                                                 // markerVal, and an integer threshold of exactly -1
                                                 // is compared against recurrence, which holds that
                                                 // same -1.
-                                                if (!int.TryParse(markerVal, out recurrence))
+                                                if (!int.TryParse(markerVal, out recurrence) && !double.TryParse(markerVal, out dValue))
                                                 {
                                                     if (m_Keys.ContainsKey(markerVal))
                                                     {
@@ -1001,12 +1009,12 @@ namespace MasterPlexPlus_Report
                     else
                     {
                         // Advances the cursor until the entry under key 10 of C2 has the same
-                        // linking attribute as C1. The loop has no bound: if nothing matches, it
-                        // ends only when the index runs out and an exception is thrown.
+                        // linking attribute as C1. Like Match, it stops after index 96, so for a C2
+                        // with no such entry the row's values fall back to C1 or stay empty.
                         m_LinkingCount += 1;
                         rowColor = new Color();
 
-                        while (GetLinkingAttr(C2) != GetLinkingAttr(C1))
+                        while (m_LinkingCount <= 96 && GetLinkingAttr(C2) != GetLinkingAttr(C1))
                         {
                             m_LinkingCount += 1;
                         }
@@ -1037,9 +1045,8 @@ namespace MasterPlexPlus_Report
                                 {
                                     secondNum = GetValue(C2, m_Keys[secondNum]);
                                 }
-                                val23 = double.Parse(tmpValue);
-                                val24 = double.Parse(secondNum);
-
+                                // A value that is missing or not numeric leaves the cell empty.
+                                if (double.TryParse(tmpValue, out val23) && double.TryParse(secondNum, out val24))
                                 switch (lambda[1])
                                 {
                                     case "+": Cell2.Text = ((double)(val23 + val24)).ToString();
@@ -1142,8 +1149,9 @@ namespace MasterPlexPlus_Report
                                             markerVarName = GetValue(C2, m_Types[markerVarName]);
                                         }
 
-                                        if (markerVarName.Equals(null))
+                                        if (markerVarName == null)
                                         {
+                                            markerVarName = m.Equation.Split(new char[] { ' ' })[0];
                                             if (m_Keys.ContainsKey(markerVarName))
                                             {
                                                 markerVarName = GetValue(C1, m_Keys[markerVarName]);
@@ -1156,7 +1164,7 @@ namespace MasterPlexPlus_Report
 
                                         recurrence = -1;
 
-                                        if (!int.TryParse(markerVal, out recurrence))
+                                        if (!int.TryParse(markerVal, out recurrence) && !double.TryParse(markerVal, out dValue))
                                         {
                                             if (m_Keys.ContainsKey(markerVal))
                                             {
@@ -1748,8 +1756,13 @@ namespace MasterPlexPlus_Report
         {
             try
             {
-                // Charts are placed relative to the last control in Body. When Body is empty,
-                // nothing is drawn.
+                // Charts are placed relative to the last control in Body. Charts that come before
+                // the table find Body empty, so a page break at its top stands in for that control;
+                // they too start on a new page, after the header.
+                if (Body.Controls.Count == 0 && m_Charts.Count > 0)
+                {
+                    Body.Controls.Add(new XRPageBreak());
+                }
                 if (Body.Controls.Count > 0)
                 {
 

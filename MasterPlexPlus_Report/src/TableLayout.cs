@@ -673,6 +673,14 @@ namespace MasterPlexPlus_Report {
                 else
                     newrow = false;
 
+                if (dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value != null) {
+                    string s = dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value.ToString();
+                    // A value picked in the last column is withdrawn from AvailableItems, so
+                    // the column added below and later ones do not offer it.
+                    if (m_Globals.AvailableItems.ContainsKey(s))
+                        m_Globals.AvailableItems.Remove(dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value.ToString());
+                }
+
                 dataGridView1.Columns.Add(new DataGridViewComboBoxColumn());
                 foreach (string item in m_Globals.AvailableItems.Keys) {
                     ((DataGridViewComboBoxCell)dataGridView1.Rows[0].Cells[dataGridView1.Rows[0].Cells.Count - 1]).Items.Add(item);
@@ -689,14 +697,6 @@ namespace MasterPlexPlus_Report {
                 nbRemove.Location = new Point(dataGridView1.Right - 23, dataGridView1.Top - 23);
                 removeRect = new Rectangle(nbRemove.Location, nbRemove.Size);
                 nbRemove.Hide();
-
-                if (dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value != null) {
-                    string s = dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value.ToString();
-                    // A value picked in the last column is withdrawn from AvailableItems, so
-                    // columns added later do not offer it.
-                    if (m_Globals.AvailableItems.ContainsKey(s))
-                        m_Globals.AvailableItems.Remove(dataGridView1.Rows[0].Cells[dataGridView1.Columns.Count - 1].Value.ToString());
-                }
 
                 this.Refresh();
             }
