@@ -17,8 +17,8 @@ namespace MasterPlexPlus_EX {
         /// <param name="_plate">plate</param>
         public EXThresholdController(FenleLinPlate _plate)
             : base(_plate) {
-            // Only these threshold tabs are offered; the empty CalculateSTD override below matches
-            // the standard-deviation method doing nothing here.
+            // Only these threshold tabs are offered. Std is the %CV tab, which the base CalculateCV
+            // serves; the extrapolated-standards check (CalculateSTD) is not offered here.
             this.m_tabs = ThresholdMethods.Std | ThresholdMethods.NC | ThresholdMethods.Manual | ThresholdMethods.Hll;
         }
 

@@ -15,7 +15,7 @@ namespace MasterPlexPlus_UIControls
         String m_AnalyteName;
         Color m_Color;
         CSMLxAnalyteRecords m_Records;
-        bool committed;
+        internal bool committed;
         bool editing;
         CSMLxAnalyteRecord m_RecordCache;
 
@@ -232,14 +232,15 @@ namespace MasterPlexPlus_UIControls
 
         /// <summary>
         /// New rows get a placeholder name from the current count, so a list of 3 entries yields
-        /// "Analyte 3", and they always start blue. The three-argument constructor marks them
-        /// committed, so a later CancelEdit restores values rather than removing the row.
+        /// "Analyte 3", and they always start blue. They stay uncommitted until EndEdit, so a
+        /// CancelEdit removes the row.
         /// </summary>
         public object AddNew()
         {
             CSMLxAnalyteRecord rec =
                 new CSMLxAnalyteRecord(this,
                 "Analyte " + Count, Color.Blue);
+            rec.committed = false;
 
             List.Add(rec);
             return rec;

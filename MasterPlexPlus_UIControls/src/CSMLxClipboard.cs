@@ -304,7 +304,8 @@ namespace MasterPlexPlus_UIControls
                     Component well = m_plate.GetWell(wellID);
                     if (well != null)
                     {
-                        string name = ((Leaf)well.GetChildByKey(FenleLinKeys.Tags.kTagCurWell).GetChildByKey(FenleLinKeys.Tags.kTagSampleName)).Value.ToString();
+                        // A null sample name copies as an empty field, as paste treats it as empty.
+                        string name = Convert.ToString(((Leaf)well.GetChildByKey(FenleLinKeys.Tags.kTagCurWell).GetChildByKey(FenleLinKeys.Tags.kTagSampleName)).Value);
                         strB.Append(name);
                         strB.Append(m_nameDelim[0]);
                     }

@@ -143,6 +143,9 @@ namespace CMMath
             // intercept.
             m_equation.SetParameter(0, S1);
             m_equation.SetParameter(1, a1);
+            m_cof = new CMVector(2);
+            m_cof.SetAt(0, S1);
+            m_cof.SetAt(1, a1);
 
             return true;
         }

@@ -107,6 +107,9 @@ namespace CMMath
             }
             m_equation.SetParameter(0, Nxx);
             m_equation.SetParameter(1, AVex);
+            m_cof = new CMVector(2);
+            m_cof.SetAt(0, Nxx);
+            m_cof.SetAt(1, AVex);
 
             return true;
         }

@@ -192,7 +192,7 @@ namespace MasterPlexPlus_AQ.AQData
                     }
 
                     // With no template entry for this bead, the attribute array taken for the
-                    // previous bead is cloned; for the first bead it is still null.
+                    // previous bead is cloned; before the first entry the bead keeps its own.
                     if (beadIndex2 < beadCnt2)
                     {
                         stdAttrArray = stdArray.GetChild(beadIndex2).GetChildByKey(MLxKeys.MLX_STD_ATTRIBUTE_ARRAY);
@@ -219,6 +219,10 @@ namespace MasterPlexPlus_AQ.AQData
                                 }
                             }
                         }
+                    }
+                    else if (stdAttrArray == null)
+                    {
+                        continue;
                     }
                     else
                     {

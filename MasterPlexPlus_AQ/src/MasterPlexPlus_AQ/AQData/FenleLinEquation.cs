@@ -10,10 +10,6 @@ namespace MasterPlexPlus_AQ.AQData
 	/// </summary>
 	class FenleLinEquation :Composite, CMEquation 
 	{
-		/// <summary>
-		/// Only the keyed constructor creates m_hDfx. ParseExpression needs it when given a
-		/// CMEqLMEvaluator.
-		/// </summary>
 		public FenleLinEquation()
 		{
 		}
@@ -942,7 +938,7 @@ namespace MasterPlexPlus_AQ.AQData
 
 		private CMMathParser  m_math = CMMathParser.Instance;
 		private List<CMMHandle> m_hParams = new List<CMMHandle>();
-		private List<CMMHandle> m_hDfx;
+		private List<CMMHandle> m_hDfx = new List<CMMHandle>();
 		/// <summary>
 		/// Handles stay at -1 until ParseExpression assigns them.
 		/// </summary>
